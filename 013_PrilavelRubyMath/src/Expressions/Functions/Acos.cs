@@ -1,0 +1,31 @@
+using System;
+
+namespace Prilavel.RubyMath.Expressions.Functions
+{
+	public class Acos : UnaryExpression<double, double>, IFunction
+	{
+        /// <summary>
+        /// Private so that every node goes through New and its folding.
+        /// </summary>
+        private Acos(IExpression<double> child) : base(child, New) { }
+
+		public override double GetResult(IContext context)
+		{
+            return Math.Acos(Child.GetResult(context));
+        }
+
+		public override string ToString()
+		{
+			return string.Format("acos({0})", Child);
+		}
+
+        public static IExpression<double> New(IExpression<double> child)
+        {
+            // A constant argument is folded at once; an argument outside [-1, 1] folds to NaN.
+            if(child is Constant<double>)
+                return Constant<double>.New(Math.Acos(child.GetResult(null)));
+
+            return new Acos(child);
+        }
+	}
+}

@@ -1,0 +1,7 @@
+namespace SymeZa.VSA.Aliases
+{
+    public interface IProvedorAliases
+    {
+        AliasColecao Aliases { get; }
+    }
+}

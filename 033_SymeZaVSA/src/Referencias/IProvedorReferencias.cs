@@ -1,0 +1,9 @@
+using SymeZa.VSA.Referencias;
+
+namespace SymeZa.VSA.Referencias
+{
+    public interface IProvedorReferencias
+    {
+        ReferenciaColecao Referencias { get; }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Zentato.Publisher.Model.Products.Entities
+{
+    /// <summary>
+    /// Common product data, immutable after construction.
+    /// </summary>
+    public class BaseProduct
+    {
+        public int Id { get; }
+
+        public string Name { get; }
+
+        public bool Active { get; }
+
+        public string Library { get; }
+
+        public string ErpCode { get; }
+
+        public BaseProduct(int id, string name, bool active, string library, string erpCode)
+        {
+            Id = id;
+            Name = name;
+            Active = active;
+            Library = library;
+            ErpCode = erpCode;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace SelroLin.Model.Commom.Enums
+
+{
+
+    /// <summary>
+    /// The order sets the numeric values 0 to 2.
+    /// </summary>
+    public enum eMessageType
+
+    {
+
+        Error, Success, Alert
+
+    }
+
+}

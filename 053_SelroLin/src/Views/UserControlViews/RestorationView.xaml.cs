@@ -1,0 +1,21 @@
+using SelroLin.Infrastructure.Managers;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SelroLin.Views.UserControlViews
+{
+    /// <summary>
+    /// Interaction logic for RestorationView.xaml
+    /// </summary>
+    public partial class RestorationView : UserControl
+    {        
+        /// <summary>
+        /// The combo box and label are named but filled from elsewhere, since this class only loads
+        /// the XAML.
+        /// </summary>
+        public RestorationView()
+        {
+            InitializeComponent();
+        }
+    }
+}
