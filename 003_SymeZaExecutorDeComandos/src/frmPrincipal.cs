@@ -48,7 +48,7 @@ namespace SymeZa.ExecutorDeComandos {
 			}else{
 				throw new Exception("É necessário um arquivo de comandos.");
 			}			
-			Close();
+			BeginInvoke(new MethodInvoker(Close));
 		}
 
         protected override void OnClosed(EventArgs e) {

@@ -7,7 +7,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Linq;
-using Zentato.Safety.IO.Components;
+using Symeza.Cryptography;
 
 namespace Zentato.Net.Proxy
 {

@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.IO;
 using System.Net;
 using Newtonsoft.Json;
@@ -43,7 +44,7 @@ namespace Zentato.Publisher.Validator.Services
 
             try
             {
-                var req = (HttpWebRequest) WebRequest.Create(VALIDATOR_RULES_PATH_JSON);
+                var req = (HttpWebRequest) WebRequest.Create(ConfigurationManager.AppSettings["validatorRulesPath"] ?? VALIDATOR_RULES_PATH_JSON);
                 using (var response = (HttpWebResponse) req.GetResponse())
                 using (var stream = response.GetResponseStream())
                 using (var reader = new StreamReader(stream))
