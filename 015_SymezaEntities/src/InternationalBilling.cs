@@ -1,5 +1,4 @@
 using Symeza.Entities.Enums;
-using Symeza.Entities.Extensions;
 
 namespace Symeza.Entities
 {

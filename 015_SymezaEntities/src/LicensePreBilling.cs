@@ -1,6 +1,5 @@
 using Symeza.Entities.Enums;
 using System;
-using Symeza.Entities.Extensions;
 
 namespace Symeza.Entities
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.Serialization;
 using Symeza.DataAccess.DataAnnotations.Attributes;
-using Symeza.Entities.Extensions;
 using Symeza.Entities.Enums;
 
 namespace Symeza.Entities

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Symeza.DataAccess.DataAnnotations.Attributes;
-using Symeza.Entities.Extensions;
 using Symeza.Entities.Enums;
 
 namespace Symeza.Entities

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Symeza.DataAccess.DataAnnotations.Attributes;
-using Symeza.Entities.Extensions;
 
 namespace Symeza.Entities
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Symeza.Entities.Extensions;
 using Symeza.DataAccess.DataAnnotations.Attributes;
 using System;
 using System.Runtime.Serialization;

@@ -1,6 +1,4 @@
 using System;
-using Symeza.Entities.Core;
-using Utils.Converters;
 using Newtonsoft.Json;
 
 namespace Symeza.Entities.Interfaces
