@@ -9,6 +9,11 @@ namespace Prilavel.RubyMath.Expressions {
 			return target.Visit(new FuncModifier(func));
 		}
 
+		public static IExpression<T> Cast<T>(this IExpression target)
+		{
+			return Expression.Cast<T>(target);
+		}
+
 		public static string ToStringAsElement(this IExpression expression)
         {
 			// Functions, helpers, literals, constants and wrapped object envelopes are printed

@@ -64,7 +64,7 @@ namespace Prilavel.RubyMath.Expressions {
         public IExpression<T> IfFalse { get; private set; }
 
         public void SetIfFalse(IExpression value) {
-            IfFalse = (IExpression<T>)value;
+            IfFalse = Expression.Cast<T>(value);
         }
 
         /// <summary>

@@ -194,7 +194,12 @@ namespace Prilavel.RubyMath.Parser
                 MultiExpression();
                 Emitter.Else();
             }
-            else Emitter.Ldc(0);
+            else
+            {
+                // Without an else branch, the if gives 0 when no condition holds.
+                Emitter.Ldc(0);
+                Emitter.Else();
+            }
         }
 
         private void End()

@@ -49,8 +49,8 @@ namespace Prilavel.RubyMath.Expressions.Arithmetic
 
 		public override IExpression Visit(IExpressionModifier modifier)
 		{
-			var newValue = Expression.Cast<double>(modifier.Modify(_value));
-			// A reference check keeps this node when the modifier returned the child as it was.
+			var newValue = Expression.Cast<double>(_value.Visit(modifier));
+			// A reference check keeps this node when the visit returned the child as it was.
 			var visitResult = ReferenceEquals(newValue, _value) ? this : New(newValue, _factor);
 			return modifier.Modify(visitResult);
 		}
