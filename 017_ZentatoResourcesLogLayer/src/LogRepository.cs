@@ -1,4 +1,3 @@
-using Symeza.DataAccess.DTO;
 using Symeza.DataAccess.Interfaces;
 using Symeza.DataAccess.RepositoryBase;
 using Symeza.DataAccess.Services;

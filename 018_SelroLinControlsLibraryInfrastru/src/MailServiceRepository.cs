@@ -1,5 +1,6 @@
 using Symeza.DataAccess.Interfaces;
 using Symeza.DataAccess.RepositoryBase;
+using System.Configuration;
 
 
 namespace SelroLin.ControlsLibrary.Infrastructure.Repository
@@ -14,7 +15,7 @@ namespace SelroLin.ControlsLibrary.Infrastructure.Repository
     public class MailServiceRepository : ResourcesRepository
     {
 
-        private string _mailUrl = "https://api.vendor.example/MailsService";
+        private string _mailUrl = ConfigurationManager.AppSettings["mailsService"] ?? "https://api.vendor.example/MailsService";
 
         public MailServiceRepository(WebApiRequester requester) : base(requester) { }
 

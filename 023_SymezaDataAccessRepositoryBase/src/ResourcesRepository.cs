@@ -74,10 +74,10 @@ namespace Symeza.DataAccess.RepositoryBase
             return GetMany<T>(resourceEndpoint, null, null);
         }
 
-        public IEnumerable<T> GetMany<T>(string resourceEndpoint, object parameters = null, object oDataParameters = null)
+        public IEnumerable<T> GetMany<T>(string resourceEndpoint, object data = null, object odataFilter = null)
         {
             string json = _webApiRequester
-                        .RequestResource(resourceEndpoint, parameters, oDataParameters)
+                        .RequestResource(resourceEndpoint, data, odataFilter)
                         .Content.ReadAsStringAsync().Result;
 
             return Serializer<IEnumerable<T>>.Deserialize(json);
@@ -138,7 +138,8 @@ namespace Symeza.DataAccess.RepositoryBase
             // A body that parses to null skips the array check and goes straight to the T
             // deserialize.
             if(actual != null)
-                if (actual.GetType().Equals(typeof(Newtonsoft.Json.Linq.JArray)))
+                // For GetManyAsync, T is itself the collection that the array holds.
+                if (actual.GetType().Equals(typeof(Newtonsoft.Json.Linq.JArray)) && !typeof(System.Collections.IEnumerable).IsAssignableFrom(typeof(T)))
                 {
                     var manyResult = Serializer<IEnumerable<T>>.Deserialize(jsonContent);
                     // An array of zero or one element is returned as that element, or default(T)

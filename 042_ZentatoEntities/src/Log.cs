@@ -89,6 +89,6 @@ namespace Zentato.Entities
         /// <summary>
         /// Obtém ou define os dados adicionais do log
         /// </summary>
-        public virtual ICollection<LogData> LogDatas { get; set; }
+        public virtual List<LogData> LogDatas { get; set; }
     }
 }

@@ -1,0 +1,22 @@
+// Stand-in for the product's web services (REST, SOAP, file downloads, sign-in tokens): one
+// program on 127.0.0.1 that keeps its data in the folder named first on its command line.
+//   dotnet stubs/Servers/bin/Servers.dll <data folder> [--urls http://127.0.0.1:5080]
+// Endpoints that do more than store and return resources are mapped below, before the
+// ResourceStore, which answers every other path.
+using Servers;
+
+if (args.Length == 0 || args[0].StartsWith('-'))
+{
+    Console.Error.WriteLine("usage: Servers <data folder> [--urls http://127.0.0.1:5080]");
+    return 1;
+}
+
+var store = new ResourceStore(args[0]);
+var builder = WebApplication.CreateBuilder(args[1..]);
+if (builder.Configuration["urls"] == null)
+    builder.WebHost.UseUrls("http://127.0.0.1:5080");
+var app = builder.Build();
+
+app.Map("/{**path}", store.Handle);
+app.Run();
+return 0;
