@@ -1,0 +1,7 @@
+namespace SymeZa.Globalizacao.Translations
+{
+	public interface ITranslator
+	{
+		string Translate(string text);
+	}
+}

@@ -1,0 +1,9 @@
+namespace SymeZa.Unconformity
+{
+	using SymeZa.Notification;
+
+	public interface IProgramUnconformity
+	{
+		eProgramNotificationType NotificationType { get; }
+	}
+}
