@@ -13,7 +13,7 @@ namespace Tests.Plataforma
         [Fact]
         public void TraduzPelosArquivosDoIdiomaEDeixaOResto()
         {
-            var pasta = GestorIdiomas.GetGestorIdiomas().PastaIdiomas;
+            var pasta = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages");
             Directory.CreateDirectory(pasta);
             var regional = Path.Combine(pasta, "teste_rotulos.pt-BR.xml");
             var idioma = Path.Combine(pasta, "teste_janela.pt.xml");

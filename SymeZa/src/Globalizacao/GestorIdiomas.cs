@@ -26,7 +26,7 @@ namespace SymeZa.Globalizacao
 			return m_gestor;
 		}
 
-		public string PastaIdiomas
+		internal string PastaIdiomas
 		{
 			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages"); }
 		}
