@@ -60,8 +60,8 @@ namespace Symeza.DataAccess.RepositoryBase
 
         public T Get<T>(string resourceEndpoint, object parameters = null, object oDataParameters = null)
         {
-            // This blocks until the body text is read. No status check is done before
-            // deserializing.
+            // This blocks until the body text is read. The requester's synchronous call has
+            // already thrown WebApiResponseException for a failed status.
             string json = _webApiRequester
                         .RequestResource(resourceEndpoint, parameters, oDataParameters)
                         .Content.ReadAsStringAsync().Result;
@@ -121,8 +121,9 @@ namespace Symeza.DataAccess.RepositoryBase
             var response = await _webApiRequester
                                     .RequestResourceAsync(resourceEndpoint, parameters, oDataParameters);
 
-            // Only this async path checks the status. A non-success reply throws
-            // WebApiResponseException with its status code, before the body is read.
+            // The requester's async calls return every status, so it is checked here: a
+            // non-success reply throws WebApiResponseException with its status code, before the
+            // body is read.
             if (!response.IsSuccessStatusCode)
             {
                 throw new WebApiResponseException(response.StatusCode);

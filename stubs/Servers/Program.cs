@@ -1,7 +1,8 @@
 // Stand-in for the product's web services (REST, SOAP, file downloads, sign-in tokens): one
 // program on 127.0.0.1 that keeps its data in the folder named first on its command line.
 //   dotnet stubs/Servers/bin/Servers.dll <data folder> [--urls http://127.0.0.1:5080]
-// Endpoints that do more than store and return resources are mapped below, before the
+// A service that must do more than store and return resources gets a file of its own with an
+// extension method on WebApplication that maps its endpoints, called below before the
 // ResourceStore, which answers every other path.
 using Servers;
 
@@ -17,6 +18,7 @@ if (builder.Configuration["urls"] == null)
     builder.WebHost.UseUrls("http://127.0.0.1:5080");
 var app = builder.Build();
 
+// app.MapXxx(...) of each such service goes here.
 app.Map("/{**path}", store.Handle);
 app.Run();
 return 0;

@@ -25,7 +25,7 @@ namespace Tests.DataAccess
         private static readonly ResourcesRepository Repository = new ResourcesRepository(new WebApiRequester(eMediaType.Json));
 
         [Fact]
-        public void GetPostPutAndDeleteWithParametersAndODataFilter()
+        public void GetPostPutEDeleteComParametrosEFiltroOData()
         {
             var items = StandIn.NewBase() + "/Items";
             var parent = new Item { Name = "a", Children = new List<Item>() };
@@ -52,7 +52,7 @@ namespace Tests.DataAccess
         }
 
         [Fact]
-        public async Task AsyncCallsAndTheirStatusChecks()
+        public async Task ChamadasAssincronasEVerificacaoDoStatus()
         {
             var items = StandIn.NewBase() + "/Items";
             Assert.Equal(HttpStatusCode.OK, (await Repository.PostAsync(items, new Item { Name = "a" })).StatusCode);
@@ -74,7 +74,7 @@ namespace Tests.DataAccess
         }
 
         [Fact]
-        public void TypedRepositorySendsTheODataFilterAndThrowsOnNotFound()
+        public void RepositorioTipadoEnviaOFiltroODataEFalhaSemRecurso()
         {
             var items = StandIn.NewBase() + "/Items";
             Repository.Post(items, new Item { Name = "a" });
@@ -96,7 +96,7 @@ namespace Tests.DataAccess
         }
 
         [Fact]
-        public async Task EmptyBodyGivesNullAndNoServerGivesAggregateException()
+        public async Task CorpoVazioDaNuloESemServidorDaAggregateException()
         {
             var repository = new ResourcesRepository(new WebApiRequester(eMediaType.Json, new EmptyAnswer()));
             Assert.Null(repository.Get<Item>("http://127.0.0.1/Items"));
