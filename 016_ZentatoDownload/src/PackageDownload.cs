@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using File = System.IO.File;
 using System.Xml.Linq;
 using System.Security.Cryptography;
 using System.Collections;

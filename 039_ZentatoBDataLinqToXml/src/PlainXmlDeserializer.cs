@@ -82,7 +82,7 @@ namespace Zentato.BData.LinqToXml
 				// no content, written as a self-closing tag.
 				int count = this._reader.AcceptObject();
 				byte[] array = this._reader.ReadStringBytes();
-				pws.Write(this._seq.Lt);
+				pws.Write(this._seq.LessThan);
 				pws.Write(array);
 				bool flag = count == 0;
 				if (flag)
@@ -102,7 +102,7 @@ namespace Zentato.BData.LinqToXml
 						for (int i = 0; i < num; i++)
 						{
 							byte b = this._reader.ReadCharFirstByte();
-							bool flag4 = b == this._seq.A[0];
+							bool flag4 = b == this._seq.LetterA[0];
 							if (flag4)
 							{
 								int num2 = this._reader.AcceptObject();
@@ -113,14 +113,14 @@ namespace Zentato.BData.LinqToXml
 							}
 							else
 							{
-								bool flag5 = b == this._seq.C[0];
+								bool flag5 = b == this._seq.LetterC[0];
 								if (flag5)
 								{
 									// Any children or a value means the tag needs a separate
 									// closing tag; attributes alone leave it self-closing.
 									flag3 = true;
 									int num3 = this._reader.AcceptArray();
-									pws.Write(this._seq.Gt);
+									pws.Write(this._seq.GreaterThan);
 									for (int k = 0; k < num3; k++)
 									{
 										this.Build(pws);
@@ -128,13 +128,13 @@ namespace Zentato.BData.LinqToXml
 								}
 								else
 								{
-									bool flag6 = b == this._seq.V[0];
+									bool flag6 = b == this._seq.LetterV[0];
 									if (!flag6)
 									{
 										throw new InvalidOperationException(ResourceTable.cd(18));
 									}
 									flag3 = true;
-									pws.Write(this._seq.Gt);
+									pws.Write(this._seq.GreaterThan);
 									pws.Write(this._reader.ReadString());
 									// A value ends the key loop, so any keys after it are never
 									// read.
@@ -159,7 +159,7 @@ namespace Zentato.BData.LinqToXml
 						bool flag8 = tokens.IsArray();
 						if (flag8)
 						{
-							pws.Write(this._seq.Gt);
+							pws.Write(this._seq.GreaterThan);
 							int num4 = this._reader.AcceptArray();
 							for (int l = 0; l < num4; l++)
 							{
@@ -169,7 +169,7 @@ namespace Zentato.BData.LinqToXml
 						}
 						else
 						{
-							pws.Write(this._seq.Gt);
+							pws.Write(this._seq.GreaterThan);
 							// The element text is written as raw bytes without escaping, unlike
 							// attribute values.
 							pws.Write(this._reader.ReadStringBytes());
@@ -216,14 +216,14 @@ namespace Zentato.BData.LinqToXml
 						bool flag4 = num2 < array.Length;
 						if (flag4)
 						{
-							bool flag5 = array[num2] == this._seq.Lt[0];
+							bool flag5 = array[num2] == this._seq.LessThan[0];
 							if (flag5)
 							{
 								pws.Write(this._seq.Ltescape);
 							}
 							else
 							{
-								bool flag6 = array[num2] == this._seq.Gt[0];
+								bool flag6 = array[num2] == this._seq.GreaterThan[0];
 								if (flag6)
 								{
 									pws.Write(this._seq.Gtescape);
@@ -237,7 +237,7 @@ namespace Zentato.BData.LinqToXml
 									}
 									else
 									{
-										bool flag8 = array[num2] == this._seq.Amp[0];
+										bool flag8 = array[num2] == this._seq.Ampersand[0];
 										if (flag8)
 										{
 											pws.Write(this._seq.Ampescape);
@@ -260,7 +260,7 @@ namespace Zentato.BData.LinqToXml
 			{
 				pws.Write(this._seq.LtSlash);
 				pws.Write(name);
-				pws.Write(this._seq.Gt);
+				pws.Write(this._seq.GreaterThan);
 			}
 
 			private readonly BDataReader _reader;

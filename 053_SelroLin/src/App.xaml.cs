@@ -12,6 +12,7 @@ using SelroLin.ExceptionHandler.CustomExceptions;
 using System;
 using System.Diagnostics;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Xml.Linq;
 

@@ -5,6 +5,7 @@ namespace SelroLin.ViewModels
     using System.ComponentModel;
     using System.Diagnostics;
     using System.IO;
+    using File = System.IO.File;
     using System.Linq;
     using System.Resources;
     using System.Windows;

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;

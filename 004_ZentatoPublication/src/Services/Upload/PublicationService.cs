@@ -15,6 +15,7 @@ using Zentato.Publication.Resources;
 using Zentato.Publication.Validators;
 using Zentato.Safety.IO.Components;
 using System.IO;
+using File = System.IO.File;
 using System;
 using System.Collections.Generic;
 using SelroLin.Components.Helpers;

@@ -7,6 +7,7 @@ using SymeZa;
 using SelroLin.Components.Helpers;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Xml.Linq;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using Zentato.Entities;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using File = System.IO.File;
 using System.Xml.Linq;
 using Zentato.Entities;
 using Zentato.Publication.Services.Download;

@@ -5,6 +5,7 @@ using SelroLin.Hardware;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Xml.Linq;
 
 namespace SelroLin.Infrastructure.App

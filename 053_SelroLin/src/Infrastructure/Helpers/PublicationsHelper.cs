@@ -14,6 +14,7 @@ using SelroLin.Resources;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using Cryptographer = Symeza.Cryptography.Cryptographer;
 using System.Xml.Linq;

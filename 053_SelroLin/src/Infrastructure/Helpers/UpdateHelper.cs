@@ -11,6 +11,7 @@ namespace SelroLin.Infrastructure.Helpers
   using System;
   using System.Collections.Generic;
   using System.IO;
+  using File = System.IO.File;
   using System.Linq;
   using Zentato.Entities;
   using Zentato.Entities.Enums;
