@@ -196,7 +196,7 @@ namespace Zentato.AuthorizationClient
         public async Task<List<ZentatoClaim>> GetUserInfo(bool allowAuthenticationPrompt = true)
         {
             Authentication authentication = null;
-            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl);
+            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl) == Connectivity.eConnectionState.Connected;
 
             if (!isNetworkAvailable)
             {
@@ -253,7 +253,7 @@ namespace Zentato.AuthorizationClient
 
             var success = false;
             Information information = null;
-            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl);
+            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl) == Connectivity.eConnectionState.Connected;
 
             try
             {
@@ -453,7 +453,7 @@ namespace Zentato.AuthorizationClient
 
             var success = false;
             Information information = null;
-            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl);
+            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl) == Connectivity.eConnectionState.Connected;
 
             try
             {
@@ -609,7 +609,7 @@ namespace Zentato.AuthorizationClient
 
             var success = false;
             Information information = null;
-            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl);
+            var isNetworkAvailable = Connectivity.CheckNetworkAvailable(this.AuthorizationContextOptions.BaseAddressesAccessControl) == Connectivity.eConnectionState.Connected;
 
             try
             {

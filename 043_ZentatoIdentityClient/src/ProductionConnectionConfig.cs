@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace Zentato.IdentityClient
 {
     /// <summary>
@@ -6,9 +8,9 @@ namespace Zentato.IdentityClient
     /// </summary>
     public class ProductionConnectionConfig : IConnectionConfig
     {
-        public string AccessesServiceAddress { get; } = "https://accesstickets.vendor.example/v1";
+        public string AccessesServiceAddress { get; } = ConfigurationManager.AppSettings["accessesService"] ?? "https://accesstickets.vendor.example/v1";
 
-        public string AccountsServiceAddress { get; } = "https://api.vendor.example/AccountsService";
+        public string AccountsServiceAddress { get; } = ConfigurationManager.AppSettings["accountsService"] ?? "https://api.vendor.example/AccountsService";
 
         /// <summary>
         /// Passed unchanged into AuthorizationContextOptions alongside the accounts service
@@ -16,11 +18,11 @@ namespace Zentato.IdentityClient
         /// </summary>
         public string AccountsServiceCredentials { get; } = "<ACCOUNTS_SERVICE_CREDENTIALS>";
 
-        public string AuthProvider { get; } = "https://auth.vendor.example/";
+        public string AuthProvider { get; } = ConfigurationManager.AppSettings["authProvider"] ?? "https://auth.vendor.example/";
 
-        public string IdentityProviderAddress { get; } = "https://id.vendor.example";
+        public string IdentityProviderAddress { get; } = ConfigurationManager.AppSettings["identityProvider"] ?? "https://id.vendor.example";
 
-        public string Tenant { get; } = "<AZURE_AD_TENANT>";
+        public string Tenant { get; } = ConfigurationManager.AppSettings["tenant"] ?? "<AZURE_AD_TENANT>";
 
         public ProductionConnectionConfig()
         {

@@ -151,12 +151,12 @@ namespace Zentato.IdentityClient
         /// </summary>
         public async Task<IPluginActivationStatus> ActivatePlugin(string pluginLibrary)
         {
-            return await PluginOperation(pluginLibrary, _authContext.EnableAccessForTicket);
+            return await PluginOperation(pluginLibrary, _authContext.AcquireAccess);
         }
 
         public async Task<IPluginActivationStatus> DeactivatePlugin(string pluginLibrary)
         {
-            return await PluginOperation(pluginLibrary, _authContext.RestrictAccessForTicket);
+            return await PluginOperation(pluginLibrary, _authContext.ReleaseAccess);
         }
 
         /// <summary>

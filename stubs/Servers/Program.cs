@@ -16,9 +16,17 @@ var store = new ResourceStore(args[0]);
 var builder = WebApplication.CreateBuilder(args[1..]);
 if (builder.Configuration["urls"] == null)
     builder.WebHost.UseUrls("http://127.0.0.1:5080");
+// An https address (the sign-in authority must be one) uses the self-signed certificate standin.crt
+// for 127.0.0.1, which the clients' machine trusts (Mono: cert-sync --user standin.crt).
+var certificate = System.Security.Cryptography.X509Certificates.X509Certificate2.CreateFromPemFile(
+    Path.Combine(AppContext.BaseDirectory, "standin.crt"), Path.Combine(AppContext.BaseDirectory, "standin.key"));
+builder.WebHost.ConfigureKestrel(k => k.ConfigureHttpsDefaults(h => h.ServerCertificate = certificate));
 var app = builder.Build();
 
 // app.MapXxx(...) of each such service goes here.
+app.MapSignIn(args[0]);
+app.MapLicenses();
 app.Map("/{**path}", store.Handle);
 app.Run();
 return 0;
+

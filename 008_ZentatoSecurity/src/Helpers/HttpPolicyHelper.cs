@@ -13,11 +13,11 @@ namespace Zentato.Security.Helpers
         /// </summary>
         /// <param name="timeoutBudget">The timeout budget in seconds.</param>
         /// <returns>A policy wrap for handling timeouts and retries asynchronously.</returns>
-        internal static PolicyWrap GetTimeoutPolicyAsync(int timeoutBudget)
+        internal static AsyncPolicyWrap GetTimeoutPolicyAsync(int timeoutBudget)
         {
             // The timeout is outermost, so it caps all retries together at timeoutBudget seconds.
             // Pessimistic mode abandons delegates that ignore cancellation.
-            TimeoutPolicy timeoutPolicy = Policy.TimeoutAsync(timeoutBudget, TimeoutStrategy.Pessimistic);
+            AsyncTimeoutPolicy timeoutPolicy = Policy.TimeoutAsync(timeoutBudget, TimeoutStrategy.Pessimistic);
 
             // Retries every exception forever, three seconds apart; only the timeout stops it.
             var retryPolicy = Policy.Handle<Exception>()

@@ -62,6 +62,7 @@ namespace Zentato.AuthorizationClient.DomainEntities
         public Authorization(AppAccess appAccess)
         {
             this._appAccess = appAccess;
+            this._access = (appAccess as OnlineAccess)?.Access;
             this._accessStatus = eAccessStatus.Undefined;
         }
 

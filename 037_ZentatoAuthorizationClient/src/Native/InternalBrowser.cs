@@ -35,7 +35,7 @@ namespace Zentato.AuthorizationClient.Native
                 // checked for zero before the next is opened.
                 hInternet = WinINetNative.InternetOpen(
                     "AuthorizationClient",
-                    (int)WinINetNative.INTERNET_OPEN_TYPE.INTERNET_OPEN_TYPE_PRECONFIG,
+                    WinINetNative.INTERNET_OPEN_TYPE_PRECONFIG,
                     null,
                     null,
                     0);
@@ -56,7 +56,7 @@ namespace Zentato.AuthorizationClient.Native
                     443,
                     null,
                     null,
-                    (int)WinINetNative.INTERNET_SERVICE.INTERNET_SERVICE_HTTP,
+                    WinINetNative.INTERNET_SERVICE_HTTP,
                     0,
                     ref err);
 
@@ -74,7 +74,7 @@ namespace Zentato.AuthorizationClient.Native
                     null,
                     null,
                     IntPtr.Zero,
-                    (int)WinINetNative.INTERNET_FLAGS.INTERNET_FLAG_SECURE,
+                    WinINetNative.INTERNET_FLAG_SECURE,
                     ref err);
 
                 if (hRequest == IntPtr.Zero)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -21,7 +22,7 @@ namespace Zentato.IdentityClient.Plugins
         public async Task<IEnumerable<PortalPluginInfo>> RequestAllPlugins(string accountID, string accessToken,
             IEnumerable<string> permittedPluginsIDs = null)
         {
-            string pluginsUri = $"https://api.vendor.example/LicensesService/Accounts/{accountID}/Plugins";
+            string pluginsUri = $"{ConfigurationManager.AppSettings["licensesService"] ?? "https://api.vendor.example/LicensesService"}/Accounts/{accountID}/Plugins";
 
             string plugins = string.Empty;
             WebResponse response = null;

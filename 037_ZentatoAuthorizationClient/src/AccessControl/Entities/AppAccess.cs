@@ -2,7 +2,6 @@ using Zentato.AuthorizationClient.DomainEntities;
 using Zentato.Entities.Identity;
 using Zentato.Identity.Security.Claims;
 using Symeza.DataAccess.Exceptions;
-using Symeza.DataAccess.Extensions;
 using Symeza.DataAccess.Interfaces;
 using Symeza.DataAccess.RepositoryBase;
 using Symeza.DataAccess.Services;
@@ -115,6 +114,11 @@ namespace Zentato.AuthorizationClient.AccessControl.Entities
     public class OnlineAccess : AppAccess
     {
         private Access _access;
+
+        /// <summary>
+        /// The access that Build assembled, which the authorization keeps as its LastAccess.
+        /// </summary>
+        public Access Access { get { return _access; } }
 
         public OnlineAccess() { }
 
