@@ -195,6 +195,8 @@ namespace SymeZa.Comando
 	  VSAHostFactory factory = new VSAHostFactory(VSARuntime.GetRuntime());
 	  string codigo = GerarCodigoVB();
 	  m_vsaHost = factory.FabricarScript(codigo);
+	  // A new host has never resolved its bindings: forgetting the snapshot makes the next run do it.
+	  objetos.Clear();
 	  PrecisaReiniciarVSAHost = false;
 	}
 

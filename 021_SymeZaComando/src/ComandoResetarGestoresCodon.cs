@@ -52,7 +52,7 @@ namespace SymeZa.Comando
             bool resetandoGestores = false;
             // This runtime flag stops a reset from starting again while one is already running. A
             // missing or unparsable value counts as not resetting.
-            bool.TryParse(SymeZa.VSA.VSARuntime.GetRuntime().ObterInstanciaObjeto("ResetandoGestores") as string, out resetandoGestores);
+            bool.TryParse(Convert.ToString(SymeZa.VSA.VSARuntime.GetRuntime().ObterInstanciaObjeto("ResetandoGestores")), out resetandoGestores);
 
             if (resetandoGestores)
             {

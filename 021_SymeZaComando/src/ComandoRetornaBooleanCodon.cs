@@ -1,10 +1,5 @@
 using SymeZa.AddIns;
-using SymeZa.AddIns.Util;
 using SymeZa.AddIns.Codons;
-using SymeZa.AddIns.ConditionEvaluators;
-using SymeZa.AddIns.Collections;
-using SymeZa.AddIns.Executable;
-using SymeZa.AddIns.Attributes;
 
 using System.Windows.Forms;
 using SymeZa.Notification;

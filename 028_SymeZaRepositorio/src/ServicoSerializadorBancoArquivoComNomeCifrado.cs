@@ -48,7 +48,7 @@ namespace SymeZa.Repositorio
 
         private bool ExecutarDeserializar_VerificarArquivoMD5(byte[] dados, byte[] dadosmd5)
         {
-            MD5 md5 = new MD5CryptoServiceProvider();
+            System.Security.Cryptography.MD5 md5 = new MD5CryptoServiceProvider();
             byte[] dadosMD5 = md5.ComputeHash(dados);
             string md5Igual = "";
             for (int i = 0; i < dadosMD5.Length; i++)
@@ -183,6 +183,21 @@ namespace SymeZa.Repositorio
                     break;
                 case eLocalizacaoRegistro.LocalRoot:
                     pasta = ObterPastaVSA("PastaLocalRoot");
+                    break;
+                case eLocalizacaoRegistro.HKCU:
+                case eLocalizacaoRegistro.User:
+                case eLocalizacaoRegistro.GlobalUsuario:
+                case eLocalizacaoRegistro.Remoto:
+                case eLocalizacaoRegistro.TYPE_DATABASE:
+                    pasta = System.IO.Path.Combine(ObterPasta("PastaLocal", @"Local\Repository"), localizacao.ToString());
+                    break;
+                case eLocalizacaoRegistro.Recurso:
+                case eLocalizacaoRegistro.EmpresaProjeto:
+                    pasta = System.IO.Path.Combine(ObterPasta("PastaSistema", @"System\Repository"), localizacao.ToString());
+                    break;
+                case eLocalizacaoRegistro.HKLM:
+                case eLocalizacaoRegistro.LocalMaquina:
+                    pasta = System.IO.Path.Combine(ObterPastaVSA("PastaLocalRoot"), localizacao.ToString());
                     break;
             }
             if (string.IsNullOrEmpty(pasta))

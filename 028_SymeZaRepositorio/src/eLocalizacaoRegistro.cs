@@ -9,6 +9,15 @@ namespace SymeZa.Repositorio
         Registry,
         LocalRoot,
         SelectedSystem,
-        Plugins
+        Plugins,
+        HKLM,
+        HKCU,
+        User,
+        Recurso,
+        GlobalUsuario,
+        LocalMaquina,
+        EmpresaProjeto,
+        Remoto,
+        TYPE_DATABASE
     }
 }

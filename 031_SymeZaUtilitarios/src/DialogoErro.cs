@@ -133,6 +133,8 @@ namespace SymeZa.Utilitarios
         {
             // Fatal errors are sent as Unrecoverable and all others as Recoverable.
             eSeverity gravidade = (ErroFatal) ? eSeverity.Unrecoverable : eSeverity.Recoverable;
+            // An open capture (ServicoCapturarErros) collects the error, whether or not it is shown.
+            ServicoCapturarErros.GetServico().NotificarErro(this);
             // Sent even when Silencioso is true.
             Notificator.GetNotificator().SendProgramNotification(eProgramNotificationType.Error, gravidade, InformacaoErro.Exception, this);
             if (!Silencioso)

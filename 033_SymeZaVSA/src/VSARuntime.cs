@@ -30,6 +30,9 @@ namespace SymeZa.VSA
 
         private VSARuntime()
         {
+            // Setting the default objects already reaches GetRuntime (through GestorComandos), which
+            // must find this instance rather than build a second one.
+            _runtime = this;
             SetarObjetosPadrao();
         }
 

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests.Plataforma
 {
+    [Collection("Plataforma")]
     public class NotificacaoTests
     {
         [Fact]

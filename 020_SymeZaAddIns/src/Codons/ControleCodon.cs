@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using SymeZa.AddIns.XML;
 using SymeZa.VSA;
-using SymeZa.ClassesPadroes.Utilitarios;
 
 namespace SymeZa.AddIns.Codons
 {

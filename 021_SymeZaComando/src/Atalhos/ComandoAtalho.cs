@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using SymeZa.AddIns.Xml.Codon;
 
 namespace SymeZa.Comando.Atalhos
 {

@@ -1,4 +1,3 @@
-using SymeZa.Utilitarios.DialogoErro;
 using SymeZa.XML;
 
 namespace SymeZa.Comando.Atalhos

@@ -1,5 +1,4 @@
 using System;
-using SymeZa.Utilitarios.DialogoErro;
 using SymeZa.XML;
 
 namespace SymeZa.Comando.Atalhos

@@ -1,7 +1,6 @@
 using System;
 using SymeZa.Notification;
 using SymeZa.Unconformity;
-using SymeZa.Utilitarios.DialogoErro;
 using SymeZa.Globalizacao;
 
 namespace SymeZa.Comando.Notificacoes

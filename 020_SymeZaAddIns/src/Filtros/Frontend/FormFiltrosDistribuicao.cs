@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
-using SymeZa.AddIns.Controls;
 using SymeZa.Globalizacao;
 using SymeZa.Componentes;
 

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using SymeZa.AddIns;
+using SymeZa.AddIns.Codons;
+using SymeZa.Comando;
+using SymeZa.VSA;
+
+namespace AddInHost
+{
+    /// <summary>
+    /// Does the host program's part for the add-in platform: sets the folders that the platform reads
+    /// from the VSA runtime, loads the add-ins of the system and program folders, indexes them, and
+    /// runs the codons whose paths it is given ("arvore" shows the extension tree).
+    /// Usage: AddInHost.exe folder [path | arvore]...
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            string pasta = Path.GetFullPath(args[0]);
+            string dados = Path.Combine(Path.GetTempPath(), "AddInHost");
+            // The product's installer creates this folder; VSARuntime would give it an ACL that Mono cannot set.
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Symeza"));
+
+            VSARuntime runtime = VSARuntime.GetRuntime();
+            runtime.SetarObjetoComInstancia("PastaPrograma", Path.Combine(pasta, "Program"));
+            runtime.SetarObjetoComInstancia("PastaAddIns", Path.Combine(pasta, "Program", "AddIns"));
+            runtime.SetarObjetoComInstancia("PastaSistema", Path.Combine(pasta, "System"));
+            runtime.SetarObjetoComInstancia("PastaAddInsSistema", Path.Combine(pasta, "System", "AddIns"));
+            runtime.SetarObjetoComInstancia("DynamicLibrariesFolder", Path.Combine(pasta, "Libraries"));
+            runtime.SetarObjetoComInstancia("PastaLocal", Path.Combine(dados, "Local"));
+            runtime.SetarObjetoComInstancia("PastaTemp", Path.Combine(dados, "Temp"));
+            runtime.SetarObjetoComInstancia("PastaBin", AppDomain.CurrentDomain.BaseDirectory);
+            GestorRuntime.GetGestorRuntime().PastaAssemblies = AppDomain.CurrentDomain.BaseDirectory;
+
+            GestorAddIns gestor = GestorAddIns.GetGestorAddIns();
+            gestor.CarregarAddIns(runtime.ObterInstanciaObjeto("PastaAddInsSistema") as string);
+            gestor.CarregarAddIns(runtime.ObterInstanciaObjeto("PastaAddIns") as string);
+            gestor.SetarAddins();
+
+            for (int i = 1; i < args.Length; i++)
+            {
+                if (args[i] == "arvore")
+                {
+                    gestor.MostrarTreeViewExtensoes();
+                    continue;
+                }
+                ICodon codon = gestor.CarregarCodon(args[i]);
+                object resultado = codon is ComandoAbstrato ? gestor.ExecutarCodon(args[i])
+                    : codon is ICodonObjeto ? (codon as ICodonObjeto).Objeto : codon;
+                Console.WriteLine(args[i] + " = " + (resultado ?? "(nulo)"));
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,5 @@
+Class Script
+    Function Executar() As Object
+        Return PastaInexistente & "/x"
+    End Function
+End Class
