@@ -47,8 +47,7 @@ namespace Tests.AddIns
 
             Assert.Equal(new[] { "Abrir o catálogo", "Lendo o índice", "Catálogo: Cozinhas" }, linhas);
             Assert.Contains("FileNotFoundException: indice.xml", excecao);
-            Assert.Equal(1, erros.Count);
-            Assert.Equal("Abrir o catálogo", erros[0].InformacaoErro.Acao);
+            Assert.Equal("Abrir o catálogo", ((DialogoErro)Assert.Single(erros)).InformacaoErro.Acao);
         }
 
         [Fact]

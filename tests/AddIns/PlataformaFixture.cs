@@ -19,7 +19,7 @@ namespace Tests.AddIns
     /// filter switched off, and the add-ins of a program folder with one manifest. Error dialogs are
     /// silenced (a test that wants the window turns them back on), so an error cannot hold a test.
     /// </summary>
-    public class PlataformaFixture
+    public class PlataformaFixture : IDisposable
     {
         public PlataformaFixture()
         {
@@ -57,6 +57,11 @@ namespace Tests.AddIns
         public string PastaAddIns { get; private set; }
 
         public string Manifesto { get; private set; }
+
+        public void Dispose()
+        {
+            Directory.Delete(Pasta, true);
+        }
 
         private const string MANIFESTO = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <addin>

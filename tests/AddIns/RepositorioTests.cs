@@ -30,7 +30,7 @@ namespace Tests.AddIns
 
             Assert.Equal("azul", m_repositorio.ObterValor(eLocalizacaoRegistro.Local, banco, "COR"));
             Assert.Null(m_repositorio.ObterValor(eLocalizacaoRegistro.Local, banco, "largura"));
-            Assert.Equal(1, m_repositorio.ObterListaRegistros(eLocalizacaoRegistro.Local, banco).Count);
+            Assert.Single(m_repositorio.ObterListaRegistros(eLocalizacaoRegistro.Local, banco));
             Assert.True(File.Exists(arquivo));
 
             m_repositorio.DestruirBanco(eLocalizacaoRegistro.Local, banco);
