@@ -65,6 +65,7 @@ namespace Tests.AddIns
         public void RuntimeGuardaObjetosEExpandeVariaveis()
         {
             VSARuntime runtime = VSARuntime.GetRuntime();
+            Assert.Same(SymeZa.Comando.GestorComandos.GetGestorComandos(), runtime.ObterInstanciaObjeto("GestorComandos"));
             runtime.SetarObjetoComInstancia("Largura", 60);
             Assert.Equal(60, runtime.ObterInstanciaObjeto("LARGURA"));
             Assert.Equal("60 em " + m_plataforma.PastaAddIns + " e %Nenhuma%", runtime.ProcessarVariaveisVSA("%Largura% em %PastaAddIns% e %Nenhuma%"));
