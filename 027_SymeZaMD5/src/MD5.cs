@@ -34,12 +34,14 @@ namespace SymeZa.MD5
 			Stream arquivoStream = File.OpenRead(arquivo);
 			BinaryReader arquivoLeitor = new BinaryReader(arquivoStream);
 			// The whole file is read into memory. Convert.ToInt32 throws for files over 2 GB.
-			MemoryStream arquivoNovo = new MemoryStream(arquivoLeitor.ReadBytes(Convert.ToInt32(arquivoStream.Length)));
+			byte[] conteudo = arquivoLeitor.ReadBytes(Convert.ToInt32(arquivoStream.Length));
+			MemoryStream arquivoNovo = new MemoryStream();
+			arquivoNovo.Write(conteudo, 0, conteudo.Length);
 			StreamWriter escritor = new StreamWriter(arquivoNovo);
 			escritor.Write(chaveAdicional);
 			escritor.Flush();
-			// After the writer appends the key, the stream position is at the end, so the hash is
-			// computed from that position onward rather than over the file plus the key.
+			// The hash covers the file followed by the key (UTF-8, no BOM).
+			arquivoNovo.Position = 0;
 			byte[] md5 = cripto.ComputeHash(arquivoNovo);
 			arquivoNovo.Close();
 			arquivoLeitor.Close();

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 using ICSharpCode.SharpZipLib.Zip;   //Memória : Não misturar
 using ICSharpCode.SharpZipLib.Zip.Compression;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace SymeZa {
 	
@@ -88,16 +88,16 @@ namespace SymeZa {
 			osZip.Password = password;
 			osZip.SetLevel(Compactacao);
 			
-			// Upper-cased so the self-inclusion test below ignores case; the original path was
-			// already used to create the file.
-			arquivoCompactado = arquivoCompactado.ToUpper();
+			// Upper-cased so the self-inclusion test below ignores case; the original path stays
+			// for the delete below, as file names are case-sensitive under Mono.
+			string arquivoCompactadoMaiusculo = arquivoCompactado.ToUpper();
 			
 			for (int i = 0; i < arquivos.Count; i++) {
 				// Keeps the Windows Forms UI responsive while the loop runs on the UI thread.
 				Application.DoEvents();
 				string arquivo = arquivos[i].ToString();
 				// Missing paths and the output archive itself are silently skipped.
-				if (File.Exists(arquivo) && arquivo.ToUpper() != arquivoCompactado) {
+				if (File.Exists(arquivo) && arquivo.ToUpper() != arquivoCompactadoMaiusculo) {
 					bCompactados = true;
 					
 					FileInfo fi = new FileInfo(arquivo);

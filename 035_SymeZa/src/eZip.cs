@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SymeZa.Utilitarios;
 using SymeZa.ZipExtras;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 
 namespace SymeZa {
 	///<summary>
@@ -70,7 +69,7 @@ namespace SymeZa {
 			} catch(Exception e) {
 				// Errors are reported through DialogoErro and the entries collected so far are
 				// returned, so a caller cannot tell a truncated list from a complete one.
-				new DialogoErro("Relacionar conteudo do arquivo " + pathToZip, operacao, null, e);
+				new DialogoErro("Relacionar conteudo do arquivo " + pathToZip, operacao, null, e).Show();
 			}
 			return aDado;
 		}
@@ -188,15 +187,17 @@ namespace SymeZa {
   	
 		///<summary>Verifica se o caminho informado fica dentro da pasta base.</summary>
 		private static bool isInsideFolder(string baseFolder, string path) {
-			// Both sides are made absolute and given a trailing backslash, so "C:\a" does not
-			// match "C:\ab" and a folder equal to the base counts as inside.
+			// Both sides are made absolute and given a trailing separator (GetFullPath's own: a
+			// backslash on Windows, "/" under Mono), so "C:\a" does not match "C:\ab" and a folder
+			// equal to the base counts as inside.
+			string separador = Path.DirectorySeparatorChar.ToString();
 			string fullBase = Path.GetFullPath(baseFolder);
-			if (!fullBase.EndsWith(@"\")) {
-				fullBase += @"\";
+			if (!fullBase.EndsWith(separador)) {
+				fullBase += separador;
 			}
 			string fullPath = Path.GetFullPath(path);
-			if (!fullPath.EndsWith(@"\")) {
-				fullPath += @"\";
+			if (!fullPath.EndsWith(separador)) {
+				fullPath += separador;
 			}
 			// Comparison ignores case to match Windows file name rules.
 			return fullPath.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
@@ -252,7 +253,7 @@ namespace SymeZa {
 			} catch(Exception e) {
 				// Failure is reported and false propagates up, stopping the copy of remaining
 				// sibling folders.
-				new DialogoErro("Rotina interna de copia de diretorios (ZIP)", operacao, null, e);
+				new DialogoErro("Rotina interna de copia de diretorios (ZIP)", operacao, null, e).Show();
 				return false;
 			}  //failure
 			return true;  //worked okay if you've gotten this far without bailing out with false

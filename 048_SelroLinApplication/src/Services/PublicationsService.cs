@@ -24,7 +24,6 @@ using SelroLin.Model.Updates.Entities;
 using SelroLin.Model.Updates.Enums;
 using SelroLin.Security.Providers;
 using SymeZa.MD5;
-using SymeZa.Zip;
 using Serilog;
 using Serilog.Context;
 using System;

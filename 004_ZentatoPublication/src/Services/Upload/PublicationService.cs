@@ -1,4 +1,3 @@
-using SymeZa.Zip;
 using Symeza.DataAccess.Infrastructure;
 using Symeza.DataAccess.Services;
 using Symeza.Cryptography;
