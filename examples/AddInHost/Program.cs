@@ -38,6 +38,8 @@ namespace AddInHost
             gestor.CarregarAddIns(runtime.ObterInstanciaObjeto("PastaAddInsSistema") as string);
             gestor.CarregarAddIns(runtime.ObterInstanciaObjeto("PastaAddIns") as string);
             gestor.SetarAddins();
+            // The shortcuts of the current language, that the main window's key presses run.
+            GestorComandos.GetGestorComandos().GestorAtalhos.CarregarAtalhos();
 
             for (int i = 1; i < args.Length; i++)
             {

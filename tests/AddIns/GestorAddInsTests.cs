@@ -42,7 +42,7 @@ namespace Tests.AddIns
             m_gestor.MostrarTreeViewExtensoes();
             temporizador.Dispose();
 
-            Assert.Equal(new[] { "Teste" }, raiz);
+            Assert.Equal(new[] { "Teste", "formPrincipal" }, raiz);
             Assert.Equal(new[] { "Juntar", "Tocar", "Resetar", "Disparar", "SetarNome" }, comandos);
             Hashtable indice = m_gestor.ObterHashtableAddins(false);
             Assert.Equal(SymeZa.MD5.MD5.CalcularMD5(m_plataforma.Manifesto), indice["Teste/Teste.addin"]);

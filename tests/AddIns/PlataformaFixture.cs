@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using SymeZa.AddIns;
 using SymeZa.AddIns.Filtros;
 using SymeZa.Comando;
@@ -31,7 +33,7 @@ namespace Tests.AddIns
             // The assemblies as the test runner loaded them (it may copy them elsewhere), so that the
             // platform finds the same types.
             File.WriteAllText(Manifesto, string.Format(MANIFESTO, Path.Combine(Pasta, "tocado.txt"),
-                typeof(GestorAddIns).Assembly.Location, typeof(PlataformaFixture).Assembly.Location));
+                typeof(GestorAddIns).Assembly.Location, typeof(PlataformaFixture).Assembly.Location, Path.Combine(Pasta, "Atualizador", "atualizar.sh")));
             File.WriteAllText(Path.Combine(PastaAddIns, "Teste", "Script.vb"),
                 "Class Script\n Function Executar() As Object\n  Return \"script em \" & PastaPrograma\n End Function\nEnd Class");
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Symeza"));
@@ -57,6 +59,30 @@ namespace Tests.AddIns
         public string PastaAddIns { get; private set; }
 
         public string Manifesto { get; private set; }
+
+        /// <summary>
+        /// Runs abrir, which shows a modal window of type T, and works the window once it shows.
+        /// </summary>
+        public static void Janela<T>(Action<T> usar, Action abrir) where T : Form
+        {
+            var temporizador = new Timer { Interval = 100 };
+            temporizador.Tick += (s, e) =>
+            {
+                T janela = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (janela == null) return;
+                temporizador.Stop();
+                usar(janela);
+            };
+            try
+            {
+                temporizador.Start();
+                abrir();
+            }
+            finally
+            {
+                temporizador.Dispose();
+            }
+        }
 
         public void Dispose()
         {
@@ -120,6 +146,24 @@ namespace Tests.AddIns
     <Parametro id=""Teste/Poda/CarregarSim"" Valor=""x"">
       <ComandoRetornaBoolean id=""carregar"" flag=""true""/>
     </Parametro>
+    <ComandoDefinicao id=""formPrincipal/comandos/geral"" texto=""Geral"">
+      <ComandoDefinicao id=""Nomear"" texto=""Nomear"">
+        <comandoSetarObjetoVSA id=""acao"" Objeto=""Atalho"" Valor=""Nomear""/>
+      </ComandoDefinicao>
+      <ComandoDefinicao id=""Local"" texto=""Local"">
+        <comandoSetarObjetoVSA id=""acao"" Objeto=""Atalho"" Valor=""Local""/>
+      </ComandoDefinicao>
+    </ComandoDefinicao>
+    <ComandoDefinicao id=""formPrincipal/comandos/desenho"" texto=""Desenho"">
+      <ComandoDefinicao id=""Linha"" texto=""Linha"">
+        <comandoSetarObjetoVSA id=""acao"" Objeto=""Atalho"" Valor=""Linha""/>
+      </ComandoDefinicao>
+    </ComandoDefinicao>
+    <ComandoConfigurarAtalhos id=""Teste/Programa/ConfigurarAtalhos""/>
+    <ComandoEnviarInformacoesComputador id=""Teste/Programa/EnviarInformacoes""/>
+    <ComandoMostrarChat id=""Teste/Programa/Chat"" executavelChat=""/bin/true""/>
+    <ComandoMostrarChat id=""Teste/Programa/ChatAusente"" executavelChat=""%PastaPrograma%/chat""/>
+    <ComandoAtualizarZentato id=""Teste/Programa/AtualizarZentato"" CaminhoExecutavel=""{3}"" parametros=""idioma=por"" EsperarAplicacaoTerminar=""S""/>
   </extensoes>
 </addin>";
     }

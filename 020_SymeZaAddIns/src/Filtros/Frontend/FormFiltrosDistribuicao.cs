@@ -235,10 +235,11 @@ namespace SymeZa.AddIns.Filtros.Frontend
     private void AdicionarColuna(Distribuicoes distribuicao)
     {
       DataGridViewColumnDistribuicao column = new DataGridViewColumnDistribuicao(distribuicao);
-      column.AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
       // Translated here, so Traduzir must not touch these columns again; only cln_description
       // still holds a raw key.
       column.HeaderText = TraduzirForm(TRADUCAO_PREFIXO_DISTRIBUICAO + distribuicao);
+      // The header's width, fixed: Mono's fill column leaves auto-sized columns out of its share.
+      column.Width = TextRenderer.MeasureText(column.HeaderText, dgv_filters.Font).Width + 10;
       column.Resizable = DataGridViewTriState.False;
       column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
       dgv_filters.Columns.Add(column);
