@@ -12,5 +12,13 @@ namespace Symeza.DynamicLibraries
         {
             AddRange(libraries);
         }
+
+        /// <summary>
+        /// The library with the id; null for a null or unknown id.
+        /// </summary>
+        public Library this[string id]
+        {
+            get { return id == null ? null : Find(library => library.Id == id); }
+        }
     }
 }

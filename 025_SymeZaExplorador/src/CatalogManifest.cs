@@ -77,7 +77,7 @@ namespace SymeZa.Explorador
             // CatalogManifestx.
             string currentDir = VSARuntime.GetRuntime().ObterInstanciaObjeto("systemFolder") as string;
             string relativeFilename = Repositorio.Repositorio.GetRepositorio().ObterValor(eLocalizacaoRegistro.Remoto, key, "Filename") as string;
-            catalogManifest.Filename = PathConversores.RelativeToAbsolutePath(currentDir, filename);
+            catalogManifest.Filename = PathConversores.RelativeToAbsolutePath(currentDir, relativeFilename);
             catalogManifest.Hash = Repositorio.Repositorio.GetRepositorio().ObterValor(eLocalizacaoRegistro.Remoto, key, "Hash") as string;
             catalogManifest.Plugin = Repositorio.Repositorio.GetRepositorio().ObterValor(eLocalizacaoRegistro.Remoto, key, "Plugin") as string;
             catalogManifest.MetaData = Repositorio.Repositorio.GetRepositorio().ObterValor(eLocalizacaoRegistro.Remoto, key, "MetaData") as Hashtable;

@@ -7,20 +7,13 @@ using System.Windows;
 using System.Windows.Controls;
 using SymeZa.AddIns;
 using SymeZa.Componentes;
-using SymeZa.Componentes.Arvore.TagList;
-using SymeZa.Componentes.Arvore.TagList.Componentes;
-using SymeZa.Ctrl;
-using SymeZa.Datas;
 using SymeZa.Explorador.Unconformities;
-using SymeZa.Ferramentas;
 using SymeZa.Globalizacao;
-using SymeZa.GlobalTags;
 using SymeZa.Utilitarios;
 using SymeZa.VSA;
 using SymeZa.XML;
 using Symeza.Tags;
 using System.Drawing.Imaging;
-using SymeZa.Utilitarios.DialogoErro;
 
 #endregion
 

@@ -1108,7 +1108,7 @@ namespace SymeZa.Explorador
 
 				if (dim.Atributos.Exists("WIDTH"))
 				{
-					retorno = retorno.Substituir(insertWidthPattern, ObterValorGlobalizado(width));
+					retorno = retorno.Substituir("$insertwidth$", ObterValorGlobalizado(width));
 				}
 			}
 
@@ -1119,7 +1119,7 @@ namespace SymeZa.Explorador
 
 				if (dim.Atributos.Exists("HEIGHT"))
 				{
-					retorno = retorno.Substituir(insertHeightPattern, ObterValorGlobalizado(height));
+					retorno = retorno.Substituir("$insertheight$", ObterValorGlobalizado(height));
 				}
 			}
 
@@ -1130,7 +1130,7 @@ namespace SymeZa.Explorador
 
 				if (dim.Atributos.Exists("DEPTH"))
 				{
-					retorno = retorno.Substituir(insertDepthPattern, ObterValorGlobalizado(depth));
+					retorno = retorno.Substituir("$insertdepth$", ObterValorGlobalizado(depth));
 				}
 			}
 

@@ -11,7 +11,7 @@ namespace AddInHost
     /// Does the host program's part for the add-in platform: sets the folders that the platform reads
     /// from the VSA runtime, loads the add-ins of the system and program folders, indexes them, and
     /// runs the codons whose paths it is given ("arvore" shows the extension tree).
-    /// Usage: AddInHost.exe folder [path | arvore]...
+    /// Usage: AddInHost.exe folder [path | arvore | name=value]...
     /// </summary>
     public static class Program
     {
@@ -33,6 +33,14 @@ namespace AddInHost
             runtime.SetarObjetoComInstancia("PastaTemp", Path.Combine(dados, "Temp"));
             runtime.SetarObjetoComInstancia("PastaBin", AppDomain.CurrentDomain.BaseDirectory);
             GestorRuntime.GetGestorRuntime().PastaAssemblies = AppDomain.CurrentDomain.BaseDirectory;
+            // What the catalog explorer (025) reads: the folders under their other names, the tags'
+            // folder, whether this is a catalog and its catalog is locked, and the open document.
+            runtime.SetarObjetoComInstancia("SystemFolder", Path.Combine(pasta, "System"));
+            runtime.SetarObjetoComInstancia("LocalFolder", Path.Combine(dados, "Local"));
+            runtime.SetarObjetoComInstancia("TagsFolder", Path.Combine(pasta, "System", "Tags"));
+            runtime.SetarObjetoComInstancia("IsCatalog", false);
+            runtime.SetarObjetoComInstancia("CadastroBloqueado", true);
+            runtime.SetarObjetoComInstancia("DocumentoAtual", new Documento());
 
             GestorAddIns gestor = GestorAddIns.GetGestorAddIns();
             gestor.CarregarAddIns(runtime.ObterInstanciaObjeto("PastaAddInsSistema") as string);
@@ -46,6 +54,12 @@ namespace AddInHost
                 if (args[i] == "arvore")
                 {
                     gestor.MostrarTreeViewExtensoes();
+                    continue;
+                }
+                if (args[i].Contains("="))
+                {
+                    // nome=valor sets a VSA object (the explorer's scripts read "Selecao", for instance).
+                    runtime.SetarObjetoComInstancia(args[i].Substring(0, args[i].IndexOf('=')), args[i].Substring(args[i].IndexOf('=') + 1));
                     continue;
                 }
                 ICodon codon = gestor.CarregarCodon(args[i]);

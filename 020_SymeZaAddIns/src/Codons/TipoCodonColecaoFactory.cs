@@ -40,7 +40,17 @@ namespace SymeZa.AddIns.Codons
                 
 				colecao = new TipoCodonColecao();
 
-				Type[] tipos = assemblyBox.Assembly.GetTypes();
+				Type[] tipos;
+				try
+				{
+					tipos = assemblyBox.Assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException exTL) when (Array.TrueForAll(exTL.LoaderExceptions, FaltaWpf))
+				{
+					// Mono has no WPF: a plug-in's WPF windows do not load there, its other types
+					// still give codons.
+					tipos = Array.FindAll(exTL.Types, tipo => tipo != null);
+				}
 
                 for (int i = 0; i < tipos.Length; i++)
                 {
@@ -56,6 +66,13 @@ namespace SymeZa.AddIns.Codons
 				new SymeZa.Utilitarios.DialogoErro("Carregando colecao de tipos de CODON [" + assemblyBox.Nome + "]",null,null,ex).Show();
 			}
 			return colecao;
+		}
+
+		private static bool FaltaWpf(Exception excecao)
+		{
+			System.IO.FileNotFoundException arquivo = excecao as System.IO.FileNotFoundException;
+			return arquivo != null && arquivo.FileName != null
+				&& (arquivo.FileName.StartsWith("PresentationFramework,") || arquivo.FileName.StartsWith("PresentationCore,"));
 		}
 	}
 }

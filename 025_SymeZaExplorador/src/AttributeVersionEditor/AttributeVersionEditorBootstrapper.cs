@@ -1,11 +1,13 @@
 using SymeZa.Explorador.AttributeVersionEditor.Model;
 using SymeZa.Explorador.AttributeVersionEditor.View;
 using SymeZa.Explorador.AttributeVersionEditor.ViewModel;
+using SymeZa.Explorador.FrontEnd.AtributosLinha;
 using SymeZa.Globalizacao;
 using SymeZa.VSA;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Interop;
 
@@ -17,6 +19,22 @@ namespace SymeZa.Explorador.AttributeVersionEditor
     public static class AttributeVersionEditorBootstrapper
     {
         public static void EditAttributeVersions(AtributosVersaoColecao attributeVersions)
+        {
+            // Where WPF is missing (Mono), the WinForms editor of the same job, FormVersoes, edits
+            // the versions; it writes them back when it closes.
+            if (Type.GetType("System.Windows.Window, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
+            {
+                using (FormVersoes formVersoes = new FormVersoesFactory().Fabricar(attributeVersions))
+                {
+                    formVersoes.ShowDialog(VSARuntime.GetRuntime().ObterInstanciaObjeto("FormularioPrincipal") as System.Windows.Forms.IWin32Window);
+                }
+                return;
+            }
+            EditAttributeVersionsInWpf(attributeVersions);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void EditAttributeVersionsInWpf(AtributosVersaoColecao attributeVersions)
         {
             AttributeVersionEditorViewModel viewModel = CreateViewModel(attributeVersions);
 

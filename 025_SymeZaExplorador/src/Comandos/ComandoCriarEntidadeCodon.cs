@@ -1,10 +1,8 @@
 using SymeZa.AddIns.Codons;
 using SymeZa.VSA;
 using System.Windows.Forms;
-using SymeZa.Interface.Servicos;
 using SymeZa.Explorador.Servicos;
 using SymeZa.Comando;
-using SymeZa.Interface.Menu;
 using SymeZa.Explorador.FrontEnd;
 
 namespace SymeZa.Explorador.Comandos

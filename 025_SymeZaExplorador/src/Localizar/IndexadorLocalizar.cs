@@ -86,7 +86,7 @@ namespace SymeZa.Explorador.Localizar
                 // The file name is built from the project registry ID, if present, and the current
                 // language ID, e.g. "12_3_search.cache", so each project and language keeps its
                 // own cache.
-                Hashtable registro = Repositorio.GetRepositorio().ObterListaRegistros(eLocalizacaoRegistro.EmpresaProjeto, "Registro");
+                Hashtable registro = Repositorio.Repositorio.GetRepositorio().ObterListaRegistros(eLocalizacaoRegistro.EmpresaProjeto, "Registro");
                 string strCache = string.Empty;
                 if(registro!=null && registro.Contains("ID"))
                 {

@@ -1,6 +1,5 @@
 using SymeZa.Explorador.FromTo;
 using SymeZa.XML;
-using SymeZa.Atributos;
 using Symeza.DynamicLibraries;
 
 namespace SymeZa.Explorador.FromTo.Factories
