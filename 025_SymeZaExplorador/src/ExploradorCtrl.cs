@@ -113,6 +113,8 @@ namespace SymeZa.Explorador
                     Indexador.IniciarBibliotecaDinamica(biblioteca);
                 }
             }
+            // The search cache waits for this before it reads the index.
+            Indexador.CargaConcluida = true;
             MontarArvores();
         }
 

@@ -245,6 +245,8 @@ namespace SymeZa.XML
 			configuracao.Encoding = new UTF8Encoding(false);
 			configuracao.OmitXmlDeclaration = semDeclaracao;
 			configuracao.Indent = indentar;
+			// Linhas em CRLF, como em Windows: quem edita os arquivos de catalogo como texto conta com elas.
+			configuracao.NewLineChars = "\r\n";
 			configuracao.ConformanceLevel = semDeclaracao ? ConformanceLevel.Fragment : ConformanceLevel.Document;
 			using (MemoryStream memoria = new MemoryStream())
 			{
