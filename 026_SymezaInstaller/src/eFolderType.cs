@@ -8,5 +8,7 @@ namespace Symeza.Installer
 		Common,
 		Installer,
 		Program,
+		BINARIO,
+		ARQUIVO,
 	}
 }
