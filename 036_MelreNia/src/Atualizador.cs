@@ -407,7 +407,7 @@ namespace MelreNia
                 string pastaPacote = nodoConfig.Filhos["activePackage"].Valor;
 
                 m_enderecosPacotes.Clear();
-                m_enderecosPacotes.Add(UrlCombine(contentServer, UrlCombine(pastaPacote, c_arquivoListaEnderecosServidorConteudo)));
+                m_enderecosPacotes.Add(new ItemDownloader() { BaseURL = contentServer, MediaID = int.Parse(pastaPacote), PackagesFileName = c_arquivoListaEnderecosServidorConteudo });
             }
             else
             {
@@ -670,7 +670,11 @@ namespace MelreNia
 
                 SymeZa.XML.Nodo arquivo = m_arquivosDesatualizados.Filhos[i];
 
-                if (String.Compare(arquivo.Atributos["baixado"].Valor, "true", true) != 0)
+                if (String.Compare(arquivo.Atributos["baixado"].Valor, "true", true) != 0 && m_downloadRedeLocal)
+                {
+                    Copiador.GetCopiador().AdicionarArquivo(arquivo.Atributos["md5"].Valor, Path.Combine(arquivo.Atributos["destinoLocal"].Valor, arquivo.Atributos["nome"].Valor));
+                }
+                else if (String.Compare(arquivo.Atributos["baixado"].Valor, "true", true) != 0)
                 {
                     ItemDownloader itemDownloader = new ItemDownloader();
                     itemDownloader.URL = UrlCombine(arquivo.Atributos["endereco"].Valor, arquivo.Atributos["md5Compactado"].Valor);
@@ -685,7 +689,7 @@ namespace MelreNia
                 }
             }
 
-            bool retorno = m_downloader.Download();
+            bool retorno = m_downloadRedeLocal ? Copiador.GetCopiador().Copiar(m_nomeComputador, PastaTemp) : m_downloader.Download();
 
             if (AoConcluirDownloadArquivos != null) AoConcluirDownloadArquivos(this, null);
 

@@ -26,6 +26,7 @@ var app = builder.Build();
 // app.MapXxx(...) of each such service goes here.
 app.MapSignIn(args[0]);
 app.MapLicenses();
+app.MapMelreNia(args[0]);
 app.Map("/{**path}", store.Handle);
 app.Run();
 return 0;

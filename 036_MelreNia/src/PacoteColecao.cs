@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace MelreNia
+{
+    public class PacoteColecao : List<Pacote>
+    {
+    }
+}
