@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using SymeZa.AddIns;
 using SymeZa.AddIns.Codons;
 using SymeZa.Comando;
@@ -41,6 +44,8 @@ namespace AddInHost
             runtime.SetarObjetoComInstancia("IsCatalog", false);
             runtime.SetarObjetoComInstancia("CadastroBloqueado", true);
             runtime.SetarObjetoComInstancia("DocumentoAtual", new Documento());
+            // Where the explorer's listers write (Lister.vb hands it in).
+            runtime.SetarObjetoComInstancia("SaidaLister", new SaidaLister());
 
             GestorAddIns gestor = GestorAddIns.GetGestorAddIns();
             gestor.CarregarAddIns(runtime.ObterInstanciaObjeto("PastaAddInsSistema") as string);
@@ -66,6 +71,12 @@ namespace AddInHost
                 object resultado = codon is ComandoAbstrato ? gestor.ExecutarCodon(args[i])
                     : codon is ICodonObjeto ? (codon as ICodonObjeto).Objeto : codon;
                 Console.WriteLine(args[i] + " = " + (resultado ?? "(nulo)"));
+            }
+            // A window that a command left open (the entity editor) is used until it closes.
+            while (Application.OpenForms.Cast<Form>().Any(janela => janela.Visible))
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
             }
             return 0;
         }

@@ -25,7 +25,7 @@ namespace Tests.Explorador
     /// windows it opens are answered by a timer.
     /// </summary>
     [Collection("Plataforma")]
-    public class ExploradorTests
+    public partial class ExploradorTests
     {
         private static bool m_manifestoCarregado;
         private readonly string m_sistema;
@@ -433,6 +433,20 @@ namespace Tests.Explorador
     <comandoExcluirEntidadeGrupo id=""Explorador/Edicao/Excluir""/>
     <comandoMarcarEntidade id=""Explorador/Edicao/Marcar""/>
     <comandoTornarInvisivelEntidade id=""Explorador/Edicao/TornarInvisivel""/>
+    <comandoEditarEntidade id=""Explorador/EditarEntidade"">
+      <servicoEditorExplorerItem id=""Item"" nomeNodo=""EXPLORERITEM""/>
+      <servicoEditorNodoAggregate id=""Agregado"" nomeNodo=""AGGREGATE""/>
+      <servicoEditorNodoRef id=""Referencia"" nomeNodo=""REFERENCE""/>
+      <servicoEditorNodoFile3D id=""Modelo3D"" nomeNodo=""MODEL3D""/>
+      <contextMenu id=""Menu"">
+        <ComandoDefinicao id=""salvar"" texto=""Salvar""><comandoEditorEntidades id=""acao"" acao=""salvar""/></ComandoDefinicao>
+        <ComandoDefinicao id=""salvarTodos"" texto=""Salvar todos""><comandoEditorEntidades id=""acao"" acao=""salvarTodos""/></ComandoDefinicao>
+        <ComandoDefinicao id=""compilar"" texto=""Compilar""><comandoEditorEntidades id=""acao"" acao=""compilar""/></ComandoDefinicao>
+        <ComandoDefinicao id=""compilarTodos"" texto=""Compilar todos""><comandoEditorEntidades id=""acao"" acao=""compilarTodos""/></ComandoDefinicao>
+        <ComandoDefinicao id=""fecharTabAtual"" texto=""Fechar""><comandoEditorEntidades id=""acao"" acao=""fecharTabAtual""/></ComandoDefinicao>
+        <ComandoDefinicao id=""editarNodo"" texto=""Editar nodo""><comandoEditorEntidades id=""acao"" acao=""editarNodo""/></ComandoDefinicao>
+      </contextMenu>
+    </comandoEditarEntidade>
   </extensoes>
 </addin>";
     }

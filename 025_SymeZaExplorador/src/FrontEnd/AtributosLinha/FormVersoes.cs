@@ -37,8 +37,8 @@ namespace SymeZa.Explorador.FrontEnd.AtributosLinha
 
 		private void Translate()
 		{
-			m_bFechar.Text = Translator.Translate("window_LibraryReindex:btnFechar");
-			this.Text = Translator.Translate("window_LibraryReindex:FormText");
+			m_bFechar.Text = Translator.Translate("${window_LibraryReindex:btnFechar}");
+			this.Text = Translator.Translate("${window_LibraryReindex:FormText}");
 		}
 
 		#endregion [ Fim Métodos ]

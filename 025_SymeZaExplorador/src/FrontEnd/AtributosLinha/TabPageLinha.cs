@@ -53,8 +53,8 @@ namespace SymeZa.Explorador.FrontEnd.AtributosLinha
 
         private void Translate()
         {
-            m_lVersao.Text = Translator.Translate("window_LibraryReindex:lblVersion");
-            m_LRevisao.Text = Translator.Translate("window_LibraryReindex:lblRevision");
+            m_lVersao.Text = Translator.Translate("${window_LibraryReindex:lblVersion}");
+            m_LRevisao.Text = Translator.Translate("${window_LibraryReindex:lblRevision}");
         }
 
         private void InicializarComponentes()

@@ -1,5 +1,3 @@
-using SymeZa.Registro.Unconformity;
-
 namespace SymeZa.Explorador.Lister.Base
 {
 	/// <summary>

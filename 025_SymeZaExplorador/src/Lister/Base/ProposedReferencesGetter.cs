@@ -1,7 +1,6 @@
 using System;
 
 using SymeZa.XML;
-using SymeZa.Registro.Unconformity;
 
 namespace SymeZa.Explorador.Lister.Base
 {

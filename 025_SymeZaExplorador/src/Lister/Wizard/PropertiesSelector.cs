@@ -226,7 +226,7 @@ namespace SymeZa.Explorador.Lister.Wizard
 				return;
 			}
 			var references = this.ReferencesSelector.GetSelectedReferences();
-			foreach (var reference in references) {
+			foreach (ProposedReference reference in references) {
 				this.AddProperty(new ListerReferencePropertiesOptions(reference), this.lst_selectedsProperties);
 			}
 		}

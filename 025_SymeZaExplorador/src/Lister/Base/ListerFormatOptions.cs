@@ -1,0 +1,10 @@
+namespace SymeZa.Explorador.Lister.Base
+{
+	public enum ListerFormatOptions
+	{
+		CSV,
+		XML,
+		PDF,
+		HTML
+	}
+}
