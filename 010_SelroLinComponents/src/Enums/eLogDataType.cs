@@ -44,6 +44,14 @@ namespace SelroLin.Components.Enums
         UpdateInterval,
         ZentatoLocalFolder,
         Ip,
-        InternalIp
+        InternalIp,
+        PublicationStart,
+        FilesIncluded,
+        SizeFile,
+        UploadStart,
+        UploadEnd,
+        FilesSent,
+        SizeFileSent,
+        ErrorString
     }
 }

@@ -1,4 +1,3 @@
-using SelroLin.Components;
 using System;
 using System.Collections.Generic;
 using System.IO;

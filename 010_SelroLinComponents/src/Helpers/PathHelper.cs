@@ -10,7 +10,7 @@ namespace SelroLin.Components.Helpers
         {
             // Empty segments are dropped, so "a/b/" gives "b". A path made only of separators
             // throws from First.
-            return folderPath.Replace(@"\", "/").Split(new char[] { '/' }).Reverse().ToArray().Where(a => !String.IsNullOrEmpty(a)).First();
+            return folderPath.Replace(@"\", "/").Split(new char[] { '/' }).AsEnumerable().Reverse().ToArray().Where(a => !String.IsNullOrEmpty(a)).First();
         }
 
         public static string GetFirstPath(string folderPath)
@@ -33,7 +33,8 @@ namespace SelroLin.Components.Helpers
 
         /// <summary>
         /// Each part loses at most one leading and one trailing slash: "a/", "/b" gives "a/b", but
-        /// "a//" keeps one slash. A null part throws, and an empty array throws from Aggregate.
+        /// "a//" keeps one slash. The first part keeps its leading slash, so that an absolute path
+        /// ("/tmp/media") stays one. A null part throws, and an empty array throws from Aggregate.
         /// </summary>
         public static string CombineUrl(params string[] paths)
         {
@@ -48,7 +49,7 @@ namespace SelroLin.Components.Helpers
                     pathToAdd = pathToAdd.Remove(pathToAdd.Length - 1);
                 }
 
-                if (pathToAdd.StartsWith("/"))
+                if (pathToAdd.StartsWith("/") && fixedPathList.Count > 0)
                 {
                     pathToAdd = pathToAdd.Remove(0, 1);
                 }
@@ -67,7 +68,7 @@ namespace SelroLin.Components.Helpers
 
         public static string CombineUrl(string path1, string path2)
         {
-            path1 = FixPathString(path1);
+            path1 = FixPathString(path1, true);
             path2 = FixPathString(path2);
 
             var combinedPath = String.Format("{0}/{1}", path1, path2);
@@ -81,7 +82,7 @@ namespace SelroLin.Components.Helpers
 
         public static string CombineUrl(string path1, string path2, string path3)
         {
-            path1 = FixPathString(path1);
+            path1 = FixPathString(path1, true);
             path2 = FixPathString(path2);
             path3 = FixPathString(path3);
 
@@ -96,7 +97,7 @@ namespace SelroLin.Components.Helpers
 
         public static string CombineUrl(string path1, string path2, string path3, string path4)
         {
-            path1 = FixPathString(path1);
+            path1 = FixPathString(path1, true);
             path2 = FixPathString(path2);
             path3 = FixPathString(path3);
             path4 = FixPathString(path4);
@@ -112,16 +113,16 @@ namespace SelroLin.Components.Helpers
 
         /// <summary>
         /// Only one slash is trimmed from each end, so the fixed-arity overloads match the params
-        /// version.
+        /// version; the first part keeps its leading slash.
         /// </summary>
-        private static string FixPathString(string path)
+        private static string FixPathString(string path, bool first = false)
         {
             if (path.EndsWith("/"))
             {
                 path = path.Remove(path.Length - 1);
             }
 
-            if (path.StartsWith("/"))
+            if (path.StartsWith("/") && !first)
             {
                 path = path.Remove(0, 1);
             }

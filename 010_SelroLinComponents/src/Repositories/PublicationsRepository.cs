@@ -3,6 +3,7 @@ using Symeza.DataAccess.Services;
 using Zentato.Entities;
 using Zentato.Entities.Enums;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Net;
 using System.Linq;
 
@@ -13,7 +14,7 @@ namespace SelroLin.Components.Repositories
         ResourcesRepository _resourcesRepository;
 
         #region Urls of controllers
-        string _publicationsServiceUrl = "https://api.publications.example/PublicationsService";
+        string _publicationsServiceUrl = ConfigurationManager.AppSettings["publicationsService"] ?? "https://api.publications.example/PublicationsService";
         #endregion
 
         public PublicationsRepository()
