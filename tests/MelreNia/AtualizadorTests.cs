@@ -42,8 +42,24 @@ namespace Tests.MelreNia
 
         private void Iniciar(bool usarServidorLicencas)
         {
-            NovoAtualizador().Iniciar(m_instalacao.Pasta, m_serie, "chave", m_instalacao.Sistema, false, false, "", usarServidorLicencas);
+            SemContexto(() => NovoAtualizador().Iniciar(m_instalacao.Pasta, m_serie, "chave", m_instalacao.Sistema, false, false, "", usarServidorLicencas));
         }
+
+        /// <summary>
+        /// The downloader waits in DoEvents for its worker's completion, which is posted to the
+        /// calling thread's context: on the main window that is the WinForms context DoEvents pumps.
+        /// The test runner's context would queue it behind its own busy threads, so the call runs
+        /// with none and the completion comes back on the thread pool.
+        /// </summary>
+        private static T SemContexto<T>(Func<T> acao)
+        {
+            var contexto = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            try { return acao(); }
+            finally { System.Threading.SynchronizationContext.SetSynchronizationContext(contexto); }
+        }
+
+        private static void SemContexto(Action acao) => SemContexto(() => { acao(); return 0; });
 
         private void UsarServidorConteudo()
         {
@@ -144,7 +160,7 @@ namespace Tests.MelreNia
                     janela.DialogResult = DialogResult.Cancel;
             };
             timer.Start();
-            bool atualizou = gestor.AutoAtualizar();
+            bool atualizou = SemContexto(gestor.AutoAtualizar);
             timer.Dispose();
 
             Assert.False(atualizou);
