@@ -9,6 +9,8 @@ namespace Zentato.Entities
     {
         public int ComponentTypeId { get; set; }
 
+        public string Name { get; set; }
+
         public eComponentType eComponentType
         {
             get { return (eComponentType)ComponentTypeId; }

@@ -5,6 +5,10 @@ namespace Zentato.Entities
     /// </summary>
     public class ProductRelatedComponent
     {
+        public string Name { get; set; }
+
+        public int ComponentId { get; set; }
+
         public int ComponentTypeId { get; set; }
     }
 }

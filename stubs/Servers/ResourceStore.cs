@@ -25,6 +25,29 @@ public class ResourceStore(string dataFolder)
             return Answer(context.Request.Method, (path ?? "").Trim('/'), body, context.Request.Query);
     }
 
+    /// <summary>For the services' own endpoints: copies of the items of a collection that match the pairs as a GET's query would.</summary>
+    public JsonNode[] Find(string path, Dictionary<string, Microsoft.Extensions.Primitives.StringValues> pairs)
+    {
+        lock (_lock)
+            return (Load(path) ?? []).Where(i => Matches(i, new QueryCollection(pairs))).Select(i => i.DeepClone()).ToArray();
+    }
+
+    /// <summary>For the services' own records: adds the item to a collection, or replaces the one with its key.</summary>
+    public void Put(string path, JsonObject item)
+    {
+        lock (_lock)
+        {
+            var items = Load(path) ?? [];
+            var key = Key(path);
+            var index = items.ToList().FindIndex(i => Property(i as JsonObject, key) is { } n && Text(i[n]) == Text(item[key]));
+            if (index < 0)
+                items.Add(item);
+            else
+                items[index] = item;
+            Save(path, items);
+        }
+    }
+
     IResult Answer(string method, string path, string body, IQueryCollection query)
     {
         var file = Path.GetFullPath(Path.Combine(dataFolder, path));

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Text;
-using System.Threading;
+using Tests.DataAccess;
 using Zentato.Publisher.Validator.Controllers;
 using Zentato.Publisher.Validator.Services;
 using Xunit;
@@ -12,26 +10,6 @@ namespace Tests.Libraries
 {
     public class ValidatorTests
     {
-        private const string Regras = "{ \"ComponentIdsToValidate\": [7], \"AllowedExtensions\": [\".xml\"]," +
-            " \"AllowedExtensionsByDirectory\": [ { \"DirectoryName\": \"Scripts\", \"Extensions\": [\".js\"] } ] }";
-
-        /// <summary>Serves the rules JSON once at the address the test's App.config names.</summary>
-        private static void ServirRegras()
-        {
-            var ouvinte = new HttpListener();
-            ouvinte.Prefixes.Add("http://127.0.0.1:5079/");
-            ouvinte.Start();
-            new Thread(() =>
-            {
-                var contexto = ouvinte.GetContext();
-                var corpo = Encoding.UTF8.GetBytes(Regras);
-                contexto.Response.ContentLength64 = corpo.Length;
-                contexto.Response.OutputStream.Write(corpo, 0, corpo.Length);
-                contexto.Response.Close();
-                ouvinte.Stop();
-            }).Start();
-        }
-
         private static FileInfo Arquivo(string raiz, string relativo)
         {
             var caminho = Path.Combine(raiz, relativo);
@@ -43,7 +21,7 @@ namespace Tests.Libraries
         [Fact]
         public void ApontaArquivosComExtensaoQueAsRegrasNaoPermitem()
         {
-            ServirRegras();
+            StandIn.ServeValidatorRules();
             var raiz = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "System");
             var permitidoNaPasta = Arquivo(raiz, "Scripts/lib/a.js");
             var permitidoEmTodas = Arquivo(raiz, "Scripts/b.xml");

@@ -11,5 +11,9 @@ namespace Zentato.Publication.Enums
         Downloading,
         Comparing,
         Reutilization,
+        // The names that 053's update view model uses for the same steps.
+        CheckExistingFiles = Comparing,
+        Download = Downloading,
+        Reusing = Reutilization,
     }
 }

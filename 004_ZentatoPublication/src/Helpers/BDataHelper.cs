@@ -1,5 +1,6 @@
 namespace Zentato.Publication.Helpers
 {
+    using System.Configuration;
     using System.Linq;
     using System.Xml.Linq;
     using SelroLin.Components.Helpers;
@@ -18,7 +19,7 @@ namespace Zentato.Publication.Helpers
 
         public static bool IsBDataSystem(string libraryId)
         {
-            var url = "http://storage.example/publisher/BDataProducts.xml";
+            var url = ConfigurationManager.AppSettings["bdataProducts"] ?? "http://storage.example/publisher/BDataProducts.xml";
             
             var xmlConfig = XElement.Load(url);
             if (xmlConfig == null)

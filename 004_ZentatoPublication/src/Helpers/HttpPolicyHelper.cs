@@ -11,7 +11,7 @@ namespace Zentato.Publication.Helpers
     /// </summary>
     public static class HttpPolicyHelper
     {
-        public static PolicyWrap GetTimeoutPolicyAsync(int timeoutBudget)
+        public static AsyncPolicyWrap GetTimeoutPolicyAsync(int timeoutBudget)
         {
             var timeoutPolicy = Policy.TimeoutAsync(timeoutBudget, TimeoutStrategy.Pessimistic);
             var waitAndRetryForeverPolicy = Policy

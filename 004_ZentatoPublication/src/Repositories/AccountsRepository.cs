@@ -1,3 +1,4 @@
+using System.Configuration;
 using Symeza.DataAccess.RepositoryBase;
 using Symeza.DataAccess.Services;
 using Zentato.Entities;
@@ -6,7 +7,7 @@ namespace Zentato.Publication.Repositories
 {
     public class AccountsRepository : ResourcesRepository
     {
-        string _accountsServiceUrl = "https://api.vendor.example/AccountsService";
+        string _accountsServiceUrl = ConfigurationManager.AppSettings["accountsService"] ?? "https://api.vendor.example/AccountsService";
 
         public AccountsRepository(WebApiRequester requester) : base(requester) { }
 

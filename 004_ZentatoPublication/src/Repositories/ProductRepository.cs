@@ -1,3 +1,4 @@
+using System.Configuration;
 using Symeza.DataAccess.RepositoryBase;
 using Symeza.DataAccess.Services;
 using Zentato.Entities;
@@ -9,8 +10,8 @@ namespace Zentato.Publication.Repositories
 {
     public class ProductRepository : ResourcesRepository
     {
-        string _productUrl = "https://api.vendor.example/v1/Products";
-        string _updateFunctionUrl = "https://api.vendor.example/v1/VendorUpdate";
+        string _productUrl = ConfigurationManager.AppSettings["productsService"] ?? "https://api.vendor.example/v1/Products";
+        string _updateFunctionUrl = ConfigurationManager.AppSettings["vendorUpdateService"] ?? "https://api.vendor.example/v1/VendorUpdate";
 
         public ProductRepository(WebApiRequester webApiRequester) : base(webApiRequester) { }
 

@@ -1,3 +1,4 @@
+using System.Configuration;
 using Symeza.DataAccess.RepositoryBase;
 using Symeza.DataAccess.Services;
 using Zentato.Entities;
@@ -18,10 +19,10 @@ namespace Zentato.Publication.Repositories
     /// </summary>
     public sealed class PublicationsRepository : ResourcesRepository
     {
-        readonly string _publicationsUrl = "https://api.vendor.example/PublicationsService";
-        readonly string _componentUrl = "https://api.vendor.example/PublicationsService/Components";
-        readonly string _productRelatedUrl = "https://api.vendor.example/PublicationsService/ProductRelatedComponents";
-        readonly string _updateFunctionUrl = "https://api.vendor.example/v1/VendorUpdate";
+        static readonly string _publicationsUrl = ConfigurationManager.AppSettings["publicationsService"] ?? "https://api.vendor.example/PublicationsService";
+        readonly string _componentUrl = _publicationsUrl + "/Components";
+        readonly string _productRelatedUrl = _publicationsUrl + "/ProductRelatedComponents";
+        readonly string _updateFunctionUrl = ConfigurationManager.AppSettings["vendorUpdateService"] ?? "https://api.vendor.example/v1/VendorUpdate";
         public PublicationsRepository(WebApiRequester requester) : base(requester) { }
 
         /// <summary>

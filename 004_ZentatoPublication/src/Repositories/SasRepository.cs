@@ -1,5 +1,6 @@
 #region Usings
 
+using System.Configuration;
 using Polly;
 using Symeza.DataAccess.Enums;
 using Symeza.DataAccess.RepositoryBase;
@@ -26,7 +27,7 @@ namespace Zentato.Publication.Repositories
 
         #region Atributos
 
-        string _sasReadServiceUrl = "https://api.vendor.example/v1/ProductUpdate";
+        string _sasReadServiceUrl = ConfigurationManager.AppSettings["productUpdateService"] ?? "https://api.vendor.example/v1/ProductUpdate";
 
         #endregion
 

@@ -39,7 +39,7 @@ namespace Zentato.Publication.Services
                 File.Delete(baseFileName);
             }
 
-            var pluginDataControl = new Update.Components.Helpers.PluginControl(libraryId, pluginProductKeys);
+            var pluginDataControl = new SelroLin.Components.Helpers.PluginControl(libraryId, pluginProductKeys);
 
             Cryptographer cryptographer = new Cryptographer("<plugin-control-key>");
             cryptographer.WriteEncryptedFile(pluginDataControl.ToString(), baseFileName);

@@ -142,7 +142,7 @@ namespace Zentato.Publication.Services.Upload
 
                 logHelper.Logs.Add(new PublisherLog()
                 {
-                    LogType = Update.Components.Enums.eLogDataType.ErrorString,
+                    LogType = SelroLin.Components.Enums.eLogDataType.ErrorString,
                     Value = uploadService.Exception.ToString()
                 });
 
