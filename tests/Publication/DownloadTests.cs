@@ -8,7 +8,10 @@ using Tests.AddIns;
 using Xunit;
 using Zentato.Entities;
 using Zentato.Publication.Entities.Download;
+using Zentato.Entities.Enums;
+using Zentato.Publication.Entities;
 using Zentato.Publication.Enums;
+using Zentato.Publication.Services;
 using Zentato.Publication.Services.Download;
 using Zentato.Publication.Workers.Download;
 
@@ -25,7 +28,8 @@ namespace Tests.Publication
         private readonly string _work = Path.Combine(Path.GetTempPath(), "download004_" + Guid.NewGuid().ToString("N"));
         private readonly string _destination;
         private readonly int _publicationId = new Random().Next(1000, int.MaxValue);
-        private readonly string _unique = Guid.NewGuid().ToString();
+        // Appended to each file's text: the files of each test are its own, and XML stays XML.
+        private readonly string _unique = "<!--" + Guid.NewGuid() + "-->";
 
         public DownloadTests(PlataformaFixture plataforma)
         {
@@ -113,6 +117,30 @@ namespace Tests.Publication
             Assert.Null(Download(item, new DownloadProgressInfo(), new List<Server> { broken, good }));
 
             Assert.Equal("<GROUP/>" + _unique, Downloaded("System/a.group"));
+        }
+    
+        [Fact]
+        public void AMediaCopyHoldsTheProductsComponentsPackedForItsInstaller()
+        {
+            var item = Publish(new[] { ("Program/bin", "app.dll", "app"), ("System", "a.group", "<GROUP/>"), ("Install/bin", "ZentatoInstaller.config", "<zentatoInstaller><basicInfo/></zentatoInstaller>"),
+                ("Uninstall/bin", "ZentatoInstaller.config", "<zentatoInstaller><basicInfo/></zentatoInstaller>") });
+            var productId = _publicationId;
+            Publisher.Post("v1/VendorUpdate/PublicationsPackages", new { ProductId = productId, item.PublicationId, ComponentId = 12, item.BaseUrl, item.RelativeUrl });
+            GenerateMediaService media = null;
+
+            Assert.Null(Publisher.Run((worker, e) =>
+            {
+                media = new GenerateMediaService(_destination, new LicenseProduct { Name = "Design", InstallationName = "Design X", ProductType = ProductType.Zentato6 }, worker, e, new PublicationProgressInfo(), Publisher.Serial, 12);
+                media.DownloadCompatibleComponents(productId, null, Publisher.Serial, 12);
+                media.PackMedia();
+            }));
+
+            Assert.Null(media.GenerateMediaAsyncException);
+            Assert.Equal("app" + _unique, Downloaded("files/Program/bin/app.dll"));
+            Assert.Equal("<GROUP/>" + _unique, Downloaded("files/System/a.group"));
+            var basicInfo = XDocument.Load(Path.Combine(_destination, "bin", "ZentatoInstaller.config")).Root.Element("basicInfo");
+            Assert.Equal("Design X", basicInfo.Attribute("productName").Value);
+            Assert.Equal("ZentatoDesign.exe", basicInfo.Attribute("exeName").Value);
         }
     }
 }
