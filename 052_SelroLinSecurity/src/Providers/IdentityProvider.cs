@@ -1,6 +1,6 @@
 using Zentato.IdentityClient;
 using SelroLin.Security.Configurations;
-using SelroLin.Globalization.Providers;
+using CultureInfoProvider = Zentato.Globalization.CultureInfoProvider;
 using System;
 using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
