@@ -1,5 +1,5 @@
 // Stand-in for the Dasync.Collections library, which no registry here serves: the one member that
-// 004's DownloadService calls, ParallelForEachAsync, written from that caller.
+// 004's DownloadService and 048's services call, ParallelForEachAsync, written from those callers.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -9,6 +9,10 @@ namespace Dasync.Collections
 {
     public static class ParallelForEachExtensions
     {
+        // Without a degree of parallelism, every item may run at once.
+        public static Task ParallelForEachAsync<T>(this IEnumerable<T> collection, Func<T, Task> asyncItemAction, CancellationToken cancellationToken = default(CancellationToken))
+            => collection.ParallelForEachAsync(asyncItemAction, int.MaxValue, cancellationToken);
+
         /// <summary>
         /// Runs the action on each item, at most maxDegreeOfParallelism at once. Once the token is
         /// cancelled no item starts; when the running ones end, the failures of items are thrown

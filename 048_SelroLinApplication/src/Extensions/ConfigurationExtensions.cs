@@ -7,7 +7,7 @@ internal static class ConfigurationExtensions
     /// </summary>
     /// <param name="args">Parameters</param>
     /// <returns>Product code</returns>
-    public static string? GetProductCode(string[] args)
+    public static string? GetProductCode(this string[] args)
     {
         // Returns the value after "-pc". Null is returned when the flag is missing or is the last
         // argument.
@@ -30,7 +30,7 @@ internal static class ConfigurationExtensions
     /// </summary>
     /// <param name="args">Parameters</param>
     /// <returns>Library</returns>
-    public static string? GetLibrary(string[] args)
+    public static string? GetLibrary(this string[] args)
     {
         var argumentIndex = Array.IndexOf(args, "-l");
 
@@ -49,7 +49,7 @@ internal static class ConfigurationExtensions
     /// </summary>
     /// <param name="args">Parameters</param>
     /// <returns>System path</returns>
-    public static string? GetSystemPath(string[] args)
+    public static string? GetSystemPath(this string[] args)
     {
         // Also returns null when the path given does not exist as a directory.
         var argumentIndex = Array.IndexOf(args, "-p");
@@ -74,7 +74,7 @@ internal static class ConfigurationExtensions
     /// </summary>
     /// <param name="args">Parameters</param>
     /// <returns>True if silent mode is active</returns>
-    public static bool SilentMode(string[] args)
+    public static bool SilentMode(this string[] args)
     {
         // The flag needs no value; its presence alone enables silent mode.
         var argumentIndex = Array.IndexOf(args, "-s");

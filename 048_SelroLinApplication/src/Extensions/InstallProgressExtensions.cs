@@ -4,7 +4,7 @@ namespace SelroLin.Application.Extensions;
 
 internal static class InstallProgressExtensions
 {
-    public static InstallProgressInfo Progress(InstallProgressInfo installProgressInfo)
+    public static InstallProgressInfo Progress(this InstallProgressInfo installProgressInfo)
     {
         // The item counter is advanced before the percentage is worked out. With 2 of 4 items
         // done, the percentage is 50; once the last item is reached it is fixed at 100.

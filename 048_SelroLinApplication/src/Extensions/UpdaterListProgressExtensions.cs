@@ -4,7 +4,7 @@ namespace SelroLin.Application.Extensions;
 
 internal static class UpdaterListProgressExtensions
 {
-    public static UpdaterListProgressInfo Progress(UpdaterListProgressInfo updaterListProgressInfo)
+    public static UpdaterListProgressInfo Progress(this UpdaterListProgressInfo updaterListProgressInfo)
     {
         if (updaterListProgressInfo is null)
         {
@@ -23,7 +23,7 @@ internal static class UpdaterListProgressExtensions
     /// Advances both the item counter and the file counter for the download item, and shows its
     /// name and size.
     /// </summary>
-    public static UpdaterListProgressInfo Progress(UpdaterListProgressInfo updaterListProgressInfo, Model.Download.Entities.DownloadItem downloadItem)
+    public static UpdaterListProgressInfo Progress(this UpdaterListProgressInfo updaterListProgressInfo, Model.Download.Entities.DownloadItem downloadItem)
     {
         if (updaterListProgressInfo is null || downloadItem is null)
         {

@@ -113,7 +113,7 @@ namespace SelroLin.Application.Services
             // Aggregate throws on an empty list. A single-key list returns that key without ToKey
             // being applied. Example: ["a","b"] gives "-pluginsValidos;" followed by ToKey("a")
             // and ToKey("b") joined by a semicolon.
-            var valueParameter = string.Format("-pluginsValidos;{0}", productKeys.Aggregate((i, j) => string.Format("{0};{1}", i.ToKey(), j.ToKey())));
+            var valueParameter = string.Format("-pluginsValidos;{0}", productKeys.Aggregate((i, j) => string.Format("{0};{1}", PluginKeyFix.ToKey(i), PluginKeyFix.ToKey(j))));
 
             return await CreateCommandAsync(valueParameter);
         }

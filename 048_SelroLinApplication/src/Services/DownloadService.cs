@@ -1,22 +1,18 @@
 using Dasync.Collections;
 using Symeza.Cryptography;
 using SelroLin.Application.Abstractions;
-using SelroLin.Application.Abstractions.Managers;
 using SelroLin.Application.Abstractions.Services;
 using SelroLin.Application.Exceptions;
 using SelroLin.Application.Exceptions.Errors;
 using SelroLin.Application.Extensions;
 using SelroLin.Data.Abstractions.Managers;
 using SelroLin.Data.Abstractions.Repositories;
-using SelroLin.Model.ClassificationDownloads.Entities;
 using SelroLin.Model.Commom.Entities;
 using SelroLin.Model.Components.Entities;
 using SelroLin.Model.Download.Entities;
 using SelroLin.Model.Exceptions.ValidationErrors;
-using SelroLin.Model.IO.Entities;
 using SelroLin.Model.Progress;
 using SelroLin.Model.Publications.Entities;
-using SelroLin.Model.Response;
 using SelroLin.Model.Server.DTOs;
 using SelroLin.Model.Server.Entities;
 using SelroLin.Model.Updates.Entities;
@@ -125,7 +121,7 @@ namespace SelroLin.Application.Services
 
                 try
                 {
-                    await _azureManager.DownloadFileAsync(600, uri, listPath);
+                    await _azureManager.DownloadFileAsync(600, uri, listPath, _cancellationTokenSource.Token);
                     // Clearing here drops errors from earlier servers, so a later success is not
                     // reported as a failure.
                     serverException = null;
@@ -148,7 +144,7 @@ namespace SelroLin.Application.Services
                 File.Delete(controlListPath);
             }
 
-            listPath.Descompactar(tempFolder);
+            Zip.Descompactar(listPath, tempFolder);
 
             ComponentFilesList controlList = null!;
 

@@ -3,7 +3,6 @@ using SelroLin.Data.Abstractions;
 using SelroLin.Data.Abstractions.Repositories;
 using SelroLin.Model.Commom.Entities;
 using SelroLin.Model.Licenses.Entities;
-using SelroLin.Security.Factories;
 using System.Threading.Tasks;
 
 namespace SelroLin.Application.Services

@@ -1,11 +1,9 @@
 using SelroLin.Application.Abstractions.Services;
 using SelroLin.Application.Exceptions;
 using SelroLin.Application.Exceptions.Errors;
-using SelroLin.Application.Exceptions.Resources;
 using SelroLin.Data.Abstractions.Repositories;
 using SelroLin.Model.Products.Entities;
 using SelroLin.Model.Licenses.Entities;
-using SelroLin.Security.Factories;
 using Serilog;
 using System.Threading.Tasks;
 using System;
@@ -41,7 +39,7 @@ namespace SelroLin.Application.Services
         /// </summary>
         public async Task<LicenseProduct> GetProductAsync(int productId)
         {
-            LicenseProduct product = await this._productsRepository.GetProductAsync(productId);
+            LicenseProduct product = (await this._productsRepository.GetProductAsync(productId))?.FirstOrDefault();
 
             if (product == null)
             {

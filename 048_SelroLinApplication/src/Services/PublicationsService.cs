@@ -97,6 +97,8 @@ namespace SelroLin.Application.Services
 
         public string[] FILEEXTENSIONSTODECRYPT = [".group", ".entity", ".material", ".model"];
 
+        private static string StorageUri => System.Configuration.ConfigurationManager.AppSettings["storageUri"] ?? Data.Abstractions.Defaults.SelroLinInternalDefault.StorageUri;
+
         public PublicationsService(IPublicationsRepository publicationsRepository, IProductsRepository productsRepository, IIOService iOService, IDownloadService downloadService, UpdateConfig updateConfig, ISasRepository sasRepository, IAzureManager azureManager)
         {
             _publicationsRepository = publicationsRepository;
@@ -253,9 +255,9 @@ namespace SelroLin.Application.Services
             }
 
             return new InstallationParameter(
-                sourceRelativePath: CombineWithinBase(tempFolder, relativePath),
-                destinationRelativePath: CombineWithinBase(destinationPath, relativePath),
-                overwrite: false
+                source: CombineWithinBase(tempFolder, relativePath),
+                destination: CombineWithinBase(destinationPath, relativePath),
+                copied: false
             );
         }
 
@@ -405,7 +407,7 @@ namespace SelroLin.Application.Services
             foreach (ComponentFile componentFile in componentFilesList.ComponentFiles)
             {
                 UpdateComponentFile updaterComponentFile = new UpdateComponentFile(
-                    MD5: componentFile.MD5,
+                    md5: componentFile.MD5,
                     name: componentFile.Name,
                     relativePath: componentFile.RelativePath
 
@@ -1385,7 +1387,7 @@ namespace SelroLin.Application.Services
                         name: c.ZippedName,
                         relativePath: c.RelativePath,
                         size: long.Parse(c.Lenght),
-                        baseUrlContainer: PathExtensions.CombineUrl("https://storage.example", publicationPackageItem.RelativeUrl, c.MD5)
+                        url: PathExtensions.CombineUrl(StorageUri, publicationPackageItem.RelativeUrl, c.MD5)
                    )).ToList();
         }
 
@@ -1443,7 +1445,7 @@ namespace SelroLin.Application.Services
                         name: newFile.ZippedName,
                         relativePath: newFile.RelativePath,
                         size: long.Parse(newFile.Lenght),
-                        baseUrlContainer: PathExtensions.CombineUrl("https://storage.example", currentPublicationPackageItem.RelativeUrl, newFile.MD5)
+                        url: PathExtensions.CombineUrl(StorageUri, currentPublicationPackageItem.RelativeUrl, newFile.MD5)
                     ));
                 }
             }
@@ -1463,7 +1465,7 @@ namespace SelroLin.Application.Services
                            name: newFile.ZippedName,
                            relativePath: newFile.RelativePath,
                            size: long.Parse(newFile.Lenght),
-                           baseUrlContainer: PathExtensions.CombineUrl("https://storage.example", currentPublicationPackageItem.RelativeUrl, newFile.MD5)
+                           url: PathExtensions.CombineUrl(StorageUri, currentPublicationPackageItem.RelativeUrl, newFile.MD5)
                         ));
                     }
                 }

@@ -14,6 +14,6 @@ namespace SelroLin.Data.Abstractions.Repositories
         /// <summary>
         /// Returns a Task to await; the interface fixes no result or null-argument behaviour.
         /// </summary>
-        Task PostExtendedHardwareInformationAsync(ExtendedHardwareInfo extendedHardwareInfo);
+        Task PostExtendedHardwareInformationAsync(SaveHardwareInformationRequest extendedHardwareInfo);
 	}
 }

@@ -27,7 +27,13 @@ namespace SelroLin.Model.Components.Enums
 
         Tool = 9,
 
-        SystemCore = 10
+        SystemCore = 10,
+
+        External = 11,
+
+        SystemType = 12,
+
+        SystemProduct = 13
 
     }
 

@@ -16,7 +16,9 @@ namespace SelroLin.Model.Exceptions.ValidationErrors
 
         InvalidComponentTypeId,
 
-        InvalidProductId
+        InvalidProductId,
+
+        UnknownError
 
     }
 

@@ -28,7 +28,9 @@ namespace SelroLin.Model.Exceptions.ValidationErrors
 
         InvalidServerPriorityId,
 
-        InvalidPublicationId
+        InvalidPublicationId,
+
+        Undefined
 
     }
 

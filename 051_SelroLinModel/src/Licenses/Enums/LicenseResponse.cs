@@ -30,7 +30,9 @@ namespace SelroLin.Model.Licenses.Enums
 
         ErrorOnRetrievingLicenseProduct,
 
-        InternalError
+        InternalError,
+
+        Success = Ok
 
     }
 

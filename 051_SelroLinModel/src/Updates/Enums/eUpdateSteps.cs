@@ -17,7 +17,13 @@ namespace SelroLin.Model.Updates.Enums
 
         Reutilization,
 
-        Finalizing
+        Finalizing,
+
+        PreparingProduct,
+
+        ReuseDownloadedFiles,
+
+        LoadUpdate
 
     }
 

@@ -1,0 +1,10 @@
+namespace SelroLin.Application.Abstractions.Services
+{
+    /// <summary>
+    /// Sends the machine's hardware information (HardwareInformationService).
+    /// </summary>
+    public interface IHardwareInformationService
+    {
+        Task SendExtendedHardwareInformationAsync();
+    }
+}
