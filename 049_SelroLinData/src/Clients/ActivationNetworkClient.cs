@@ -34,7 +34,7 @@ namespace SelroLin.Data.Clients
         {
             // Unlike the other clients here, this base address points at a specific service path,
             // not the host root.
-            BaseUri = "https://svc.vendor.example/services/ActivationService";
+            BaseUri = System.Configuration.ConfigurationManager.AppSettings["activationApiServiceUri"] ?? "https://svc.vendor.example/services/ActivationService";
         }
     }
 }

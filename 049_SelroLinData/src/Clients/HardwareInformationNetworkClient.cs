@@ -33,7 +33,7 @@ namespace SelroLin.Data.Clients
             : base(client, authProvider)
         {
             // Shares its base address with the update-function and Zentato clients.
-            BaseUri = "https://api.vendor.example";
+            BaseUri = System.Configuration.ConfigurationManager.AppSettings["hardwareInformationServiceUri"] ?? "https://api.vendor.example";
         }
     }
 }

@@ -11,7 +11,7 @@ namespace SelroLin.Data.Clients;
 
 internal class PublicationsNetworkClient(HttpClient client, IAuthProvider authProvider) : NetworkClient(client, authProvider), IPublicationsNetworkClient
 {
-    protected override string BaseUri { get; } = "https://api.updates.example";
+    protected override string BaseUri { get; } = System.Configuration.ConfigurationManager.AppSettings["publicationsApiServiceUri"] ?? "https://api.updates.example";
 
     /// <summary>
     /// Only HTTP 429 (Too Many Requests) responses are retried; other status codes are returned

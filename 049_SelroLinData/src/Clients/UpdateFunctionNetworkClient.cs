@@ -34,7 +34,7 @@ namespace SelroLin.Data.Clients
         public UpdateFunctionNetworkClient(HttpClient client, IAuthProvider authProvider)
             : base(client, authProvider)
         {
-            BaseUri = "https://api.vendor.example";
+            BaseUri = System.Configuration.ConfigurationManager.AppSettings["updateFunctionServiceUri"] ?? "https://api.vendor.example";
         }
     }
 }

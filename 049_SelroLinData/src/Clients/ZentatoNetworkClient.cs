@@ -31,7 +31,7 @@ namespace SelroLin.Data.Clients
         public ZentatoNetworkClient(HttpClient client, IAuthProvider authProvider)
             : base(client, authProvider)
         {
-            BaseUri = "https://api.vendor.example";
+            BaseUri = System.Configuration.ConfigurationManager.AppSettings["zentatoApiServiceUri"] ?? "https://api.vendor.example";
         }
     }
 }

@@ -13,7 +13,7 @@ namespace SelroLin.Data.Extensions
             if (licenseGetResponse is null)
                 return null!;
 
-            return new License(licenseGetResponse.ContractSerialNumber, licenseGetResponse.ERPProductId, licenseGetResponse.CurrentContract.MapToEntity());
+            return new License(licenseGetResponse.ContractSerialNumber, licenseGetResponse.ErpProductId, licenseGetResponse.Contract.MapToEntity());
         }
     }
 }

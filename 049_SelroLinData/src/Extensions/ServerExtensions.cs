@@ -23,9 +23,8 @@ internal static class ServerExtensions
             serverGetResponse.Uri,
             serverGetResponse.StorageFiles,
             serverGetResponse.StorageList,
-            serverGetResponse.PriorityId,
-            serverGetResponse.Priority,
-            serverGetResponse.PublicationServers.MapToEntities()
+            serverGetResponse.IsPrimary,
+            serverGetResponse.Priority
         );
     }
 

@@ -7,4 +7,5 @@ public enum DownloadErrors
     /// </summary>
     ErrorDownloadingFile,
     ErrorDownloadingFiles,
+    UnhandledError,
 }

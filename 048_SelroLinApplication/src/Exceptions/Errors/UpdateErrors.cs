@@ -8,4 +8,5 @@ public enum UpdateErrors
     ErrorGettingUpdates,
     NoUpdatesAvailable,
     ErrorFinalizingUpdate,
+    UnhandledError,
 }

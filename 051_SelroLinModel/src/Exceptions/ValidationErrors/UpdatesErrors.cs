@@ -30,7 +30,9 @@ namespace SelroLin.Model.Exceptions.ValidationErrors
 
         InvalidGrouping,
 
-        InvalidUpdates
+        InvalidUpdates,
+
+        UnexpectedError
 
     }
 
