@@ -49,6 +49,34 @@ public static class Storage
         });
     }
 
+    /// <summary>
+    /// Azurite serves blobs over http only, and 049's AzureManager asks for https: a read that
+    /// comes in on the https port BlobsTls (.ci/run adds https://127.0.0.1:10443 to --urls) is passed
+    /// on as it is to Azurite's blobs, and Azurite's answer back.
+    /// </summary>
+    public static void MapBlobsTls(this WebApplication app)
+    {
+        var client = new HttpClient();
+        app.Use(async (context, next) =>
+        {
+            if (context.Connection.LocalPort != BlobsTls)
+            {
+                await next();
+                return;
+            }
+            using var request = new HttpRequestMessage(new HttpMethod(context.Request.Method), "http://127.0.0.1:10000" + context.Request.Path + context.Request.QueryString);
+            foreach (var header in context.Request.Headers.Where(h => h.Key != "Host"))
+                request.Headers.TryAddWithoutValidation(header.Key, header.Value.ToArray());
+            using var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead);
+            context.Response.StatusCode = (int)response.StatusCode;
+            foreach (var header in response.Headers.Concat(response.Content.Headers).Where(h => h.Key != "Transfer-Encoding"))
+                context.Response.Headers[header.Key] = header.Value.ToArray();
+            await response.Content.CopyToAsync(context.Response.Body);
+        });
+    }
+
+    const int BlobsTls = 10443;
+
     static IResult Token(Uri resource, Uri signed) =>
         Results.Json(new { SasToken = signed.Query, ContainerUri = resource.ToString(), ExpiresIn = Lifetime });
 }

@@ -23,8 +23,8 @@ public static class PathExtensions
     public static string CombineUrl(string path1, string path2, string path3)
     {
         // Removes one slash at each end of every part before joining, for example "a/", "/b", "c"
-        // gives "a/b/c".
-        path1 = FixPathString(path1);
+        // gives "a/b/c"; an absolute first path ("/tmp/x") keeps its root.
+        path1 = path1.StartsWith("/") ? "/" + FixPathString(path1) : FixPathString(path1);
         path2 = FixPathString(path2);
         path3 = FixPathString(path3);
 

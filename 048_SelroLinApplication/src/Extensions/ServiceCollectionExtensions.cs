@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using SelroLin.Application.Abstractions.Services;
 using SelroLin.Application.Services;
+using SelroLin.Model.Commom.Entities;
 
 namespace SelroLin.Application.Extensions;
 
@@ -15,6 +16,13 @@ public static class ServiceCollectionExtensions
     {
         // Every service is a singleton, so any state it holds is shared across the whole updater
         // run.
+        // The update configuration that the services share, started with the program's arguments.
+        services.AddSingleton(_ =>
+        {
+            UpdateConfig updateConfig = new UpdateConfig();
+            updateConfig.SetStartupArgs(Environment.GetCommandLineArgs());
+            return updateConfig;
+        });
         services.AddSingleton<ILogService, LogService>();
         services.AddSingleton<IPublicationsService, PublicationsService>();
         services.AddSingleton<IProductsService, ProductsService>();

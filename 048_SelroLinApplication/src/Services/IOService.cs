@@ -226,10 +226,10 @@ namespace SelroLin.Application.Services
 
                 try
                 {
-                    // The \\?\ prefix lifts the 260-character path limit; it expects an absolute
-                    // local path.
-                    string longSource = @"\\?\" + installationParameter.Source;
-                    string longDestination = @"\\?\" + installationParameter.Destination;
+                    // On Windows the \\?\ prefix lifts the 260-character path limit; it expects an
+                    // absolute local path. Other systems have no such prefix.
+                    string longSource = ToLongPath(installationParameter.Source);
+                    string longDestination = ToLongPath(installationParameter.Destination);
 
                     string directoryPath = System.IO.Path.GetDirectoryName(longDestination);
                     if (!System.IO.Directory.Exists(directoryPath))
@@ -483,7 +483,7 @@ namespace SelroLin.Application.Services
 
         private static string ToLongPath(string path)
         {
-            if (string.IsNullOrEmpty(path) || path.StartsWith(@"\\?\"))
+            if (string.IsNullOrEmpty(path) || path.StartsWith(@"\\?\") || Path.DirectorySeparatorChar != '\\')
                 return path;
 
             // Normaliza caminhos como `C:\pasta\arquivo.txt`

@@ -1587,7 +1587,7 @@ namespace SelroLin.Application.Services
         {
             // Paths already prefixed with \\?\ or empty are returned unchanged so the prefix is
             // never applied twice.
-            if (string.IsNullOrEmpty(path) || path.StartsWith(@"\\?\"))
+            if (string.IsNullOrEmpty(path) || path.StartsWith(@"\\?\") || Path.DirectorySeparatorChar != '\\')
             {
                 return path; // Already in long path format or null/empty
             }

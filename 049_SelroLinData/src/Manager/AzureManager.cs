@@ -48,7 +48,7 @@ namespace SelroLin.Data.Manager
             try
             {
                 // Convert to full path if not already
-                if (!destination.StartsWith(@"\\?\"))
+                if (!destination.StartsWith(@"\\?\") && Path.DirectorySeparatorChar == '\\')
                 {
                     // For example, "pkg\a.zip" becomes "\\?\C:\...\pkg\a.zip", which lifts the
                     // 260-character MAX_PATH limit. Paths that already carry the prefix are used

@@ -18,7 +18,7 @@ namespace SelroLin.Data.Resources
         : GetResource($"v1/VendorUpdate/Update/Components/{componentId}/ComponentType?serialNumber={Escape(serialNumber)}");
 
     internal sealed class GetSystemPluginsResource(int productId)
-        : GetResource($"v1/VendorUpdate/GetSystemPlugins?productId={productId}");
+        : GetResource($"v1/Products/{productId}/SystemPlugins");
 
     internal sealed class GetReadContainerSasTokenResource(string containerName, string serialNumber)
         : GetResource($"v1/ProductUpdate/Containers/{Escape(containerName)}/Update/ReadSAS?serialNumber={Escape(serialNumber)}");
