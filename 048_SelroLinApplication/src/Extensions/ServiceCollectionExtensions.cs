@@ -24,6 +24,7 @@ public static class ServiceCollectionExtensions
             return updateConfig;
         });
         services.AddSingleton<ILogService, LogService>();
+        services.AddSingleton<ILogInsightsService, LogInsightsService>();
         services.AddSingleton<IPublicationsService, PublicationsService>();
         services.AddSingleton<IProductsService, ProductsService>();
         services.AddSingleton<ILicenseService, LicenseService>();
