@@ -1,5 +1,4 @@
 using Zentato.Publisher.Model.Contracts.Entities;
-using Zentato.Publisher.Model.Licenses.Entities;
 using System.Threading.Tasks;
 
 namespace Zentato.Publisher.Data.Abstractions.Repositories

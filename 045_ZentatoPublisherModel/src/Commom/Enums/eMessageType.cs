@@ -9,7 +9,9 @@ namespace Zentato.Publisher.Model.Commom.Enums
 
         Success,
 
-        Alert
+        Alert,
+
+        Warning
     }
 
 }

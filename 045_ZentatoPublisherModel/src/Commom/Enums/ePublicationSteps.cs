@@ -27,6 +27,10 @@ namespace Zentato.Publisher.Model.Commom.Enums
         CleanTempFolder,
         DownloadingComponents,
         CheckingUploadedFiles,
-        ProcessingFiles
+        ProcessingFiles,
+        Checking,
+        Copy,
+        Upload,
+        Services
     }
 }
