@@ -33,6 +33,7 @@ app.MapPublicationBackend(store);
 app.MapVendorUpdate(store);
 app.MapPublicationsService(store, args[0]);
 app.MapSelroLinUpdate(store);
+app.MapPublisherUpdates(store);
 app.Map("/{**path}", store.Handle);
 app.Run();
 return 0;
