@@ -17,7 +17,7 @@ using Zentato.Publisher.Model.Components.Entities;
 using Zentato.Publisher.Model.Components.Enums;
 using StandIn = Tests.Publication.Publisher;
 
-namespace Tests.Publisher
+namespace Tests.ZentatoPublisher
 {
     /// <summary>
     /// The publisher's layers as 001's ConfigureDependencies joins them, against the stand-ins

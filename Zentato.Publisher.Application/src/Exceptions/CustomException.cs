@@ -3,9 +3,10 @@ using System;
 namespace Zentato.Publisher.Application.Exceptions
 {
     /// <summary>
-    /// Its message is the key of a text in the program's resources (ExceptionHandler translates it).
+    /// 048's exception of the same shape. Its message is the key of a text in the program's resources
+    /// (ExceptionHandler translates it).
     /// </summary>
-    public class CustomException : Exception
+    public class CustomException : SelroLin.Application.Exceptions.CustomException
     {
         public CustomException(string message, Exception ex = null) : base(message, ex)
         {
