@@ -51,6 +51,7 @@ namespace Zentato.Publisher.Command
             _publicationProcessFactory = publicationProcessFactory;
             _publisherConfig = publisherConfig;
             _cancellationTokenSource = cancellationTokenSource;
+            _uploadProgressViewModel = new UploadProgressViewModel();
 
             // Both overloads are registered on the IO service, so it can report either a bare step
             // or a step with byte and item detail.
@@ -411,8 +412,6 @@ namespace Zentato.Publisher.Command
 
         private void PackingChangeProgressAsync()
         {
-            // Reads _uploadProgressViewModel, which the constructor never assigns, so this step
-            // throws a null reference when reached.
             _runningPublicationViewModel.CurrentRunning = _uploadProgressViewModel.Description;
             _runningPublicationViewModel.CurrentProgress = string.Empty;
         }
