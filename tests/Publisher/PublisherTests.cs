@@ -26,7 +26,7 @@ namespace Tests.ZentatoPublisher
     /// time (004's ConfigFileHelper and InvalidFilesLogHelper have one instance).
     /// </summary>
     [Collection("Plataforma")]
-    public class PublisherTests : IDisposable
+    public partial class PublisherTests : IDisposable
     {
         private readonly string _work = Path.Combine(Path.GetTempPath(), "publisher_" + Guid.NewGuid().ToString("N"));
         private readonly string _source;
