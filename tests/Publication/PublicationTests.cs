@@ -39,7 +39,7 @@ namespace Tests.Publication
             Publisher.Write(Path.Combine(_source, "Kitchen", "copy", "b.xml"), "<B>" + _unique + "</B>");
             // The component that the serial number publishes for the product, and its type.
             Publisher.Post("v1/VendorUpdate/ProductRelatedComponents", new { SerialNumber = Publisher.Serial, ProductId = _productId, Name = _name, ComponentId = _componentId, ComponentTypeId = 2 });
-            Publisher.Post("PublicationsService/Components", new { ComponentId = _componentId, ComponentTypeId = 2, ComponentType = new { ComponentTypeId = 2, Name = "System" } });
+            Publisher.Post("PublicationsService/Components", new { ComponentId = _componentId, ComponentTypeId = 2, FriendlyName = "System", ComponentType = new { ComponentTypeId = 2, Name = "System" } });
         }
 
         public void Dispose()
