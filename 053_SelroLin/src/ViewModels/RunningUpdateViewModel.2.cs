@@ -26,7 +26,6 @@ namespace SelroLin.ViewModels
     using SelroLin.ControlsLibrary;
     using SelroLin.Components.Entities;
     using SelroLin.Components.Enums;
-    using SelroLin.Components.Exceptions;
     using SelroLin.Components.Extensions;
     using Zentato.Publication.Workers.Download;
 

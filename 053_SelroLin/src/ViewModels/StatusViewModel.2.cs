@@ -72,7 +72,7 @@ namespace SelroLin.ViewModels
 
             // The title comes from the licensed product for the configured serial number;
             // InitializeView later replaces it with the stored "Product" entry.
-            LicenseProduct license = App.DataProvider.GetInstance().GetProduct(App.AppInfo.GetInstance().UpdateConfig.SerialNumber);
+            LicenseProduct license = App.DataProvider.GetInstance().GetProduct(Infrastructure.App.AppInfo.GetInstance().UpdateConfig.SerialNumber);
             _title = license.Name;
             StatusNotUpdate = UpdateResources.LoadingStatus;
             StatusNotUpdateColor = BLACKCOLOR;
@@ -86,7 +86,7 @@ namespace SelroLin.ViewModels
 
         public void InitializeView()
         {
-            LicenseProduct prod = App.AppInfo.GetInstance().GetData<LicenseProduct>("Product");
+            LicenseProduct prod = Infrastructure.App.AppInfo.GetInstance().GetData<LicenseProduct>("Product");
             Title = prod.Name;
         }
 
@@ -125,11 +125,11 @@ namespace SelroLin.ViewModels
             {
                 // Flags a forced update when the product has no publications of its own among the
                 // packages.
-                App.AppInfo.GetInstance().AddData("ForceUpdate", true);
+                Infrastructure.App.AppInfo.GetInstance().AddData("ForceUpdate", true);
                 _dispatcherTimer.Stop();
                 return;
             }
-            App.RealsceneAndRenderUpFix.Execute(programPublications);
+            Infrastructure.App.RealsceneAndRenderUpFix.Execute(programPublications);
             SetComponentsStatus(programPublications);
         }
 
@@ -226,7 +226,7 @@ namespace SelroLin.ViewModels
             {
                 // With no controls the list stays empty, so completion shows the no-recent-updates
                 // message.
-                App.AppInfo.GetInstance().AddData("ForceUpdate", true);
+                Infrastructure.App.AppInfo.GetInstance().AddData("ForceUpdate", true);
                 return;
             }
 

@@ -1,8 +1,8 @@
-using SelroLin.Model.Components.Enums;
-using SelroLin.Model.Publications.Entities;
-using SelroLin.Resources.UpdateResources;
-using SelroLin.Stores;
+using SelroLin.Infrastructure.Observers;
+using SelroLin.Resources;
 using System.Collections.Generic;
+using Zentato.Entities;
+using Zentato.Entities.Enums;
 
 namespace SelroLin.ViewModels
 {
@@ -10,11 +10,8 @@ namespace SelroLin.ViewModels
     /// Row view model for one published update package; its display strings are built once from the
     /// package when the view model is created.
     /// </summary>
-    public class UpdateViewModel : ViewModelBase
+    public class UpdateViewModel : ObservableObject
     {
-        private readonly NavigationStore _navigationStore;
-        private readonly ModalNavigationStore _modalNavigationStore;
-
         private PublicationPackageItem _publicationPackageItem;
         private string _componentName;
         private string _description;
@@ -174,15 +171,8 @@ namespace SelroLin.ViewModels
             }
         }
 
-        public UpdateViewModel(
-            NavigationStore navigationStore,
-            ModalNavigationStore modalNavigationStore,
-            PublicationPackageItem publicationPackageItems,
-            List<PublicationPackageItem> compatibilities)
+        public UpdateViewModel(PublicationPackageItem publicationPackageItems, List<PublicationPackageItem> compatibilities)
         {
-            _navigationStore = navigationStore;
-            _modalNavigationStore = modalNavigationStore;
-
             // A null package is swapped for an empty PublicationPackageItem so that SetProperties
             // can read its members without null checks.
             if (publicationPackageItems == null)

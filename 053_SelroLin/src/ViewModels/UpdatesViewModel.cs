@@ -1,41 +1,35 @@
-using SelroLin.Application.Abstractions.Services;
-using SelroLin.Commands;
-using SelroLin.Model.Commom.Entities;
-using SelroLin.Resources.UpdateResources;
-using SelroLin.Stores;
+using SelroLin.Components;
+using SelroLin.Components.Enums;
+using SelroLin.ExceptionHandler;
+using SelroLin.Infrastructure.App;
+using SelroLin.Infrastructure.Helpers;
+using SelroLin.Infrastructure.Managers;
+using SelroLin.Infrastructure.Observers;
+using SelroLin.Resources;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Input;
+using Symeza.DataAccess.Enums;
+using Symeza.DataAccess.Services;
+using Zentato.Entities;
+using Zentato.Publication.Repositories;
+using Zentato.Security.Providers;
 
 namespace SelroLin.ViewModels
 {
     /// <summary>
     /// View model for the update search screen. Everything except the product name and loading text
-    /// starts collapsed. The search starts on a worker thread as soon as the instance is built.
+    /// starts collapsed. StartChecking runs the search on Worker; Done turns true when it ends,
+    /// HasUpdate when it found publications to update, and SelectedComponents holds the visible ones.
     /// </summary>
-    public class UpdatesViewModel : ViewModelBase
+    public class UpdatesViewModel : ObservableObject
     {
-        private readonly NavigationStore _navigationStore;
-        private readonly ModalNavigationStore _modalNavigationStore;
-        private readonly UpdateConfig _updateConfig;
-        /// <summary>
-        /// This single source is shared by the cancel command and the run command, so cancelling
-        /// also cancels work that was started through the other command.
-        /// </summary>
-        private readonly CancellationTokenSource _cancellationTokenSource;
-        private readonly IPublicationsService _publicationsService;
-        private readonly ILicenseService _licenseService;
-        private readonly IIOService _ioService;
-        private readonly IInstallationService _installationService;
-        private readonly IDeactivationService _deactivationService;
-        private readonly IHardwareInformationService _hardwareInformationService;
-        private readonly IDownloadService _downloadService;
-        private readonly IConfigurationService _configurationService;
+        private readonly BackgroundWorker _worker;
+        private bool _done;
+        private bool _hasUpdate;
         private bool _isIndeterminateProgress;
         private string _forceUpdate;
         private bool _forceUpdateValue;
@@ -57,9 +51,33 @@ namespace SelroLin.ViewModels
         private ObservableCollection<UpdateViewModel> _updates;
         private List<UpdateViewModel> _selectedComponents;
 
-        public ICommand CancelGetUpdatesCommand { get; }
-        public ICommand LoadRunningUpdateViewModelCommand { get; }
-        public ICommand ForceCheckCommand { get; }
+        public BackgroundWorker Worker => _worker;
+
+        public bool Done
+        {
+            get => _done;
+            set
+            {
+                if (value != _done)
+                {
+                    _done = value;
+                    RaisePropertyChanged(() => Done);
+                }
+            }
+        }
+
+        public bool HasUpdate
+        {
+            get => _hasUpdate;
+            set
+            {
+                if (value != _hasUpdate)
+                {
+                    _hasUpdate = value;
+                    RaisePropertyChanged(() => HasUpdate);
+                }
+            }
+        }
 
         public bool IsIndeterminateProgress
         {
@@ -352,36 +370,10 @@ namespace SelroLin.ViewModels
             }
         }
 
-        public UpdatesViewModel(
-            NavigationStore navigationStore,
-            ModalNavigationStore modalNavigationStore,
-            UpdateConfig updateConfig,
-            IPublicationsService publicationsService,
-            ILicenseService licenseService,
-            IIOService ioService,
-            IInstallationService installationService,
-            IDeactivationService deactivationService,
-            IHardwareInformationService hardwareInformationService,
-            IDownloadService downloadService,
-            IConfigurationService configurationService)
+        public UpdatesViewModel()
         {
-            _navigationStore = navigationStore;
-            _modalNavigationStore = modalNavigationStore;
-            _updateConfig = updateConfig;
-            // The source is created once per view model and is never replaced, so after it has
-            // been cancelled every command here keeps seeing that cancelled token.
-            _cancellationTokenSource = new CancellationTokenSource();
-            _publicationsService = publicationsService;
-            _licenseService = licenseService;
-            _ioService = ioService;
-            _installationService = installationService;
-            _deactivationService = deactivationService;
-            _hardwareInformationService = hardwareInformationService;
-            _configurationService = configurationService;
-            _downloadService = downloadService;
-            // A missing configuration or product leaves the name null rather than throwing, unlike
-            // the status screen, which reads the name without any null checks.
-            _productName = _updateConfig?.Product?.Name;
+            // A missing configuration or product leaves the name null rather than throwing.
+            _productName = AppInfo.GetInstance().GetData<LicenseProduct>(AppInfo.PRODUCT)?.Name;
             _description = UpdateResources.LoadingUpdate;
             _btnUpdateContent = UpdateResources.Update;
             _btnForceCheckContent = UpdateResources.Check;
@@ -395,51 +387,91 @@ namespace SelroLin.ViewModels
             _btnForceCheckVisibility = Visibility.Collapsed;
             _fullCheckInfoVisibility = Visibility.Collapsed;
 
-            CancelGetUpdatesCommand = new LoadCancelUpdateViewModelCommand(
-                navigationStore,
-                modalNavigationStore,
-                updateConfig,
-                _cancellationTokenSource,
-                _publicationsService,
-                _ioService,
-                _downloadService);
-
-            LoadRunningUpdateViewModelCommand = new LoadRunningUpdateViewModelCommand(
-                navigationStore,
-                modalNavigationStore,
-                updateConfig,
-                _publicationsService,
-                _licenseService,
-                _ioService,
-                _installationService,
-                _cancellationTokenSource,
-                _deactivationService,
-                _hardwareInformationService,
-                _downloadService,
-                _configurationService);
-
-            // The force-check command receives this instance so that it can run the search again
-            // and update this view model's state.
-            ForceCheckCommand = new ForceCheckCommand(_navigationStore, _modalNavigationStore, _updateConfig, this);
-
-            // The search runs on a thread-pool thread so that the constructor returns at once and
-            // the view can appear. Anything the search sets on this object is therefore set off
-            // the UI thread. Nothing observes the task, so an exception thrown by the search is
-            // not seen here.
-            Task.Run(async () =>
-            {
-                await SearchForUpdates();
-            });
+            _worker = new BackgroundWorker();
+            _worker.DoWork += (sender, e) => e.Result = SearchForUpdates((bool)e.Argument);
+            _worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
         }
 
         /// <summary>
-        /// Each call builds a new command, so repeated searches share no state through the command.
-        /// This is the entry point both for the first search and for forced checks.
+        /// A check already running is left to finish. A forced check compares every file of the
+        /// components against their lists, not only their versions.
         /// </summary>
-        public async Task SearchForUpdates()
-        {            
-            var updateCommand = new UpdatesCommand(_navigationStore, _modalNavigationStore, this, _publicationsService, _ioService, _updateConfig);
-            await updateCommand.ExecuteAsync(null);
+        public void StartChecking(bool forceChecking)
+        {
+            if (_worker.IsBusy)
+                return;
+
+            Done = false;
+            IsIndeterminateProgress = true;
+            ProgressVisibility = Visibility.Visible;
+            ListUpdatesVisibility = Visibility.Collapsed;
+            Description = UpdateResources.LoadingUpdate;
+            _worker.RunWorkerAsync(forceChecking);
+        }
+
+        /// <summary>
+        /// The publications of the current program that are newer than the installed lists, with
+        /// their control lists kept in AppInfo (ComponentFilesLists) for the download. Without the
+        /// installed lists, or when forced, the files themselves are compared and ForceUpdate is set.
+        /// </summary>
+        public List<PublicationPackageItem> SearchForUpdates(bool forceChecking)
+        {
+            var publicationsPackage = PublicationsHelper.GetPublicationsPackages(forceChecking);
+            if (publicationsPackage == null || publicationsPackage.Count == 0)
+                return new List<PublicationPackageItem>();
+
+            RealsceneAndRenderUpFix.Execute(publicationsPackage);
+
+            var programId = PublicationsHelper.GetCurrentProgramPublicationId(publicationsPackage);
+            var publications = PublicationsHelper.GetPublicationsPackagesByProgramId(publicationsPackage, programId);
+
+            bool fullCheck = forceChecking || !PublicationsHelper.HasUpdateLists() || PublicationsHelper.IsMissingUpdateLists(publications);
+            AppInfo.GetInstance().AddData(AppInfo.FORCEUPDATE, fullCheck);
+
+            if (!fullCheck)
+                publications = PublicationsHelper.RemoveUpdatedPublications(publications);
+
+            var serialNumber = AppInfo.GetInstance().UpdateConfig.SerialNumber;
+            var sasRepository = new SasRepository(new WebApiRequester(eMediaType.Json, AuthHeaderProvider.GetAuthHeader()));
+            var sasToken = sasRepository.GetUpdateReadContainerSasTokenAsync(AppInfo.CONTAINERLIST, serialNumber).GetAwaiter().GetResult().SasToken;
+
+            var componentFilesLists = publications
+                .Select(p => PublicationsHelper.DownloadControlLists(p, ConnectionUpManager.GetInstance().GetPublicationServers(p.PublicationId), sasToken))
+                .ToList();
+            AppInfo.GetInstance().AddData(AppInfo.COMPONENTFILESLISTS, componentFilesLists);
+
+            if (fullCheck)
+                publications = PublicationsHelper.RemoveUpdatedPublications(publications, componentFilesLists);
+
+            AppInfo.GetInstance().AddData(AppInfo.PUBLICATIONSPACKAGE, publications);
+            AppInfo.GetInstance().AddData(AppInfo.PUBLICATIONSPACKAGECOUNT, publications.Count(p => p.IsVisibleOnUI));
+            return publications;
+        }
+
+        private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            IsIndeterminateProgress = false;
+            ProgressVisibility = Visibility.Collapsed;
+
+            if (e.Error != null)
+            {
+                UpdateLogLocal.GetInstance().Register(eUpdateActions.ComparingFiles, ExceptionService.GetMessage(e.Error), false, ExceptionService.GetMessageToZentato(e.Error));
+                Description = ExceptionService.GetMessage(e.Error);
+                HasUpdate = false;
+                ForceUpdateValue = true;
+                Done = true;
+                return;
+            }
+
+            var publications = (List<PublicationPackageItem>)e.Result;
+            Updates = new ObservableCollection<UpdateViewModel>(publications.Select(p => new UpdateViewModel(p, null) { Selected = true }));
+            SelectedComponents = Updates.Where(u => u.Selected).ToList();
+
+            HasUpdate = publications.Count > 0;
+            Description = HasUpdate ? UpdateResources.UpdatesAvailable : UpdateResources.ThereAreNoRecentUpdates;
+            ListUpdatesVisibility = HasUpdate ? Visibility.Visible : Visibility.Collapsed;
+            ForceUpdateValue = !HasUpdate && AppInfo.GetInstance().GetData<bool>(AppInfo.FORCEUPDATE);
+            Done = true;
         }
     }
 }

@@ -1,4 +1,3 @@
-using SelroLin.Infrastructure.Interfaces;
 using System.Windows.Controls;
 
 namespace SelroLin.Views

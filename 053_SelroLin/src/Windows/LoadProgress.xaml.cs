@@ -1,4 +1,3 @@
-using SelroLin.Infrastructure.Windows;
 using System;
 using System.IO;
 using System.Reflection;

@@ -1,3 +1,4 @@
+using System.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Management;
@@ -20,12 +21,9 @@ using SelroLin.Hardware.Services;
 using SelroLin.Hardware.Models;
 using SelroLin.Hardware.Repositories;
 using SelroLin.Components;
-using SelroLin.Hardware.Helpers;
 using SelroLin.Components.Extensions;
 using Zentato.Net.Proxy;
-using SelroLin.Hardware.Providers;
 using Zentato.Security;
-using Zentato.Security.Entities;
 using System.Net.Http.Headers;
 using Zentato.Security.Providers;
 
@@ -58,7 +56,7 @@ namespace SelroLin.Infrastructure.App
 
             string urlProducts = AppInfo.ProductsServiceUri;
             string urlPublications = AppInfo.PublicationsServiceUri;
-            string urlLicenses = "https://api.vendor.example";
+            string urlLicenses = ConfigurationManager.AppSettings["licensesService"] ?? "https://api.vendor.example";
             string urlUsersSystems = AppInfo.UsersSystemsService;
             // Service addresses found here replace the configured ones. TryGetValue sets the out
             // value to null when a key is missing, so a partial Services map leaves that

@@ -1,6 +1,5 @@
 using Zentato.Entities;
 using Zentato.Entities.Enums;
-using Zentato.Net.Http;
 using Zentato.Publication;
 using Zentato.Publication.Entities;
 using Zentato.Publication.Entities.Download;

@@ -74,7 +74,7 @@ namespace SelroLin.Infrastructure.Managers
         #region Constructor
 
         List<ServiceURL> _productsService = new List<ServiceURL>() { new ServiceURL(AppInfo.ProductsServiceUri, false) };
-        List<ServiceURL> _publicationsService = new List<ServiceURL>() { new ServiceURL("https://api.publications.example/PublicationsService", true) };
+        List<ServiceURL> _publicationsService = new List<ServiceURL>() { new ServiceURL(AppInfo.PublicationsServiceUri ?? "https://api.publications.example/PublicationsService", true) };
 
         private ConnectionUpManager()
         {

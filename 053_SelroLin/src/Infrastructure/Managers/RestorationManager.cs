@@ -12,6 +12,7 @@ using SelroLin.Infrastructure.Helpers;
 using SelroLin.Infrastructure.App;
 using SelroLin.Infrastructure.DomainEntities;
 using Zentato.Safety.IO.Model;
+using ZentatoVersion = Zentato.Safety.IO.Model.ZentatoVersion;
 using Newtonsoft.Json;
 using SelroLin.ExceptionHandler;
 using SelroLin.ExceptionHandler.CustomExceptions;
