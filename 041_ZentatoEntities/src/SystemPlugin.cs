@@ -5,6 +5,10 @@ namespace Zentato.Entities
     /// </summary>
     public class SystemPlugin
     {
+        public int Id { get; set; }
+
         public int UseRightProductId { get; set; }
+
+        public string UseRightErpCode { get; set; }
     }
 }

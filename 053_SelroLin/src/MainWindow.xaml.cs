@@ -34,7 +34,7 @@ namespace SelroLin
                 lblTitle.Content += UpdateResources.SupportWarning; 
                 lblVersion.Content += UpdateResources.SilentModeEnabled;
             }
-            Application.Current.MainWindow = this;
+            System.Windows.Application.Current.MainWindow = this;
         }
 
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
@@ -43,7 +43,7 @@ namespace SelroLin
 
         private void Window_Closing(object sender, CancelEventArgs e) {
             // Closing the main window ends the application's message loop.
-            Application.Current.Dispatcher.InvokeShutdown();
+            System.Windows.Application.Current.Dispatcher.InvokeShutdown();
         }
 
         private void CenterWindow() {

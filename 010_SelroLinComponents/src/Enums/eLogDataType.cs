@@ -52,6 +52,21 @@ namespace SelroLin.Components.Enums
         UploadEnd,
         FilesSent,
         SizeFileSent,
-        ErrorString
+        ErrorString,
+        Machine,
+        Domain,
+        Login,
+        OperationalSystem,
+        Date,
+        Time,
+        DotNetVersion,
+        ProdutoInstalationPath,
+        LastExecution,
+        ProdutoVersion,
+        ProdutoKey,
+        ERPProductId,
+        ExceptionMessage,
+        ExceptionStackTrace,
+        ExceptionZentatoMessage
     }
 }

@@ -6,6 +6,8 @@ namespace SelroLin.Components.Enums
     public enum eUpdateSteps
     {
         CheckingFiles,
-        Finalizing
+        Finalizing,
+        ComparingFiles,
+        UpdateFinalize
     }
 }

@@ -74,7 +74,7 @@ namespace SelroLin.Commands
                 // A NotSupportedException asks the app to close, yet the error dialog below is
                 // still set up afterwards.
                 if (e is NotSupportedException)
-                    ((App)Application.Current).CloseApp();
+                    ((App)System.Windows.Application.Current).CloseApp();
 
                 // Closing first drops the loading modal so the error view replaces it instead of
                 // stacking on it.

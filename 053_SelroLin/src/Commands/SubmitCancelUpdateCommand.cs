@@ -45,7 +45,7 @@ namespace SelroLin.Commands
             _cancellationTokenSource.Cancel();
             _modalNavigationStore.Close();
             // Shutdown ends the application, so nothing in the UI is reached after this line.
-            Application.Current.Shutdown();
+            System.Windows.Application.Current.Shutdown();
         }
     }
 }

@@ -200,7 +200,7 @@ namespace SelroLin.Components
             int total = _publicationFilesList.ComponentFiles.Count;
             // The same progressInfo object is reported for every file, and CurrentItem is never
             // advanced here.
-            UpdateProgressInfo progressInfo = new UpdateProgressInfo { Action = eUpdateActions.ComparingFiles, CurrentItem = 0, TotalItems = total };
+            UpdateProgressInfo progressInfo = new UpdateProgressInfo { Action = eUpdateSteps.ComparingFiles, CurrentItem = 0, TotalItems = total };
 
             // Only publication files flagged for update are taken into account.
             List<ComponentFile> ComponentFiles = (from f in _publicationFilesList.ComponentFiles.AsParallel()

@@ -96,6 +96,16 @@ namespace SelroLin.Components
             catch { }
         }
 
+        public void Register(eUpdateActions code, String message)
+        {
+            Register(code, message, true, DateTime.Now.ToLongTimeString());
+        }
+
+        public void Register(String message)
+        {
+            Register(message, DateTime.Now.ToLongTimeString());
+        }
+
         public void Register(String message, String informations)
         {
             OperationLog operation = new OperationLog()

@@ -1,3 +1,4 @@
+using SelroLin.Infrastructure.Helpers;
 using SelroLin.ControlsLibrary;
 using SelroLin.ControlsLibrary.Infrastructure.Enums;
 using SelroLin.Components;
@@ -480,7 +481,7 @@ namespace SelroLin.ViewModels
             if (runningUpdateViewModel.Cancelled)
             {
                 MessageWindow.Show(UpdateResources.UpdateCancelled, "SelroLin", eMessageType.Warning);
-                Application.Current.MainWindow.Close();
+                System.Windows.Application.Current.MainWindow.Close();
                 return;
             }
 
@@ -529,13 +530,13 @@ namespace SelroLin.ViewModels
             // closes.
             StartViewModel.ResetConfigurations();
             UpdateLogLocal.GetInstance().Register(UpdateResources.AppClosedByUser, DateTime.Now.ToLongTimeString());
-            Application.Current.MainWindow.Close();
+            System.Windows.Application.Current.MainWindow.Close();
         }
 
         private void CloseCommand_Execute()
         {
             UpdateLogLocal.GetInstance().Register(UpdateResources.AppClosedByUser, DateTime.Now.ToLongTimeString());
-            Application.Current.MainWindow.Close();
+            System.Windows.Application.Current.MainWindow.Close();
         }
 
         private void Dummy_Execute()

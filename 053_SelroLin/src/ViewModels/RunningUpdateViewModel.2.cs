@@ -358,7 +358,7 @@ namespace SelroLin.ViewModels
             if (e.Error != null)
             {
                 MessageWindow.Show(e.Error, "SelroLin");
-                Application.Current.MainWindow.Close();
+                System.Windows.Application.Current.MainWindow.Close();
                 return;
             }
 

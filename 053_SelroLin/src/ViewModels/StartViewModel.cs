@@ -1,3 +1,4 @@
+using SelroLin.Infrastructure.Helpers;
 using SelroLin.Infrastructure.Managers;
 using SelroLin.Infrastructure.Observers;
 using SelroLin.Infrastructure.RelayCommands;

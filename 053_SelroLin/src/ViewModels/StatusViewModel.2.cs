@@ -72,7 +72,7 @@ namespace SelroLin.ViewModels
 
             // The title comes from the licensed product for the configured serial number;
             // InitializeView later replaces it with the stored "Product" entry.
-            LicenseProduct license = App.DataProvider.GetInstance().GetProduct(Infrastructure.App.AppInfo.GetInstance().UpdateConfig.SerialNumber);
+            LicenseProduct license = Infrastructure.App.DataProvider.GetInstance().GetProduct(Infrastructure.App.AppInfo.GetInstance().UpdateConfig.SerialNumber);
             _title = license.Name;
             StatusNotUpdate = UpdateResources.LoadingStatus;
             StatusNotUpdateColor = BLACKCOLOR;

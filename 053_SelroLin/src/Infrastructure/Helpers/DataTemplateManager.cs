@@ -12,9 +12,9 @@ namespace SelroLin.Infrastructure.Helpers
 
             var key = template.DataTemplateKey;
 
-            if (!Application.Current.Resources.Contains(key))
+            if (!System.Windows.Application.Current.Resources.Contains(key))
             {
-                Application.Current.Resources.Add(key, template);
+                System.Windows.Application.Current.Resources.Add(key, template);
             }
         }
 

@@ -5,6 +5,7 @@ using Symeza.DataAccess.Infrastructure;
 using System.Collections.Generic;
 using System.IO;
 using Zentato.Security.Providers;
+using UpdateControlList = SelroLin.Components.UpdateControlList;
 
 namespace SelroLin.Infrastructure.Helpers
 {

@@ -73,6 +73,8 @@ namespace SelroLin.Infrastructure.Helpers
     private List<PublicationPackageItem> _publicationPackages;
 
     #region Initialize
+    public UpdateHelper(string tempPath) : this(tempPath, null) { }
+
     public UpdateHelper(string tempPath, List<PublicationPackageItem> publicationPackages)
     {
       this._tempPath = tempPath;

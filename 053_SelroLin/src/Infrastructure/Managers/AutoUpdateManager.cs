@@ -8,6 +8,7 @@ using System.Linq;
 using SymeZa;
 using Zentato.Publication.Services.Download;
 using SelroLin.Infrastructure.Helpers;
+using SelroLin.Application.Helpers;
 using SelroLin.Components;
 using SelroLin.ExceptionHandler.CustomExceptions;
 using SelroLin.Components.Enums;

@@ -50,6 +50,11 @@ namespace SelroLin.Infrastructure.Managers
         }
         #endregion
 
+        /// <summary>
+        /// The folder of this library's restoration point.
+        /// </summary>
+        internal DirectoryInfo RestorationDirectory => this._restorationDirectoryInfo;
+
         #region Métodos Públicos
         /// <summary>
         /// Constrói um ponto de restauração a partir dos componentes de uma atualização.
