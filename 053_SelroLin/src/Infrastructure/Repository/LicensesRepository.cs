@@ -16,7 +16,7 @@ namespace SelroLin.Infrastructure.Repository
 
         public LicensesRepository(WebApiRequester webApiRequester, string url) : base(webApiRequester)
         {
-            _url = url + "/LicensesService/Licenses";
+            _url = url + "/Licenses";
         }
 
         public License GetLicense(string serialNumber)
