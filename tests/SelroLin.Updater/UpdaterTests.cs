@@ -2,18 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
 using File = System.IO.File;
 using SelroLin.Components;
 using SelroLin.Infrastructure.App;
 using SelroLin.Infrastructure.Helpers;
+using SelroLin.Infrastructure.Managers;
+using SelroLin.ViewModels;
 using SelroLin.Infrastructure.Security;
 using SelroLin.JaldaRen;
 using Symeza.DataAccess.Infrastructure;
 using Tests.DataAccess;
 using Tests.Identity;
+using Tests.Publication;
 using Xunit;
 using Zentato.Entities;
 using Zentato.Entities.Enums;
+using Zentato.Publication.Entities;
 
 namespace Tests.Updater
 {
@@ -123,6 +129,74 @@ namespace Tests.Updater
             });
 
             Assert.Equal(new[] { 20 }, left.Select(p => p.PublicationId));
+        }
+
+        /// <summary>
+        /// Publishes a program in Azurite as the publisher leaves it (each file zipped under its MD5,
+        /// the zipped control list at publicationslist/{id}) with its server and package in the
+        /// stand-in's data.
+        /// </summary>
+        private static int PublishProgram(string version, params (string Path, string Name, string Text)[] files)
+        {
+            var work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "selrolin16", Guid.NewGuid().ToString("N"))).FullName;
+            var publicationId = new Random().Next(1000, int.MaxValue);
+            var list = new XElement("ComponentFilesList", new XElement("ComponentID", 1), new XElement("PublicationId", publicationId),
+                new XElement("ComponentType", eComponentType.Zentato), new XElement("ComponentFiles"));
+            foreach (var file in files)
+            {
+                var source = Publisher.Write(Path.Combine(work, Guid.NewGuid().ToString("N"), file.Name), file.Text);
+                var md5 = SymeZa.MD5.MD5.CalcularStringMD5(source);
+                SymeZa.Zip.Compactar(source, source + ".zip");
+                Publisher.Container("files").GetBlockBlobReference(md5).UploadFromFile(source + ".zip");
+                list.Element("ComponentFiles").Add(new XElement("File", new XAttribute("Name", file.Name), new XAttribute("ZippedName", file.Name + ".zip"),
+                    new XAttribute("Lenght", new FileInfo(source).Length), new XAttribute("RelativePath", file.Path), new XAttribute("MD5", md5), new XAttribute("FileIsToUpdate", true)));
+            }
+            var controlList = Path.Combine(work, "ControlList.xml");
+            list.Save(controlList);
+            SymeZa.Zip.Compactar(controlList, controlList + ".zip");
+            Publisher.Container("publicationslist").GetBlockBlobReference(publicationId.ToString()).UploadFromFile(controlList + ".zip");
+
+            File.WriteAllText(Data($"PublicationsService/Publications/{publicationId}/Servers.json"),
+                $"[{{\"ServerId\":1,\"Uri\":\"{Publisher.Blobs}\",\"StorageFiles\":\"files\",\"StorageList\":\"publicationslist\"}}]");
+            File.WriteAllText(Data("PublicationsService/PublicationsPackages.json"),
+                $"[{{\"serialNumber\":\"{Serial}\",\"PublicationId\":{publicationId},\"ComponentId\":1,\"ComponentName\":\"Zentato\",\"eComponentType\":{(int)eComponentType.Zentato},\"PublicationVersion\":\"{version}\",\"IsVisibleOnUI\":true}}]");
+            return publicationId;
+        }
+
+        [Fact]
+        public void TheChosenComponentsAreDownloadedReusedAndStagedForTheInstall()
+        {
+            Start("-sn", Serial, "-pc", "PK16", "-l", "LIB16");
+            var appInfo = AppInfo.GetInstance();
+            var product = appInfo.UpdateConfig.InstalledProductPath.FullName;
+            var controlList = appInfo.GetData<string>(AppInfo.UPDATECONTROLLISTFILE);
+            Directory.CreateDirectory(Path.GetDirectoryName(controlList));
+            XmlObjectSerializer<UpdateControlList>.Save(new UpdateControlList { ComponentControl = new List<ComponentControl>() }, controlList);
+            var publicationId = PublishProgram("5.3.0", ("bin", "a.dll", "same"), ("bin/x", "b.dll", "same"), ("", "c.txt", "other"));
+
+            // The check as UpdatesViewModel.SearchForUpdates makes it, then the choice of the main window.
+            appInfo.AddData("CurrentSelectedProgramId", 0);
+            var packages = PublicationsHelper.GetPublicationsPackagesByProgramId(PublicationsHelper.GetPublicationsPackages(),
+                PublicationsHelper.GetCurrentProgramPublicationId(DataProvider.GetInstance().GetPublicationsPackage(Serial)));
+            var sas = new Zentato.Publication.Repositories.SasRepository(new Symeza.DataAccess.Services.WebApiRequester(Symeza.DataAccess.Enums.eMediaType.Json, Zentato.Security.Providers.AuthHeaderProvider.GetAuthHeader()))
+                .GetUpdateReadContainerSasTokenAsync(AppInfo.CONTAINERLIST, Serial).GetAwaiter().GetResult().SasToken;
+            appInfo.AddData(AppInfo.COMPONENTFILESLISTS, packages.Select(p => PublicationsHelper.DownloadControlLists(p, ConnectionUpManager.GetInstance().GetPublicationServers(p.PublicationId), sas)).ToList());
+            appInfo.AddData(AppInfo.SELECTEDCOMPONENTS, packages);
+
+            // Its completion handler needs WPF: a context of the test's own runs the worker's callbacks.
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            var running = new RunningUpdateViewModel();
+            for (var i = 0; i < 600 && running.Worker.IsBusy; i++)
+                Thread.Sleep(100);
+
+            var temp = appInfo.ProductTempPath;
+            Assert.Equal(new[] { publicationId }, packages.Select(p => p.PublicationId));
+            Assert.Equal("same", File.ReadAllText(Path.Combine(temp, "bin", "x", "b.dll")));
+            Assert.Equal("other", File.ReadAllText(Path.Combine(temp, "c.txt")));
+            Assert.True(new UpdateHelper(temp).HasDownloadedUpdate());
+            var staged = XmlObjectSerializer<InstallationData>.Load(Path.Combine(temp, "done")).Parameters.Select(p => p.Dest.Replace('\\', '/')).ToList();
+            Assert.Contains(product + "/bin/x/b.dll", staged);
+            Assert.Equal("5.3.0", XmlObjectSerializer<UpdateControlList>.Load(Path.Combine(temp, @"Program\bin\Update", "updateControlList.list")).ComponentControl.Single().Version);
         }
     }
 }
