@@ -4,10 +4,10 @@ namespace Servers;
 
 public static class Licenses
 {
-    /// <summary>GET …/LicensesService/Accounts/{id}/Plugins: the account's plugin licences, refused.</summary>
+    /// <summary>GET …/LicensesService/[Accounts/]{id or serial number}/Plugins: the plugin licences, refused.</summary>
     public static void MapLicenses(this WebApplication app)
     {
-        app.MapGet("/{**path:regex(LicensesService/Accounts/[^/]+/Plugins$)}", () =>
+        app.MapGet("/{**path:regex(LicensesService/(Accounts/)?[^/]+/Plugins$)}", () =>
             Results.Json(new { error = "licence_refused", error_description = "The licences service refuses every licence." }, statusCode: 403));
     }
 }

@@ -198,5 +198,31 @@ namespace Tests.Updater
             Assert.Contains(product + "/bin/x/b.dll", staged);
             Assert.Equal("5.3.0", XmlObjectSerializer<UpdateControlList>.Load(Path.Combine(temp, @"Program\bin\Update", "updateControlList.list")).ComponentControl.Single().Version);
         }
+
+        [Fact]
+        public void TheServicesAreUpAndANewerUpdaterIsFound()
+        {
+            Start("-sn", Serial, "-pc", "PK16", "-l", "LIB16");
+            File.WriteAllText(Data("PublicationsService/Applications/SelroLin/Versions.json"),
+                "[{\"Version\":\"1.0.0.0\",\"FileUri\":\"x\"},{\"Version\":\"99.0.0.0\",\"FileUri\":\"http://127.0.0.1:10000/devstoreaccount1/updater/SelroLin.zip\"}]");
+
+            Assert.True(ConnectionUpManager.GetInstance().SetServicesConnectionUp());
+            Assert.True(AutoUpdateManager.GetInstance().HasNewSelroLin);
+        }
+
+        [Fact]
+        public void TheStatusTabShowsTheLabelAndTheShippedImageOfEachStatus()
+        {
+            var images = new System.Resources.ResourceSet(typeof(UpdateHelper).Assembly.GetManifestResourceStream("SelroLin.g.resources"));
+            var component = new SelroLin.Models.ComponentStatusModel("Zentato", "5.3.0", null);
+
+            component.SetStatus(SelroLin.Components.Enums.eUpdateStatus.Outdated);
+            Assert.Equal("Outdated", component.UpdateStatus);
+            Assert.NotNull(images.GetObject(component.UpdateStatusImage.Replace("/SelroLin;component/", "").ToLowerInvariant()));
+
+            component.SetStatus(SelroLin.Components.Enums.eUpdateStatus.New);
+            Assert.Equal("", component.UpdateStatusImage);
+            Assert.NotEmpty(component.UpdateStatus);
+        }
     }
 }
