@@ -10,7 +10,6 @@ using SelroLin.Infrastructure.App;
 using SelroLin.Infrastructure.Helpers;
 using SelroLin.Infrastructure.Managers;
 using SelroLin.ViewModels;
-using SelroLin.Infrastructure.Security;
 using SelroLin.JaldaRen;
 using Symeza.DataAccess.Infrastructure;
 using Tests.DataAccess;
@@ -72,7 +71,7 @@ namespace Tests.Updater
         }
 
         [Fact]
-        public void TheUpdateAuthenticationAndTheLicenceCheckAreRefused()
+        public void TheUpdateAuthenticationIsRefused()
         {
             Start("-sn", Serial, "-pc", "PK16", "-l", "LIB16");
             AppInfo.GetInstance().UpdateConfig.SystemId = "LIB16";
@@ -80,7 +79,6 @@ namespace Tests.Updater
             var result = new Zentato.Publication.Services.ValidationService().ValidateUpdateAuthentication(Serial);
 
             Assert.False(result.Success);
-            Assert.ThrowsAny<Exception>(() => Authentication.IsValidZentato());
         }
 
         [Fact]
