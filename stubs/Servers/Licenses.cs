@@ -7,7 +7,7 @@ public static class Licenses
     /// <summary>GET …/LicensesService/[Accounts/]{id or serial number}/Plugins: the plugin licences, refused.</summary>
     public static void MapLicenses(this WebApplication app)
     {
-        app.MapGet("/{**path:regex(LicensesService/(Accounts/)?[^/]+/Plugins$)}", () =>
+        app.MapGet("/{**path:regex(LicensesService/(Accounts/)*[^/]+/Plugins$)}", () =>
             Results.Json(new { error = "licence_refused", error_description = "The licences service refuses every licence." }, statusCode: 403));
     }
 }
