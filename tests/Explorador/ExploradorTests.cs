@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Prilavel.RubyMath.Expressions;
 using SymeZa.AddIns;
@@ -329,24 +331,35 @@ namespace Tests.Explorador
         /// <summary>
         /// Runs the action; the first visible window of type T that it opens (for Form, a message
         /// box) is handed to responder, and any version editor that the indexing opens is closed.
+        /// Any other modal window of this thread is closed and fails the test with its text, so
+        /// that no window is left holding the modal loop.
         /// </summary>
         private static void Responder<T>(Action<T> responder, Action acao) where T : Form
         {
-            bool respondido = false;
+            Form respondida = null;
+            var inesperadas = new List<string>();
             var temporizador = new Timer { Interval = 100 };
             temporizador.Tick += (s, e) =>
             {
-                foreach (Form janela in Application.OpenForms.Cast<Form>().ToArray())
+                // Application.OpenForms also lists the windows of tests running on other threads.
+                foreach (Form janela in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.InvokeRequired).ToArray())
                 {
-                    if (!janela.Visible) continue;
                     if (janela is FormVersoes && typeof(T) != typeof(FormVersoes))
                     {
                         janela.Close();
                     }
-                    else if (!respondido && janela is T && (typeof(T) != typeof(Form) || janela.GetType().Name.Contains("MessageBox")))
+                    else if (respondida == null && janela is T && (typeof(T) != typeof(Form) || janela.GetType().Name.Contains("MessageBox")))
                     {
-                        respondido = true;
-                        responder((T) janela);
+                        respondida = janela;
+                        // Outside the tick, so that the timer still ticks in the windows that the answer opens.
+                        janela.BeginInvoke((Action) (() => responder((T) janela)));
+                    }
+                    else if (janela.Modal && janela != respondida)
+                    {
+                        FieldInfo mensagem = janela.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        inesperadas.Add(janela.GetType().Name + " \"" + janela.Text + "\": " + (mensagem != null ? mensagem.GetValue(janela)
+                            : string.Join(" | ", janela.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != ""))));
+                        janela.Close();
                     }
                 }
             };
@@ -359,6 +372,7 @@ namespace Tests.Explorador
             {
                 temporizador.Dispose();
             }
+            Assert.True(inesperadas.Count == 0, "Unexpected windows: " + string.Join("; ", inesperadas));
         }
 
         private static void Preencher(Form dialogo, string id, string nome, string descricao)

@@ -132,18 +132,21 @@ namespace Tests.Instalador
         {
             var vistos = new List<string>();
             int proxima = 0;
+            bool postada = false;
             var temporizador = new Timer { Interval = 150 };
             temporizador.Tick += (s, e) =>
             {
                 var janela = Application.OpenForms.OfType<FrmSetup>().FirstOrDefault(f => f.Visible);
-                if (janela == null) return;
+                // A tick may come before the action posted by the last one has run.
+                if (janela == null || postada) return;
                 // A wizard still open after the last action is closed, so that the test fails instead of waiting.
                 if (proxima == acoes.Length) { Deployment.GetDeployment().SetupController.Cancel(true); return; }
                 vistos.Add(Achar(janela, "lblTitle").Text + "|" + Achar(janela, "lblSubTitle").Text + "|" + Achar(janela, "cmdNext").Text
                     + "|" + (Achar(janela, "pnlStep").Controls[0] == Deployment.GetDeployment().StepManager.CurrentStep.InterfaceStep.UI));
                 // Outside the tick, so that the quit question's own loop lets the timer tick on.
                 Action<Form> acao = acoes[proxima++];
-                janela.BeginInvoke((Action) (() => acao(janela)));
+                postada = true;
+                janela.BeginInvoke((Action) (() => { postada = false; acao(janela); }));
             };
             temporizador.Start();
             Deployment.GetDeployment().SetupController.Initialize();
@@ -197,7 +200,7 @@ namespace Tests.Instalador
             Carregar(PASSOS);
             Action<string> responder = resposta =>
             {
-                var pergunta = Application.OpenForms.Cast<Form>().Single(f => !(f is FrmSetup) && f.Visible);
+                var pergunta = Application.OpenForms.Cast<Form>().Single(f => !(f is FrmSetup) && f.Visible && !f.InvokeRequired);
                 pergunta.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == resposta).PerformClick();
             };
 
