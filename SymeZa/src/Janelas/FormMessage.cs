@@ -8,6 +8,9 @@ namespace SymeZa.Janelas
 	/// </summary>
 	public class FormMessage : Form
 	{
+		// One window per thread: a window answers only on the thread that made it (under X11 its Show
+		// waits for the map event on that thread's queue, so from another thread it never returns).
+		[System.ThreadStatic]
 		private static FormMessage m_formMessage;
 
 		private readonly Label m_mensagem = new Label();
