@@ -9,6 +9,10 @@ using SymeZa.Utilitarios;
 using SymeZa.VSA;
 using Xunit;
 
+// Mono's WinForms drives every window through one X11 connection: windows of two test threads at once
+// (the explorer's, the installer's, the updater's) left a modal loop waiting for ever. The tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.AddIns
 {
     [CollectionDefinition("Plataforma")]
