@@ -341,7 +341,7 @@ namespace Tests.Explorador
             var temporizador = new Timer { Interval = 100 };
             temporizador.Tick += (s, e) =>
             {
-                // Application.OpenForms also lists the windows of tests running on other threads.
+                // Application.OpenForms also lists the windows of other threads (a "wait" window of the indexing).
                 foreach (Form janela in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.InvokeRequired).ToArray())
                 {
                     if (janela is FormVersoes && typeof(T) != typeof(FormVersoes))
