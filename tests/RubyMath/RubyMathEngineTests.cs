@@ -154,6 +154,7 @@ namespace Tests.RubyMath
             Assert.DoesNotContain("a", inlined.ToString());
             Assert.Equal(8.0, inlined.GetResultAsObject(Context(3)));
             Assert.Equal("yes!", Evaluate("def f(n: number, s: string): string if n > 1 concat(s, '!') else 'no' end end; f(x, 'yes')"));
+            Assert.Equal("oak-g", Evaluate("def g(s: string): string concat(s, '-g') end; g($name$)"));
             Assert.Throws<FailedToCompileOrResolveException>(() => RubyMathEngine.Compile("def twice(a) a * 2 end; twice(1, 2)"));
         }
     }

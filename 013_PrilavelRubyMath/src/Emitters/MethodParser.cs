@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prilavel.RubyMath.Expressions;
 using Prilavel.RubyMath.Expressions.Context;
+using Prilavel.RubyMath.Expressions.Converters;
 using Prilavel.RubyMath.Expressions.Functions;
 using Prilavel.RubyMath.Expressions.Logical;
 
@@ -65,7 +66,9 @@ namespace Prilavel.RubyMath.Emitters
             {
                 var get = e as IGet;
                 var index = get == null ? -1 : def.IndexOfArgument(get.Identifier);
-                return index < 0 ? e : Expression.CastTo(e.ResultType, args[index]);
+                if (index < 0) return e;
+                // A read of the parameter as object boxes the argument, which keeps the value of its declared type.
+                return e.ResultType == typeof (object) && !(args[index] is IExpression<object>) ? new ObjectEnvelope(args[index]) : Expression.CastTo(e.ResultType, args[index]);
             });
         }
 
