@@ -402,6 +402,7 @@ namespace MelreNia
                 {
                     m_downloader.Itens.Clear();
                 }
+                if (!retorno) return false;
 
                 SymeZa.XML.Nodo nodoConfig = new SymeZa.XML.Nodo(Path.Combine(m_downloader.PastaDestino, c_arquivoConfiguracaoServidorConteudo));
                 string pastaPacote = nodoConfig.Filhos["activePackage"].Valor;
@@ -528,6 +529,7 @@ namespace MelreNia
 
         private bool FazerDownloadPacotes()
         {
+            m_etapaDownload = eEtapaDownload.Pacotes;
             if (m_cancelar) return false;
 
             m_downloader.Itens.Clear();

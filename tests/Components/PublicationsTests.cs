@@ -50,6 +50,12 @@ namespace Tests.Components
             // Both programs, then per component the newest that the newest program (5.10.0) accepts;
             // 70 needs library 60 at version 3, which the package does not hold.
             Assert.Equal(new[] { 11, 10, 20, 30, 41 }, chosen.Select(p => p.PublicationId));
+
+            // A compatibility by the program's type alone, as 048's choice reads it: no component to check against.
+            var package = Package();
+            package.Add(Publication(51, 91, eComponentType.Material, "1.0",
+                new PublicationCompatibility { CompatibleComponentTypeId = (int)eComponentType.Program, CompatibilityVersion = "5.9" }));
+            Assert.Equal(new[] { 11, 10, 20, 30, 41 }, package.GetPublicationsBySelectedProgram().Select(p => p.PublicationId));
         }
 
         [Fact]

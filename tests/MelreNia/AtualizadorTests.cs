@@ -37,6 +37,8 @@ namespace Tests.MelreNia
             atualizador.AoFalharAutenticacao += resposta => m_etapas.Add("recusado " + resposta.Valor);
             atualizador.AoSistemSemAtualizacao += endereco => m_etapas.Add("sem sistema " + endereco);
             atualizador.AoIniciarDownloadListaPacotes += delegate { m_etapas.Add("listas"); };
+            atualizador.AoFalharDownloadListaPacotes += (item, excecao) => m_etapas.Add("falha lista " + Path.GetFileName(item.URL));
+            atualizador.AoFalharDownloadPacote += (item, excecao) => m_etapas.Add("falha pacote " + Path.GetFileName(item.URL));
             return atualizador;
         }
 
@@ -105,6 +107,26 @@ namespace Tests.MelreNia
 
             Assert.Equal(new[] { 0, 0, 0 }, m_conclusao);
             Assert.False(File.Exists(Temp("done")));
+        }
+
+        [Fact]
+        public void FalhasDoServidorDeConteudoParamNaEtapaQueFalhou()
+        {
+            // Sem configuration.packages no servidor a atualização para nele.
+            GestorConfiguracoes.GetGestor().Configuracoes.Add("useContentServer", "true");
+            GestorConfiguracoes.GetGestor().Configuracoes.Add("contentServerAddress", InstalacaoFixture.Servidor + "/" + m_base + "/nenhum");
+            Iniciar(true);
+            Assert.Equal(new[] { "listas", "falha lista configuration.packages" }, m_etapas);
+            Assert.Null(m_conclusao);
+
+            // Uma lista que nomeia um pacote que o servidor não tem.
+            m_etapas.Clear();
+            GestorConfiguracoes.GetGestor().Configuracoes.Clear();
+            UsarServidorConteudo();
+            InstalacaoFixture.Servir(m_base + "/content/12/list.packages", System.Text.Encoding.UTF8.GetBytes("<pacotes><pacote md5=\"0\" arquivo=\"../falta.pkg\"/></pacotes>"));
+            Iniciar(true);
+            Assert.Equal(new[] { "listas", "falha pacote falta.pkg.zip" }, m_etapas);
+            Assert.Equal(new[] { 0, 0, 0 }, m_conclusao);
         }
 
         [Fact]

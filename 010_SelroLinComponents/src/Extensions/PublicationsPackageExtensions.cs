@@ -130,9 +130,7 @@ namespace SelroLin.Components.Extensions
                 //Remove todos os itens que referenciem o componente do programa.
                 if (programComponentsIds != null && programComponentsIds.Count() > 0)
                 {
-                    // Value is read without a check, so an entry with a type id but no component
-                    // id throws here when program component ids exist.
-                    compatibilitiesListToRemove.RemoveAll(c => programComponentsIds.Contains(c.CompatibleComponentId.Value));
+                    compatibilitiesListToRemove.RemoveAll(c => c.CompatibleComponentId.HasValue && programComponentsIds.Contains(c.CompatibleComponentId.Value));
                 }
 
                 if (compatibilitiesListToRemove == null || compatibilitiesListToRemove.Count() == 0)
