@@ -129,6 +129,7 @@ namespace SymeZa.Explorador
                 return;
             }
             ServicoPegaNodo.GetServicoPegaNodo().Resetar();
+            BufferXML.Instance.Limpar();
             Indexador.Reindexar(true);
             MontarArvores();
         }

@@ -266,6 +266,10 @@ namespace Tests.Explorador
 
             Explorador.Resetar();
             Assert.Equal(eTipoEntrada.Grupo, Explorador.Indexador.GetItem("Extra").Tipo);
+            // The root's catalog line stays one after an edit's resets.
+            Selecionar("Balcao");
+            Responder<Form>(ClicarSim, () => Executar("Edicao/ClonarEntidade"));
+            Assert.Equal(new[] { "Cozinhas", "Escritorio", "Extra" }, Explorador.BibliotecaPadrao.Raiz.Filhos.Select(i => i.Id));
 
             manifesto.Plugin = "catalogo.extra";
             manifesto.Save();

@@ -43,5 +43,16 @@ namespace SymeZa.XML
 				return guardado.Value;
 			}
 		}
+
+		/// <summary>
+		/// Esquece os nodos guardados: cada arquivo e aberto de novo na proxima vez.
+		/// </summary>
+		public void Limpar()
+		{
+			lock (this.m_nodos)
+			{
+				this.m_nodos.Clear();
+			}
+		}
 	}
 }
