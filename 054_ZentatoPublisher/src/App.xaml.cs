@@ -66,19 +66,18 @@ namespace Zentato.Publisher
 
                     return;
                 }
+
+                var navigationStore = new NavigationStore();
+                var modalNavigationStore = new ModalNavigationStore();
+                MainWindow = new MainWindow(navigationStore, modalNavigationStore);
+                MainWindow.Show();
+                navigationStore.CurrentViewModel = await FirstViewModelAsync(provider, publisherConfig, navigationStore, modalNavigationStore);
             }
             catch (Exception exception)
             {
                 MessageWindow.Show(ExceptionHandler.HandleException(exception, provider.GetRequiredService<ILogService>()), ApplicationName, eMessageType.Error);
                 Shutdown();
-                return;
             }
-
-            var navigationStore = new NavigationStore();
-            var modalNavigationStore = new ModalNavigationStore();
-            MainWindow = new MainWindow(navigationStore, modalNavigationStore);
-            MainWindow.Show();
-            navigationStore.CurrentViewModel = await FirstViewModelAsync(provider, publisherConfig, navigationStore, modalNavigationStore);
         }
 
         private static async System.Threading.Tasks.Task<ViewModelBase> FirstViewModelAsync(IServiceProvider provider, PublisherConfig publisherConfig, NavigationStore navigationStore, ModalNavigationStore modalNavigationStore)

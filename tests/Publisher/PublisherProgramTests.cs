@@ -106,6 +106,20 @@ namespace Tests.ZentatoPublisher
             Assert.Same(chosen, ((SourceFolderViewModel)_navigation.CurrentViewModel).ComponentViewModel);
             Assert.Same(chosen.Component, _config.Component);
             Assert.Equal(eComponentType.Library, chosen.Component.ComponentType.EComponentType);
+
+            // A lookup that fails shows its error, as the commands do, and leaves the list empty.
+            var failing = new ComponentsViewModel(_navigation, _modal, _config, Get<IValidationService>(), new NoComponents(), Get<ILogService>(), Get<IIOService>(), Get<IBackupService>(), Get<IStorageService>(), Get<IComponentTypesService>(), Get<IPublicationProcessFactory>());
+            await failing.Loading;
+            Assert.Equal(PublisherResources.ResourceManager.GetString("ComponentsNotFound"), Assert.IsType<ErrorMessageViewModel>(_modal.CurrentViewModel).Message);
+            Assert.Empty(failing.FilteredComponents);
+        }
+
+        /// <summary>A service that finds no components.</summary>
+        private sealed class NoComponents : IComponentsService
+        {
+            public Task<System.Collections.Generic.IEnumerable<Component>> GetComponentsAsync() => throw new Zentato.Publisher.Application.Exceptions.CustomException("ComponentsNotFound");
+
+            public Task<Component> GetComponentByProductIdAsync(string serialNumber, int productId) => throw new NotSupportedException();
         }
 
         [Fact]

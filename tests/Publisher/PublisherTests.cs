@@ -117,7 +117,7 @@ namespace Tests.ZentatoPublisher
             await UploadAndFinish(publication);
 
             AssertPublished(component, Path.Combine(_source, "a.xml"), Path.Combine(_source, "Kitchen", "b.xml"));
-            Assert.NotEmpty(Directory.GetFiles(Path.Combine(_work, "Copy", _name), "*", SearchOption.AllDirectories));
+            Assert.Equal("<B>" + _unique + "</B>", File.ReadAllText(Path.Combine(_work, "Copy", _name, "Kitchen", "b.xml")));
         }
 
         [Fact]

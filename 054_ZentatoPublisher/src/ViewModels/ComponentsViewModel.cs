@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Zentato.Publisher.Application.Abstractions.Factory;
 using Zentato.Publisher.Application.Abstractions.Services;
 using Zentato.Publisher.Command;
+using Zentato.Publisher.Infraestructure.Helpers;
 using Zentato.Publisher.Model.Commom.Entities;
 using Zentato.Publisher.Stores;
 
@@ -43,16 +44,24 @@ namespace Zentato.Publisher.ViewModels
             ProgressPhaseBarPhase = 0;
             ProgressPhaseBarViewModel = new ProgressPhaseBarViewModel(this);
             FilterComponentsCommand = new FilterComponentsCommand(this);
-            Loading = LoadAsync(componentsService, component => new LoadSourceFolderViewModelCommand(component, navigationStore, modalNavigationStore, publisherConfig, validationService, componentsService, logService, ioService, backupService, storageService, componentTypesService, publicationProcessFactory));
+            Loading = LoadAsync(componentsService, modalNavigationStore, logService, component => new LoadSourceFolderViewModelCommand(component, navigationStore, modalNavigationStore, publisherConfig, validationService, componentsService, logService, ioService, backupService, storageService, componentTypesService, publicationProcessFactory));
         }
 
-        private async Task LoadAsync(IComponentsService componentsService, System.Func<ComponentViewModel, ICommand> chooseCommand)
+        /// <summary>A failing lookup shows its error in the modal, as the commands do.</summary>
+        private async Task LoadAsync(IComponentsService componentsService, ModalNavigationStore modalNavigationStore, ILogService logService, System.Func<ComponentViewModel, ICommand> chooseCommand)
         {
-            foreach (var component in (await componentsService.GetComponentsAsync()).OrderBy(c => c.FriendlyName))
+            try
             {
-                var viewModel = new ComponentViewModel(component);
-                viewModel.ChooseCommand = chooseCommand(viewModel);
-                Components.Add(viewModel);
+                foreach (var component in (await componentsService.GetComponentsAsync()).OrderBy(c => c.FriendlyName))
+                {
+                    var viewModel = new ComponentViewModel(component);
+                    viewModel.ChooseCommand = chooseCommand(viewModel);
+                    Components.Add(viewModel);
+                }
+            }
+            catch (System.Exception exception)
+            {
+                modalNavigationStore.CurrentViewModel = new ErrorMessageViewModel(modalNavigationStore, ExceptionHandler.HandleException(exception, logService), "Zentato Publisher");
             }
 
             FilterComponentsCommand.Execute(null);

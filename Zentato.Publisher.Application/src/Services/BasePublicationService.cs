@@ -176,7 +176,7 @@ namespace Zentato.Publisher.Application.Services
                 return Task.CompletedTask;
             }
 
-            return _backupService.BackupFilesAsync(Service.ComponentFilesList.BasePath, Path.Combine(_publisherConfig.SaveCopyFolder, _publisherConfig.Component.Name));
+            return _backupService.BackupFilesAsync(Service.ComponentFilesList.SourceFolder, Path.Combine(_publisherConfig.SaveCopyFolder, _publisherConfig.Component.Name));
         }
 
         public void CleanTempFolder()
