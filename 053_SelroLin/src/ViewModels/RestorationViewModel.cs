@@ -1,4 +1,3 @@
-using SelroLin.ExceptionHandler;
 using SelroLin.Infrastructure.Managers;
 using SelroLin.Infrastructure.Observers;
 using SelroLin.Resources;
@@ -10,7 +9,7 @@ namespace SelroLin.ViewModels
 {
     /// <summary>
     /// The restoration page: the restoration points that RestorationManager keeps (each folder
-    /// with its RecoveryVersion.txt) and the restore of the chosen one.
+    /// with its RecoveryVersion.txt) and the chosen one's version.
     /// </summary>
     public class RestorationViewModel : ObservableObject
     {
@@ -38,6 +37,7 @@ namespace SelroLin.ViewModels
                 {
                     _selectedRestorationPoint = value;
                     RaisePropertyChanged(() => SelectedRestorationPoint);
+                    Description = value == null ? UpdateResources.RestorationDoesNotExist : GetVersion(value);
                 }
             }
         }
@@ -52,29 +52,6 @@ namespace SelroLin.ViewModels
                     _description = value;
                     RaisePropertyChanged(() => Description);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Puts back the files of the chosen point; the product's programs must be closed.
-        /// </summary>
-        public bool Restore()
-        {
-            if (SelectedRestorationPoint == null)
-            {
-                return false;
-            }
-
-            try
-            {
-                new RestorationManager().RestoreFromRestorationPoint(SelectedRestorationPoint);
-                Description = UpdateResources.RecoverSuccess;
-                return true;
-            }
-            catch (System.Exception ex)
-            {
-                Description = ExceptionService.GetMessage(ex);
-                return false;
             }
         }
 

@@ -10,7 +10,7 @@ namespace SelroLin.Views.UserControlViews
     public partial class RestorationView : UserControl
     {        
         /// <summary>
-        /// The combo box and label are named but filled from elsewhere, since this class only loads
+        /// The combo box and label are bound to RestorationViewModel, since this class only loads
         /// the XAML.
         /// </summary>
         public RestorationView()
