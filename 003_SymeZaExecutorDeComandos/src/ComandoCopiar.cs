@@ -101,7 +101,11 @@ namespace SymeZa.ExecutorDeComandos
         {
             string destinoFinal = Path.Combine(destino, arquivo.Name);
             if (File.Exists(destinoFinal))
+            {
+                if (!Sobrescrever)
+                    return;
                 File.SetAttributes(destinoFinal, FileAttributes.Normal);
+            }
             File.Copy(arquivo.FullName, destinoFinal, Sobrescrever);
             Application.DoEvents();
         }
