@@ -11,7 +11,7 @@ namespace SymeZa.ExecutorDeComandos {
         #region Auxiliares
 
         private string GetValorAtributo(XmlNode nodo, string nomeAtributo) {
-            if (nodo == null)
+            if (nodo == null || nodo.Attributes == null)
                 return String.Empty;
 
             XmlAttribute atributo = nodo.Attributes[nomeAtributo];
