@@ -34,6 +34,7 @@ namespace SymeZa.ExecutorDeComandos {
 
        private static void ExecutarComandos(string arquivo) {
 			bool ocorreuFalha = false;
+			bool ocorreuExcecao = false;
 			if(!File.Exists(arquivo)){
 				throw new Exception("Arquivo de comandos não existe.");
 			}
@@ -44,14 +45,18 @@ namespace SymeZa.ExecutorDeComandos {
             for (int i = 0; i < m_comandosExecucao.Comandos.Count; i++) {
                 if (m_comandosExecucao.Comandos[i].ExecutarEmCasoDeFalha || !ocorreuFalha) {
                     try{
-                        m_comandosExecucao.Comandos[i].Executar();
+                        if (!m_comandosExecucao.Comandos[i].Executar())
+                            ocorreuFalha = true;
                     }
                     catch(Exception) {
                         ocorreuFalha = true;
-                        throw new Exception("Erro ao executar arquivo de comandos");
+                        ocorreuExcecao = true;
                     }
 				}
 			}
+
+            if (ocorreuExcecao)
+                throw new Exception("Erro ao executar arquivo de comandos");
 		}
     }
 }
