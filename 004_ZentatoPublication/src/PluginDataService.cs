@@ -67,9 +67,9 @@ namespace Zentato.Publication
                 Directory.CreateDirectory(dest);
             }
 
-            // Reads a file named PLUGINFILENAME, not the hash-named file that
-            // CreatePluginsControlFile writes, and quietly does nothing when it is absent.
-            String tempFilePath = Path.Combine(BASETEMPFOLDER, PLUGINFILENAME); 
+            // Reads the hash-named file that CreatePluginsControlFile last wrote,
+            // and quietly does nothing when it is absent.
+            String tempFilePath = Path.Combine(BASETEMPFOLDER, PLUGINFILE == null ? PLUGINFILENAME : PLUGINFILE.Name); 
             String destinatioFilePath = Path.Combine(dest, "pluginsControl.data.zip");
 
             if (!File.Exists(tempFilePath))
@@ -103,7 +103,7 @@ namespace Zentato.Publication
         /// </summary>
         public static ComponentFile GetComponentFileInfo()
         {
-            string tempFilePath = Path.Combine(BASETEMPFOLDER, PLUGINFILENAME); 
+            string tempFilePath = Path.Combine(BASETEMPFOLDER, PLUGINFILE == null ? PLUGINFILENAME : PLUGINFILE.Name); 
            
             if (!File.Exists(tempFilePath))
             {

@@ -84,10 +84,9 @@ namespace Zentato.Publication.Services
                 Directory.CreateDirectory(dest);
             }
 
-            // This reads the fixed name PLUGINFILENAME in the temp folder, not the checksum-named
-            // file that CreatePluginsControlFile wrote. It returns silently when that file is
-            // absent.
-            string fileName = Path.Combine(BASETEMPFOLDER, PLUGINFILENAME);
+            // Reads the checksum-named file that CreatePluginsControlFile last wrote, and returns
+            // silently when it is absent.
+            string fileName = Path.Combine(BASETEMPFOLDER, PLUGINFILE == null ? PLUGINFILENAME : PLUGINFILE.Name);
             
             string destFile = Path.Combine(dest, PLUGINFILENAME + ".zip");
 
@@ -124,7 +123,7 @@ namespace Zentato.Publication.Services
 
         public static ComponentFile GetComponentFileInfo()
         {
-            string baseFileName = Path.Combine(BASETEMPFOLDER, PLUGINFILENAME);
+            string baseFileName = Path.Combine(BASETEMPFOLDER, PLUGINFILE == null ? PLUGINFILENAME : PLUGINFILE.Name);
             if (!File.Exists(baseFileName))
             {
                 throw new FileNotFoundException("Plugin Control not found", baseFileName);
