@@ -240,12 +240,12 @@ namespace Zentato.Publication
 
             // Lenght is a string, so the sum is built by parsing each pair and formatting the
             // total back to text before a final parse. A file list of "10", "20" and "5" gives
-            // "30", then "35", and so on. Int32.Parse throws if any length is not an integer or if
-            // the running total passes Int32.MaxValue (about 2 GB). The Count check is needed
+            // "30", then "35", and so on. Int64.Parse throws if any length is not an integer.
+            // The Count check is needed
             // because Aggregate without a seed throws on an empty sequence.
             var totalZippedSize = componentFilesList.ComponentFiles.Count > 0
-                                ? Int32.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (Int32.Parse(i) + Int32.Parse(j)).ToString()))
-                                : 0;
+                                ? Int64.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (Int64.Parse(i) + Int64.Parse(j)).ToString()))
+                                : 0L;
             _publisherLogHelper.Register(eLogDataType.CopyFilesCount, componentFilesList.ComponentFiles.Count);
             _publisherLogHelper.Register(eLogDataType.TotalZippedSize, totalZippedSize);
 
@@ -258,11 +258,11 @@ namespace Zentato.Publication
                         
             new SystemCopyProcess(_worker, _eventWorker, _progressInfo, isBDataSystem, bdataDir).PublicationZipCopyFilesAsync(componentFilesList.ComponentFiles, sourceFolder, _componentFilesList.BasePath);
 
-            // Same string-based total as in RunTempCopy: a non-numeric length, or a sum over
-            // Int32.MaxValue, throws. An empty list is logged as zero.
+            // Same string-based total as in RunTempCopy: a non-numeric length
+            // throws. An empty list is logged as zero.
             var totalZippedSize = componentFilesList.ComponentFiles.Count > 0
-                                ? Int32.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (Int32.Parse(i) + Int32.Parse(j)).ToString()))
-                                : 0;
+                                ? Int64.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (Int64.Parse(i) + Int64.Parse(j)).ToString()))
+                                : 0L;
             _publisherLogHelper.Register(eLogDataType.CopyFilesCount, componentFilesList.ComponentFiles.Count);
             _publisherLogHelper.Register(eLogDataType.TotalZippedSize, totalZippedSize);
         }
@@ -623,11 +623,11 @@ namespace Zentato.Publication
             if (componentFiles != null)
                 uploadedItems = componentFiles.ToList();
 
-            Int32 uploadedItemsSize = 0;
+            Int64 uploadedItemsSize = 0;
             // Aggregate without a seed throws on an empty list, hence the Count guard. A
-            // non-numeric Lenght, or a total above Int32.MaxValue, makes Int32.Parse throw here.
+            // non-numeric Lenght makes Int64.Parse throw here.
             if (uploadedItems != null && uploadedItems.Count > 0)
-                uploadedItemsSize = Int32.Parse(uploadedItems.Select(e => e.Lenght.ToString()).Aggregate((i, j) => (Int32.Parse(i) + Int32.Parse(j)).ToString()));
+                uploadedItemsSize = Int64.Parse(uploadedItems.Select(e => e.Lenght.ToString()).Aggregate((i, j) => (Int64.Parse(i) + Int64.Parse(j)).ToString()));
 
             _publisherLogHelper.Register(eLogDataType.AfterUploadFiles);
             // Only files flagged Uploaded are counted, but uploadedItemsSize above sums every item

@@ -73,7 +73,7 @@ namespace Zentato.Publication.Helpers
             XmlObjectSerializer<PublisherLogHelper>.Save(this, _filePath, System.Text.Encoding.UTF8);
         }
 
-        public void Register(eLogDataType code, int value)
+        public void Register(eLogDataType code, long value)
         {
             PublisherLog logEntry = new PublisherLog
             {
@@ -89,7 +89,7 @@ namespace Zentato.Publication.Helpers
         /// Changes every entry with this code, or adds one when none exists; either path ends in a
         /// save.
         /// </summary>
-        public void Update(eLogDataType code, int value)
+        public void Update(eLogDataType code, long value)
         {
             var currentLog = Logs.FirstOrDefault(l => l.LogType == code);
             if (currentLog == null)

@@ -246,10 +246,9 @@ namespace Zentato.Publication.Services.Upload
             copyProcess.PublicationZipCopyFilesAsync(componentFilesList.ComponentFiles, sourceFolder, this._componentFilesList.BasePath);
 
             // Lengths are stored as strings and summed pairwise by parsing and re-serializing,
-            // e.g. "100" and "250" become "350". A non-numeric Lenght throws FormatException, and
-            // a total past int.MaxValue throws OverflowException. An empty list gives 0 instead of
-            // calling Aggregate, which throws on an empty sequence.
-            var filesLenth = componentFilesList.ComponentFiles.Count > 0 ? int.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (int.Parse(i) + int.Parse(j)).ToString())) : 0;
+            // e.g. "100" and "250" become "350". A non-numeric Lenght throws FormatException. An empty
+            // list gives 0 instead of calling Aggregate, which throws on an empty sequence.
+            var filesLenth = componentFilesList.ComponentFiles.Count > 0 ? long.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (long.Parse(i) + long.Parse(j)).ToString())) : 0L;
 
             this._publisherLogHelper.Register(eLogDataType.FilesIncluded, componentFilesList.ComponentFiles.Count);
             this._publisherLogHelper.Register(eLogDataType.SizeFile, filesLenth);
@@ -264,7 +263,7 @@ namespace Zentato.Publication.Services.Upload
 
             copyProcess.PublicationZipCopyFilesAsync(componentFilesList.ComponentFiles, sourceFolder, this._componentFilesList.BasePath);
 
-            var filesLenth = componentFilesList.ComponentFiles.Count > 0 ? int.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (int.Parse(i) + int.Parse(j)).ToString())) : 0;
+            var filesLenth = componentFilesList.ComponentFiles.Count > 0 ? long.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (long.Parse(i) + long.Parse(j)).ToString())) : 0L;
 
             this._publisherLogHelper.Register(eLogDataType.FilesIncluded, componentFilesList.ComponentFiles.Count);
             this._publisherLogHelper.Register(eLogDataType.SizeFile, filesLenth);
@@ -695,14 +694,14 @@ namespace Zentato.Publication.Services.Upload
                 componentFilesNotUploaded = componentFiles.ToList();
             }
 
-            int filesLength = 0;
+            long filesLength = 0;
 
             if (componentFilesNotUploaded != null && componentFilesNotUploaded.Count > 0)
             {
-                // Same string-to-int pairwise sum as in the copy step. The sum covers every file
+                // Same string-to-long pairwise sum as in the copy step. The sum covers every file
                 // passed in, uploaded or not, while FilesSent below counts only the entries whose
                 // Uploaded flag is set.
-                filesLength = int.Parse(componentFilesNotUploaded.Select(e => e.Lenght).Aggregate((i, j) => (int.Parse(i) + int.Parse(j)).ToString()));
+                filesLength = long.Parse(componentFilesNotUploaded.Select(e => e.Lenght).Aggregate((i, j) => (long.Parse(i) + long.Parse(j)).ToString()));
             }
 
             //Registrando log de envio
