@@ -63,6 +63,7 @@ namespace Zentato.Publication.Services.Upload
         private readonly int _componentId;
         private List<Exception> _exceptions;
         private List<string> _createdContainers;
+        private readonly object _exceptionsLock = new object();
 
         public AggregateException Exception { get => _exception; set => _exception = value; }
         public List<Exception> Exceptions { get => _exceptions; set => _exceptions = value; }
@@ -93,6 +94,11 @@ namespace Zentato.Publication.Services.Upload
 
         public bool CheckUploadedFiles(List<UploaderItem> uploaderItems)
         {
+            if (uploaderItems.Count() == 0)
+            {
+                return true;
+            }
+
             try
             {
                 _progressInfo.Action = eUploadSteps.CheckingFiles;
@@ -106,8 +112,7 @@ namespace Zentato.Publication.Services.Upload
                     {
                         if (uploaderItems[i] == null)
                         {
-                            // _exceptions is a plain List written from several threads at once.
-                            _exceptions.Add(new NullReferenceException("uploaderItems[" + i.ToString() + "] is null"));
+                            lock (_exceptionsLock) _exceptions.Add(new NullReferenceException("uploaderItems[" + i.ToString() + "] is null"));
                             continue;
                         }
 
@@ -125,7 +130,7 @@ namespace Zentato.Publication.Services.Upload
 
                         if (!uploaderItems[i].Uploaded)
                         {
-                            _exceptions.Add(new Exception(CreateBlobNotExistsException(uploaderItems[i])));
+                            lock (_exceptionsLock) _exceptions.Add(new Exception(CreateBlobNotExistsException(uploaderItems[i])));
                         }
 
                         if (_worker != null)
@@ -169,6 +174,11 @@ namespace Zentato.Publication.Services.Upload
             _progressInfo.Action = eUploadSteps.Uploading;
             _progressInfo.CurrentItem = uploaderItems.Where(i => i.Uploaded).Count();
 
+            if (uploaderItems.Count() == 0)
+            {
+                return;
+            }
+
             try
             {
                 do
@@ -183,7 +193,7 @@ namespace Zentato.Publication.Services.Upload
                         {
                             if (uploaderItems[i] == null)
                             {
-                                _exceptions.Add(new NullReferenceException("notUploadedItems[" + i.ToString() + "] is null"));
+                                lock (_exceptionsLock) _exceptions.Add(new NullReferenceException("notUploadedItems[" + i.ToString() + "] is null"));
                                 Interlocked.Increment(ref errorFiles);
                                 continue;
                             }
@@ -300,7 +310,7 @@ namespace Zentato.Publication.Services.Upload
 
             if (sharedAccessSignatureResponse == null)
             {
-                _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.Container));
+                lock (_exceptionsLock) _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.Container));
                 return false;
             }
 
@@ -342,7 +352,7 @@ namespace Zentato.Publication.Services.Upload
         {
             if (sharedAccessSignatureResponse == null)
             {
-                _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.Container));
+                lock (_exceptionsLock) _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.Container));
                 return false;
             }
 
@@ -376,7 +386,7 @@ namespace Zentato.Publication.Services.Upload
 
                 if (blob == null)
                 {
-                    _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.BlobName));
+                    lock (_exceptionsLock) _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.BlobName));
                     return false;
                 }
 
@@ -400,11 +410,11 @@ namespace Zentato.Publication.Services.Upload
 
                 if (blob == null)
                 {
-                    _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.BlobName));
+                    lock (_exceptionsLock) _exceptions.Add(new Exception("Could not retrieve shared access signature. Path: " + uploaderItem.FullPath + ". Container: " + uploaderItem.BlobName));
                     return false;
                 }
 
-                using (FileStream fs = new FileStream(uploaderItem.FullPath, FileMode.Open))
+                using (FileStream fs = new FileStream(uploaderItem.FullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     // Blocks are 512 KiB, so a 3 MiB file becomes six PutBlock calls followed by
                     // one PutBlockList.
@@ -437,7 +447,7 @@ namespace Zentato.Publication.Services.Upload
             }
             catch (Exception ex)
             {
-                _exceptions.Add(new Exception("Couldn't send file " + uploaderItem.FullPath + "; MD5: " + uploaderItem.MD5, ex));
+                lock (_exceptionsLock) _exceptions.Add(new Exception("Couldn't send file " + uploaderItem.FullPath + "; MD5: " + uploaderItem.MD5, ex));
                 return false;
             }
 
