@@ -72,10 +72,15 @@ namespace Zentato.Publication.Helpers
                 RelativePath = ""
             };
 
-            uploadService.UploadFile(uploaderItem, sasToken);
+            var uploaded = uploadService.UploadFile(uploaderItem, sasToken);
             
             // delete file
             File.Delete(file.FullName);
+
+            if (!uploaded)
+            {
+                throw new IOException("Could not upload blob " + blobName);
+            }
         }
 
         private string DownloadToString(CloudBlobContainer cloudBlobContainer, string blobName)

@@ -354,10 +354,13 @@ namespace Zentato.Publication.Services.Upload
                 RelativePath = ""
             };
 
-            uploaderService.UploadFile(uploaderItem, credentials);
+            if (!uploaderService.UploadFile(uploaderItem, credentials))
+            {
+                throw new IOException("The control list could not be uploaded.");
+            }
 
-            // The temporary zip and XML are deleted only after UploadFile returns. If the upload
-            // throws, both stay on disk.
+            // The temporary zip and XML are deleted only after the upload succeeds. If it fails,
+            // both stay on disk.
             System.IO.File.Delete(zippedPath);
             System.IO.File.Delete(workingPath);
         }

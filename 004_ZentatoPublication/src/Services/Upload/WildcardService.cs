@@ -92,8 +92,11 @@ namespace Zentato.Publication.Services.Upload
             // cancellation.
             UploadService uploadService = new UploadService(null, null, null, _serialNumber, _componentId);
             // Requires CopyIntegrationFile to have run first, or _componentFileInfo is null. The
-            // returned success flag is not checked.
-            uploadService.UploadFile(new UploaderItem() { Name = _componentFileInfo.ZippedName, Size = long.Parse(_componentFileInfo.Lenght), BlobName = _componentFileInfo.MD5, Uploaded = false, BasePath = _componentInfo.BasePath, Container = CONTAINERLIST, RelativePath = _componentFileInfo.RelativePath }, sharedAccessSignatureResponse);
+            // returned success flag is checked.
+            if (!uploadService.UploadFile(new UploaderItem() { Name = _componentFileInfo.ZippedName, Size = long.Parse(_componentFileInfo.Lenght), BlobName = _componentFileInfo.MD5, Uploaded = false, BasePath = _componentInfo.BasePath, Container = CONTAINERLIST, RelativePath = _componentFileInfo.RelativePath }, sharedAccessSignatureResponse))
+            {
+                throw new IOException("The integration file could not be uploaded.");
+            }
         }
 
         #endregion Public Methods
