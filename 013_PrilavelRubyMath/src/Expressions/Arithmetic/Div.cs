@@ -3,8 +3,8 @@ namespace Prilavel.RubyMath.Expressions.Arithmetic
 	using Functions;
 
 	/// <summary>
-	/// Division node. Sums, differences and ternaries are printed in parentheses so their grouping
-	/// survives printing.
+	/// Division node. Sums, differences and ternaries, and on the right products, quotients and
+	/// remainders, are printed in parentheses so their grouping survives printing.
 	/// </summary>
 	public class Div : BinaryExpression<double, double>
 	{
@@ -28,7 +28,8 @@ namespace Prilavel.RubyMath.Expressions.Arithmetic
 
 		public override string ToString()
 		{
-			return string.Format("{0}/{1}", GetChildAsString(Left), GetChildAsString(Right));
+			return string.Format("{0}/{1}", GetChildAsString(Left),
+				Right is Mul || Right is Cumulative || Right is Div || Right is Rem || Right is MultipleOf ? string.Format("({0})", Right) : GetChildAsString(Right));
 		}
 
 		public static IExpression<double> New(IExpression<double> left, IExpression<double> right)

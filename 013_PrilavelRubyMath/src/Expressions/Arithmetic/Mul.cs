@@ -25,7 +25,7 @@ namespace Prilavel.RubyMath.Expressions.Arithmetic
 
 		public override string ToString()
 		{
-			return string.Format("{0}*{1}", GetChildAsString(Left), GetChildAsString(Right));
+			return string.Format("{0}*{1}", GetChildAsString(Left), Right is Rem ? string.Format("({0})", Right) : GetChildAsString(Right));
 		}
 
 		public static IExpression<double> New(IExpression<double> left, IExpression<double> right)
