@@ -15,15 +15,17 @@ namespace Prilavel.RubyMath.Expressions.Arithmetic
 
 		private static string GetChildAsString(IExpression expression)
 		{
-			// Sums and differences get parentheses, so (a+b)%c keeps its grouping.
-			return expression is Add || expression is Sub
+			// Sums, differences and ternaries get parentheses, so (a+b)%c keeps its grouping.
+			return expression is Add || expression is Sub || expression is Ternary<double>
 				? string.Format("({0})", expression)
 				: expression.ToString();
 		}
 
 		public override string ToString()
 		{
-			return string.Format("{0}%{1}", GetChildAsString(Left), GetChildAsString(Right));
+			return Right is BinaryExpression<double, double> || Right is Cumulative
+				? string.Format("{0}%({1})", GetChildAsString(Left), Right)
+				: string.Format("{0}%{1}", GetChildAsString(Left), GetChildAsString(Right));
 		}
 
 		public static IExpression<double> New(IExpression<double> left, IExpression<double> right)
