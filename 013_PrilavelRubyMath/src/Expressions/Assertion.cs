@@ -28,8 +28,8 @@ namespace Prilavel.RubyMath.Expressions
 
         public override IExpression Visit(IExpressionModifier modifier)
         {
-            IExpression<bool> boolExpr = Cast<bool>(modifier.Modify(_expression));
-            IExpression<string> strExpr = Expression.Cast<string>(modifier.Modify(_message));
+            IExpression<bool> boolExpr = Cast<bool>(_expression.Visit(modifier));
+            IExpression<string> strExpr = Expression.Cast<string>(_message.Visit(modifier));
             // Returns this instance when neither child changed, otherwise a rebuilt assertion.
             return modifier.Modify(boolExpr == _expression && strExpr == _message 
                 ? (IExpression<bool>) this 

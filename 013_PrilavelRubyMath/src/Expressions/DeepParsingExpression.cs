@@ -40,7 +40,7 @@ namespace Prilavel.RubyMath.Expressions
 
         public override IExpression Visit(IExpressionModifier modifier)
         {
-            var visit = modifier.Modify(_source);
+            var visit = _source.Visit(modifier);
             // If the modified source no longer yields a string, that node replaces this one
             // entirely.
             if (visit.ResultType != typeof (string))
