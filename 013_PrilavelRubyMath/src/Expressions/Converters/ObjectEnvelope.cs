@@ -20,7 +20,7 @@ namespace Prilavel.RubyMath.Expressions.Converters
 
 		public override IExpression Visit(IExpressionModifier modifier)
 		{
-			var content = modifier.Modify(_content);
+			var content = _content.Visit(modifier);
 			// Unchanged content keeps this envelope instance.
 			var newResult = content.Equals(_content) ? this : new ObjectEnvelope(content);
 			return modifier.Modify(newResult);
