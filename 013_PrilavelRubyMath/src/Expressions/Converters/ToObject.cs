@@ -16,7 +16,7 @@ namespace Prilavel.RubyMath.Expressions.Converters
 
 		public override object GetResult(IContext context)
 		{
-			return Convert.ToBoolean(Child.GetResultAsObject(context), CultureInfo.InvariantCulture);
+			return Child.GetResultAsObject(context);
 		}
 
 		public static IExpression<object> New(IExpression source)
