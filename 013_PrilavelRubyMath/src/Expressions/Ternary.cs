@@ -164,9 +164,9 @@ namespace Prilavel.RubyMath.Expressions {
             if (binaryCondition == null)
                 return expression;
 
-            // An inner binary condition containing this condition is also treated as unreachable;
-            // this is correct for &&, but would not be for ||.
-            if (ContainsCondition(binaryCondition, cutCondition))
+            // An inner && condition containing this condition through && only is also treated as
+            // unreachable.
+            if (AndContainsCondition(binaryCondition, cutCondition))
                 return CutDummyConditions(cutCondition, ifFalse.IfFalse);
 
             var cuttedIfFalse = CutDummyConditions(cutCondition, ifFalse.IfFalse);
@@ -175,6 +175,15 @@ namespace Prilavel.RubyMath.Expressions {
             if (!ReferenceEquals(cuttedIfFalse, ifFalse.IfFalse))
                 return Ternary<TNew>.New(ifFalse.Condition, ifFalse.IfTrue, cuttedIfFalse);
             return expression;
+        }
+
+        private static bool AndContainsCondition(IExpression<bool> source, IExpression<bool> find) {
+            if (source == null)
+                return false;
+            if (source.Equals(find))
+                return true;
+            var and = source as And;
+            return and != null && (AndContainsCondition(and.Left, find) || AndContainsCondition(and.Right, find));
         }
 
         /// <summary>
@@ -293,7 +302,7 @@ namespace Prilavel.RubyMath.Expressions {
         public override IExpression Visit(IExpressionModifier modifier) {
             IExpression<bool> condition = (IExpression<bool>)Condition.Visit(modifier);
             IExpression<T> iftrue = IfTrue.Visit(modifier).Cast<T>();
-            IExpression<T> iffalse = IfFalse.Visit(modifier).Cast<T>();
+            IExpression<T> iffalse = IfFalse == null ? null : IfFalse.Visit(modifier).Cast<T>();
 
             // When no child was changed, the modifier gets this same instance and New is not run
             // again.
