@@ -53,15 +53,16 @@ namespace Symeza.Entities
         public eProductType ProducType { get; set; }
 
         /// <summary>
-        /// Has no setter, so it is computed and sent but never read from the database.
+        /// Its setter does nothing, so it is computed and sent but never read from the database.
         /// </summary>
         [DataMember]
         public string Url
         {
             // Path.Combine joins with backslashes, so they are turned into forward slashes. For
             // example, base "files", relative "media", product "p1" and publication "a.zip" give
-            // "files/media/p1/a.zip". Any null part throws.
-            get { return Path.Combine(Path.Combine(BaseUrl, RelativeUrl), Path.Combine(ProductName, PublicationName)).Replace(@"\", "/"); }
+            // "files/media/p1/a.zip". A null part is treated as empty.
+            get { return Path.Combine(Path.Combine(BaseUrl ?? string.Empty, RelativeUrl ?? string.Empty), Path.Combine(ProductName ?? string.Empty, PublicationName ?? string.Empty)).Replace(@"\", "/"); }
+            private set { }
         }
     }
 }
