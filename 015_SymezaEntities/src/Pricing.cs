@@ -77,6 +77,7 @@ namespace Symeza.Entities
             // CurrentPrice takes the freight unrounded, while each term gets freight plus any
             // upward adjustment for even instalments.
             CurrentPrice += freight;
+            if (PaymentTerms == null) { return; }
             List<PricingPaymentTerm> pricingPaymentTerms = new List<PricingPaymentTerm>();
             foreach (var item in PaymentTerms)
             {

@@ -28,8 +28,9 @@ namespace Symeza.Entities
                 targetProperty.SetValue(this, property.GetValue(pricing, null), null);
             }
 
-            // Prefers the current payment term, otherwise the first one; with no terms at all,
-            // Price stays null.
+            // Prefers the current payment term, otherwise the first one; with no terms at all, or
+            // a null list, Price stays null.
+            if (this.PaymentTerms == null) { return; }
             var pricingPaymentTerm = this.PaymentTerms.FirstOrDefault(t => t.TermId == this.CurrentPaymentTermID);
             if (pricingPaymentTerm == null)
                 pricingPaymentTerm = this.PaymentTerms.FirstOrDefault();
