@@ -14,12 +14,12 @@ namespace Symeza.Entities
         public Pricing GetPricing(int subscriptionID)
         {
             // A single pricing is returned for subscription 0 without checking its subscriptions.
-            // Elsewhere a pricing with null Subscriptions throws.
+            // Elsewhere a pricing with null Subscriptions is skipped.
             if (this.Count == 1 && subscriptionID == 0) { return this.FirstOrDefault(); }
             foreach (Pricing p in this)
             {
                 List<SubscriptionLenght> subscriptionLenghts = p.Subscriptions;
-                if (subscriptionLenghts.Where(s => s.SubscriptionID == subscriptionID).Count() > 0)
+                if (subscriptionLenghts != null && subscriptionLenghts.Where(s => s.SubscriptionID == subscriptionID).Count() > 0)
                 {
                     return p;
                 }
@@ -47,7 +47,7 @@ namespace Symeza.Entities
 
             // Picks the first pricing that has a chargeable subscription of the shortest
             // chargeable length across all pricings.
-            return this.Where(p => p.Subscriptions.Where(s => s.Chargeable).Select(s => s.Lenght).Contains(minSubscriptions.Min())).FirstOrDefault();
+            return this.Where(p => p.Subscriptions != null && p.Subscriptions.Where(s => s.Chargeable).Select(s => s.Lenght).Contains(minSubscriptions.Min())).FirstOrDefault();
 
         }
 
