@@ -26,13 +26,13 @@ namespace SymeZa.AddIns
 		}
 
 		/// <summary>
-		/// Returns null for attribute nodes. An assembly already registered under the same "nome"
-		/// is reused rather than deserialized again, and either way this add-in is added to its
-		/// owners.
+		/// Returns null for attribute nodes and nodes without attributes (comments, text). An assembly
+		/// already registered under the same "nome" is reused rather than deserialized again, and
+		/// either way this add-in is added to its owners.
 		/// </summary>
 		internal AssemblyBox Fabricar(XmlNode xmlNode)
 		{
-			if(xmlNode is XmlAttribute)
+			if(xmlNode is XmlAttribute || xmlNode.Attributes == null)
 			{
 				return null;
 			}
