@@ -49,7 +49,7 @@ namespace SymeZa.AddIns.Codons
 		#endregion
 		public string ObterNomeArquivo(string arquivo)
 		{
-			return ObterNomeArquivo(arquivo, System.IO.Path.GetDirectoryName(AddIn.Arquivo));
+			return ObterNomeArquivo(arquivo, AddIn.Arquivo);
 		}
 
         /// <summary>
@@ -94,8 +94,7 @@ namespace SymeZa.AddIns.Codons
                     return Path.Combine(caminho, caminhoRelativo);
                 }
             }
-			// GetDirectoryName is applied again here, so the one-argument overload, which already
-			// passes a directory, combines with the manifest folder's parent.
+			// caminhoBase is the manifest file path, so its directory is taken here.
 			return Path.Combine(Path.GetDirectoryName(caminhoBase),arquivo);
 		}
 	}
