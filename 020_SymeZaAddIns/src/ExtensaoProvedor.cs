@@ -92,7 +92,7 @@ namespace SymeZa.AddIns
 		/// </summary>
 		private Extensao RegistrarExtensao(Extensao extensao)
 		{
-			if ( AddIn != null )
+			if ( AddIn != null && extensao != null )
 			{
 				if ( extensao.AddIns != null )
 				{
