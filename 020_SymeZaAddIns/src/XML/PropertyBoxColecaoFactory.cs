@@ -24,9 +24,9 @@ namespace SymeZa.AddIns.XML
             // Stops at object, so its own members are never listed.
             while (type !=ultimo)
             {
-                // Without binding flags this returns public instance and static properties,
-                // inherited ones included.
-                PropertyInfo[] pros = type.GetProperties();
+                // Returns public instance and static properties declared on this level only,
+                // inherited ones are picked up when the loop reaches their base type.
+                PropertyInfo[] pros = type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
                 foreach (PropertyInfo info in pros)
                 {
                     resultado.Add(propertyBoxFactory.Fabricar(info));
