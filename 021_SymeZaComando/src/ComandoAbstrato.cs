@@ -249,7 +249,7 @@ namespace SymeZa.Comando
 					// The change test compares the result after negation, so a negated command
 					// fires when its negated value flips.
 					if (this.LancarEventoSomenteAoMudarResultado == false) this.DispararEventoAoExecutar();
-					else if (ultimoResultado != (bool)this.m_ultimoResultado) this.DispararEventoAoExecutar();
+					else if (ultimoResultado != (this.m_ultimoResultado is bool && (bool)this.m_ultimoResultado)) this.DispararEventoAoExecutar();
 
 					// Only commands whose path is "acao" (ignoring case) send a user notification.
 					// This command is passed as both sender and subject.
