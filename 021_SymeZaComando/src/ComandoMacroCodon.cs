@@ -93,8 +93,8 @@ namespace SymeZa.Comando
         internal string IdentificadorGeral
         {
             // Both values must be non-null here. The XML defaults of "" keep them so. For example,
-            // " Abrir " with "X" gives "abrirx".
-            get { return Macro.Trim().ToLower() + PreRequisito.Trim().ToLower(); }
+            // " Abrir " with "X" gives "5:AbrirX".
+            get { return Macro.Trim().Length + ":" + Macro.Trim() + PreRequisito.Trim(); }
         }
 
         internal string NomeFuncaoHost
