@@ -151,6 +151,11 @@ namespace Symeza.Cryptography
         /// Index into the mac list.
         /// </summary>
         private int _currentIndex = 0;
+
+        /// <summary>
+        /// Index at which the current round of retries started.
+        /// </summary>
+        private int _startIndex = -1;
         
         /// <summary>
         /// Initializes the cryptor.
@@ -288,17 +293,31 @@ namespace Symeza.Cryptography
                 return null;
             }
 
-            _currentIndex++;
-
-            if (_currentIndex >= _macList.Count)
+            if (_macList.Count == 0)
             {
                 return null;
             }
 
+            if (_startIndex < 0)
+            {
+                _startIndex = _currentIndex;
+            }
+
+            _currentIndex = (_currentIndex + 1) % _macList.Count;
+
             Cryptor = null;
             m_key = null;
 
-            return Decrypt(textToDecrypt, raw);
+            if (_currentIndex == _startIndex)
+            {
+                _startIndex = -1;
+                return null;
+            }
+
+            string result = Decrypt(textToDecrypt, raw);
+            _startIndex = -1;
+
+            return result;
         }
 
         #region Methods
