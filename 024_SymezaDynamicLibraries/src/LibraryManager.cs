@@ -115,6 +115,10 @@ namespace Symeza.DynamicLibraries
                        
             // Both collections get the library because, in editing mode, every loaded library is
             // active.
+            if (Libraries == null)
+            {
+                Libraries = new LibraryCollection(0);
+            }
             Libraries.Add(newLibrary);
             ActiveLibraries.Add(newLibrary);
         }
