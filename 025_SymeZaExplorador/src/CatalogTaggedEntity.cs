@@ -96,12 +96,11 @@ namespace SymeZa.Explorador
         public CatalogTaggedEntity(SerializationInfo info, StreamingContext context):this((string)info.GetValue(ID_KEY, typeof(string))){       
         }
 
-        /// <summary>
-        /// Throws when the entity cannot be resolved, because Entity.Pai is used without a null
-        /// check.
-        /// </summary>
         public override AbstractTaggedGroup GetParent(Tag tag)
         {
+            if (Entity == null || Entity.Pai == null) {
+                return null;
+            }
             return new CatalogTaggedGroup(Entity.Pai, tag);
         }
 

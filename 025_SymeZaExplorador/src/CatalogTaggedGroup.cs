@@ -142,6 +142,9 @@ namespace SymeZa.Explorador
             // Clears the cached children so that a later call rebuilds them from the current
             // state.
             m_childItems = null;
+            if (Group == null || Group.Pai == null) {
+                return null;
+            }
             return new CatalogTaggedGroup(Group.Pai, tag);
         }
 
