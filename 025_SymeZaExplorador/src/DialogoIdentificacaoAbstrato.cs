@@ -181,7 +181,7 @@ namespace SymeZa.Explorador
         /// </summary>
         public bool AssinaturaEvento { get { return m_assinaturaEvento; } set { m_assinaturaEvento = value; AssinarEventos(); } }
 
-        private bool m_mostraDescricao = true;
+        private bool m_mostraDescricao = false;
         private bool m_assinaturaEvento = true;
 
         public DialogoIdentificacaoAbstrato()
