@@ -31,7 +31,7 @@ namespace SymeZa.Explorador
             btnOk.Click += new System.EventHandler(btnOk_Click);
 
             // The entity comes from the runtime object registry; if it is not an EntidadeExp,
-            // Entidade stays null and the OK handler will fail on it.
+            // Entidade stays null and the OK handler does nothing.
             EntidadeExp entidade = VSARuntime.GetRuntime().ObterInstanciaObjeto("ItemNavegadorExplorador") as EntidadeExp;
             if (entidade == null)
                 return;
@@ -42,6 +42,9 @@ namespace SymeZa.Explorador
         }
         private void btnOk_Click(object sender, System.EventArgs e)
         {
+            if (Entidade == null)
+                return;
+
             NodoEntidadeGrupo nodo = new NodoEntidadeGrupo(Entidade);
             
             string valor = nodo.CriarNodoEntidade(txtName.Text, txtDescricao.Text);
@@ -57,7 +60,7 @@ namespace SymeZa.Explorador
 
             // The listing is updated only after the file is written, so an exception while writing
             // leaves the group unchanged.
-            nodo.AtualizarGrupo(txtID.Text, eTipoNodoEntidadeGrupo.entity, Entidade.Def);
+            nodo.AtualizarGrupo(txtID.Text.Trim(), eTipoNodoEntidadeGrupo.entity, Entidade.Def);
 
 
             ExploradorCtrl.Instance.Resetar();
