@@ -36,9 +36,9 @@ namespace SymeZa.Explorador
             
             string valor = nodo.CriarNodoGrupo(txtName.Text);
 
-            // The file name uses the trimmed name but the folder below uses the untrimmed text, so
-            // surrounding spaces make them differ.
-            FileStream fileStream = new FileStream(Path.Combine(nodo.PastaArquivo, txtName.Text.Trim() + ".group"),
+            // The file name and the listing entry use the trimmed ID; the folder below takes the
+            // name, which CriarNodoGrupo writes as the group's DIRECTORY.
+            FileStream fileStream = new FileStream(Path.Combine(nodo.PastaArquivo, txtID.Text.Trim() + ".group"),
                                                    FileMode.Create, FileAccess.Write, FileShare.None);
             StreamWriter writer = new StreamWriter(fileStream, System.Text.Encoding.UTF8);
 
@@ -49,9 +49,8 @@ namespace SymeZa.Explorador
             DirectoryInfo directoryInfo = new DirectoryInfo(nodo.PastaArquivo + "\\" + txtName.Text);
             directoryInfo.Create();
 
-            // The listing entry is keyed by txtID, while the file and folder take their names from
-            // txtName.
-            nodo.AtualizarGrupo(txtID.Text, eTipoNodoEntidadeGrupo.group, itemSelecionado.Def);
+            // The listing entry is keyed by the same trimmed ID that names the file.
+            nodo.AtualizarGrupo(txtID.Text.Trim(), eTipoNodoEntidadeGrupo.group, itemSelecionado.Def);
             ExploradorCtrl.Instance.Resetar();
         }
     }
