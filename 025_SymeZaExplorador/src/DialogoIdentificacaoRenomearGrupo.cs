@@ -96,15 +96,18 @@ namespace SymeZa.Explorador
 
             try
             {
-                // The folder is moved before the file. If the file move fails, the folder has
-                // already moved, and a failure only shows a message while the steps below still
-                // run.
-                Directory.Move(Path.Combine(nodo.PastaArquivo, Id), Path.Combine(nodo.PastaArquivo, txtID.Text));
-                File.Move(Path.Combine(nodo.PastaArquivo, nodo.Arquivo), Path.Combine(nodo.PastaArquivo, txtID.Text + ".group"));
+                // The folder follows the name, which is written as DIRECTORY, and the file the
+                // trimmed ID. The folder is moved before the file. If the file move fails, the
+                // folder has already moved, and a failure shows a message and stops the rename.
+                if (Grupo.Diretorio != txtName.Text)
+                    Directory.Move(Path.Combine(nodo.PastaArquivo, Grupo.Diretorio), Path.Combine(nodo.PastaArquivo, txtName.Text));
+                if (Id != txtID.Text)
+                    File.Move(Path.Combine(nodo.PastaArquivo, nodo.Arquivo), Path.Combine(nodo.PastaArquivo, txtID.Text.Trim() + ".group"));
             }
             catch (Exception c)
             {
                 MessageBox.Show(c.Message);
+                return;
             }
 
             //Escrevendo os atributos no grupo do pai.
