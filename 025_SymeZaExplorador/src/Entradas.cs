@@ -117,9 +117,10 @@ namespace SymeZa.Explorador
             EntradaIndexador entrada;
             if (!ListaEntradas.TryGetValue(key, out entrada))
                 return false;
-            // Removes the file key even if it belongs to another entry with the same file, since
-            // only the first is indexed.
-            if (entrada.Arquivo != null)
+            // Removes the file key only if it belongs to this entry, since only the first entry
+            // with a given file is indexed.
+            EntradaIndexador indexada;
+            if (entrada.Arquivo != null && m_indexArquivos.TryGetValue(entrada.Arquivo, out indexada) && ReferenceEquals(indexada, entrada))
                 m_indexArquivos.Remove(entrada.Arquivo);
             return ListaEntradas.Remove(key);
         }
@@ -174,9 +175,7 @@ namespace SymeZa.Explorador
 
         public bool Remove(KeyValuePair<string, EntradaIndexador> item)
         {
-            // Removes the file key before checking that the item is present.
-            m_indexArquivos.Remove(item.Value.Arquivo);
-            return ListaEntradas.Remove(item.Key);
+            return Remove(item.Key);
         }
 
         #endregion
