@@ -541,12 +541,13 @@ namespace SymeZa.Explorador
                 return null;
             }
             string[] strArray = this.ObterCaminho(ids[0]);
-            // Shorter later paths do not shrink the bound, so a path that is a prefix of the first
-            // one does not cut the result.
+            // Shorter later paths shrink the bound, so a path that is a prefix of the first one
+            // cuts the result.
             int maiorIndice = strArray.Length - 1;
             for (int i = 1; i < ids.Count; i++)
             {
                 string[] strArray2 = this.ObterCaminho(ids[i]);
+                maiorIndice = Math.Min(maiorIndice, strArray2.Length - 1);
                 for (int j = 0; j < strArray2.Length; j++)
                 {
                     if (j > maiorIndice)
@@ -1254,7 +1255,7 @@ namespace SymeZa.Explorador
             // Without a directory attribute the current folder is pushed again, so child items
             // inherit the parent's folder and the caller's pop still balances.
             this._pilhaPastas.Push(this._pilhaPastas.Peek());
-            return false;
+            return true;
         }
 
         private void ProcessarXmlReader_ExplorerItem(XmlTextReader reader, int order, string idBiblioteca)
@@ -1726,8 +1727,8 @@ namespace SymeZa.Explorador
         }
 
         /// <summary>
-        /// Only the recursive form changes anything; folders equal to or below the item's full path
-        /// are rewritten to the new folder.
+        /// The non-recursive form changes only the entry's folder; in the recursive form, folders
+        /// equal to or below the item's full path are rewritten to the new folder.
         /// </summary>
         public void AlterarPastaEntrada(string idEntrada, string pasta, bool recursivo)
         {
@@ -1751,6 +1752,10 @@ namespace SymeZa.Explorador
                         indexador.Pasta = pasta;
                     }
                 }
+            }
+            else if (entrada != null)
+            {
+                entrada.Pasta = pasta;
             }
         }
 
