@@ -110,7 +110,7 @@ namespace SymeZa.Explorador.Lister.Base
             if (ReferenceId == null)
                 return (string.Empty.GetHashCode());
 
-            return ReferenceId.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(ReferenceId);
         }
 
         /// <summary>
