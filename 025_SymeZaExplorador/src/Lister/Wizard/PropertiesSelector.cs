@@ -271,11 +271,12 @@ namespace SymeZa.Explorador.Lister.Wizard
 			var index = this.lst_selectedsProperties.SelectedIndices[0];
 			foreach (ListViewItem item in this.lst_selectedsProperties.SelectedItems) {
 				this.lst_selectedsProperties.Items.Remove(item);
-				// Attribute and reference entries never leave the available list when chosen; each
-				// pick adds a new option. Removing such an option therefore must not put a copy
-				// back.
+				// Attribute, reference and extra information entries never leave the available list
+				// when chosen; each pick adds a new option. Removing such an option therefore must
+				// not put a copy back.
 				if(!(item.Tag is ListerAttributePropertiesOptions) && 
-					!(item.Tag is ListerReferencePropertiesOptions)) {
+					!(item.Tag is ListerReferencePropertiesOptions) &&
+					!(item.Tag is ListerExtraInformationPropertiesOptions)) {
 					ReinsertAvailableItem(item);
 				}
 			}
@@ -528,7 +529,7 @@ namespace SymeZa.Explorador.Lister.Wizard
 			this.lst_selectedsProperties.TabIndex = 4;
 			this.lst_selectedsProperties.UseCompatibleStateImageBehavior = false;
 			this.lst_selectedsProperties.View = View.Details;
-			this.lst_selectedsProperties.DoubleClick += new EventHandler(this.lst_availableProperties_DoubleClick);
+			this.lst_selectedsProperties.DoubleClick += new EventHandler(this.btn_remove_Click);
 			this.lst_selectedsProperties.SelectedIndexChanged += new EventHandler(this.lst_selectedsProperties_SelectedIndexChanged);
 			// 
 			// cln_availableProperties
