@@ -165,8 +165,16 @@ namespace SymeZa.Explorador.Lister.Wizard
         {
             if (System.IO.File.Exists(txt_templateIcon.Text))
             {
-                // A file that exists but is not a readable image makes FromFile throw.
-                return System.Drawing.Image.FromFile(txt_templateIcon.Text);
+                // A file that exists but is not a readable image makes FromFile throw, so the
+                // embedded fallback is shown instead.
+                try
+                {
+                    return System.Drawing.Image.FromFile(txt_templateIcon.Text);
+                }
+                catch (OutOfMemoryException)
+                {
+                    return System.Drawing.Image.FromStream(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(DEFAULTIMAGE));
+                }
             }
             else
             {
