@@ -344,6 +344,7 @@ namespace SymeZa.Explorador.Localizar
         {
             int buffer = 0;
             ItemExplorador item=null;
+            FileStream fs = null;
 
             try
             {
@@ -369,7 +370,7 @@ namespace SymeZa.Explorador.Localizar
                     File.Delete(ArquivoCache);
                 }
 
-                FileStream fs = new FileStream(ArquivoCache, FileMode.CreateNew, FileAccess.Write, FileShare.Write);
+                fs = new FileStream(ArquivoCache, FileMode.CreateNew, FileAccess.Write, FileShare.Write);
                 string strXML = nodoItens.SalvaStringXML(false, true);
                 // The empty root is written as "<ITENS />"; turning it into an open tag lets items
                 // follow, and the closing tag is added at the end.
@@ -463,6 +464,17 @@ namespace SymeZa.Explorador.Localizar
             }
             finally
             {
+                if (fs != null)
+                {
+                    try
+                    {
+                        fs.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    fs = null;
+                }
                 Gerando = false;
                 string pastaLocal = VSARuntime.GetRuntime().ObterInstanciaObjeto("PastaLocal") as string;
                 // The marker that forces regeneration is removed even when generation fails or is
