@@ -293,7 +293,7 @@ namespace SymeZa.Explorador
 		/// </summary>
 		public Nodo PegaNodo(string idEntidade, string nomeNodo, eTipoBusca tipoBusca)
 		{
-			// RemoverNodoDoCache removes by bare id, but these entries use the concatenated key.
+			// RemoverNodoDoCache removes these entries by matching the id at the start of the key.
 			string key = idEntidade + nomeNodo + tipoBusca;
 			if (this.PegaNodoCache.Contains(key, null))
 			{
@@ -459,9 +459,12 @@ namespace SymeZa.Explorador
 			{
 				this.CacheInsercaoEntidade.Remove(id, null);
 			}
-			if (this.PegaNodoCache.Contains(id, null))
+			foreach (KeyValuePair<string, object> current in this.PegaNodoCache)
 			{
-				this.PegaNodoCache.Remove(id, null);
+				if (current.Key.StartsWith(id, StringComparison.Ordinal))
+				{
+					this.PegaNodoCache.Remove(current.Key, null);
+				}
 			}
 		}
 
