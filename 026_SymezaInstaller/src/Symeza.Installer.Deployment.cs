@@ -131,6 +131,7 @@ namespace Symeza.Installer
             {
                 // A config file beside the executable takes priority; its children replace only
                 // the sections it contains.
+                LoadDefault();
                 LoadFromNodo(new Nodo(GetFileConfig()));
             }
             else
@@ -222,8 +223,8 @@ namespace Symeza.Installer
                 }
                 
 
-                // Sections missing from the file keep their current values, which are null on
-                // first load from a file, since LoadDefault is not called on that path.
+                // Sections missing from the file keep their current values, which are the
+                // defaults on first load from a file, since LoadDefault runs first on that path.
                 foreach (Nodo item in nodo.Filhos)
                 {
                     if (string.Compare(item.Nome, "PRODUCT", true) == 0)
