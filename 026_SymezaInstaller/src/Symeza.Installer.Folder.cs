@@ -113,7 +113,12 @@ namespace Symeza.Installer
         /// <returns></returns>
         public static int GetMemoryUsageInBytes(string path)
         {
-            int memoryUsage = 0;
+            return (int)Math.Min(GetMemoryUsageInBytesTotal(path), int.MaxValue);
+        }
+
+        private static long GetMemoryUsageInBytesTotal(string path)
+        {
+            long memoryUsage = 0;
 
             if (Directory.Exists(path))
             {
@@ -122,9 +127,9 @@ namespace Symeza.Installer
                 //Carrega o tamanho dos arquivos da pasta em bytes
                 foreach (FileInfo file in dir.GetFiles())
                 {
-                    // Sizes are summed in a 32-bit int, so the total wraps once a tree exceeds
-                    // about 2 GB.
-                    memoryUsage += (int)file.Length; //Soma o tamanho do arquivo
+                    // Sizes are summed in a 64-bit total; GetMemoryUsageInBytes caps it at
+                    // int.MaxValue.
+                    memoryUsage += file.Length; //Soma o tamanho do arquivo
                 }
 
                 //Carrega o tamanho das subpastas
@@ -132,7 +137,7 @@ namespace Symeza.Installer
                 {
                     // Recurses into every subfolder; a missing or inaccessible subfolder throws
                     // from GetFiles or GetDirectories rather than being skipped.
-                    memoryUsage += GetMemoryUsageInBytes(subDir); //Soma o tamanho das subpastas
+                    memoryUsage += GetMemoryUsageInBytesTotal(subDir); //Soma o tamanho das subpastas
                 }
             }
 
@@ -145,7 +150,7 @@ namespace Symeza.Installer
         /// <returns></returns>
         public static int GetMemoryUsage(string path)
         {
-            int memoryStream = GetMemoryUsageInBytes(path);
+            long memoryStream = GetMemoryUsageInBytesTotal(path);
 
             if (memoryStream == 0) //Verifica se o conteudo da pasta esta vazio
             {
@@ -158,7 +163,7 @@ namespace Symeza.Installer
             else
             {
                 // Uses decimal megabytes with truncation: 2,999,999 bytes gives 2.
-                return memoryStream / 1000000;
+                return (int)(memoryStream / 1000000);
             }
         }
 
