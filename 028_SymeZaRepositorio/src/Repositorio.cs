@@ -94,6 +94,8 @@ namespace SymeZa.Repositorio
         {
             ServicoSerializadorBancoAbstrato servico = new ServicoSerializadorBancoFactory().Fabricar(localizacao, idBanco, this);
             string arqCifrado = servico.ObterNomeArquivoCifrado(localizacao, idBanco);
+            if (arqCifrado == null)
+                return;
 
             System.IO.FileInfo file = new System.IO.FileInfo(arqCifrado);
             if (file.Exists)
@@ -137,11 +139,15 @@ namespace SymeZa.Repositorio
             ServicoSerializadorBancoAbstrato servico = new ServicoSerializadorBancoFactory().Fabricar(localizacao, idBanco, this);
             string nomeArquivo = servico.ObterNomeArquivoCifrado(localizacao, idBanco);
             bool oculto = false;
-            System.IO.FileInfo file = new System.IO.FileInfo(nomeArquivo);
-            if (file.Exists && (file.Attributes & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden)
+            System.IO.FileInfo file = null;
+            if (localizacao != eLocalizacaoRegistro.Registry && nomeArquivo != null)
             {
-                oculto = true;
-                file.Attributes = file.Attributes ^ System.IO.FileAttributes.Hidden;
+                file = new System.IO.FileInfo(nomeArquivo);
+                if (file.Exists && (file.Attributes & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden)
+                {
+                    oculto = true;
+                    file.Attributes = file.Attributes ^ System.IO.FileAttributes.Hidden;
+                }
             }
 
             Banco banco = ObterBancoEmCache(localizacao, idBanco);
