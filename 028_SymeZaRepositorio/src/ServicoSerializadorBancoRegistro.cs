@@ -51,6 +51,10 @@ namespace SymeZa.Repositorio
         {
             Banco banco = new Banco();
             Microsoft.Win32.RegistryKey key = ObterKey(ObterEndereco(idBanco));
+            if (key == null)
+            {
+                return null;
+            }
             string[] valores = key.GetValueNames();
             for (int i = 0; i < valores.Length; i++)
             {
@@ -70,11 +74,11 @@ namespace SymeZa.Repositorio
             return endereco;
         }
 
-        public Microsoft.Win32.RegistryKey ObterKey(string endereco)
+        public Microsoft.Win32.RegistryKey ObterKey(string endereco, bool escrita = false)
         {
             try
             {
-                Microsoft.Win32.RegistryKey chave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(endereco);
+                Microsoft.Win32.RegistryKey chave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(endereco, escrita);
                 if (chave != null)
                 {
                     return chave;
@@ -84,7 +88,7 @@ namespace SymeZa.Repositorio
                 Microsoft.Win32.RegistryKey currelectkey = Microsoft.Win32.Registry.LocalMachine;
                 for (int i = 0; i < strKeys.Length; i++)
                 {
-                    Microsoft.Win32.RegistryKey nextkey = currelectkey.OpenSubKey(strKeys[i]);
+                    Microsoft.Win32.RegistryKey nextkey = currelectkey.OpenSubKey(strKeys[i], escrita);
                     if (nextkey == null)
                     {
                         nextkey = currelectkey.CreateSubKey(strKeys[i]);
@@ -104,7 +108,7 @@ namespace SymeZa.Repositorio
         protected override void ExecutarSerializar(eLocalizacaoRegistro localizacao, string idBanco, Banco banco)
         {
             Banco banco2 = new Banco();
-            Microsoft.Win32.RegistryKey key = ObterKey(ObterEndereco(idBanco));
+            Microsoft.Win32.RegistryKey key = ObterKey(ObterEndereco(idBanco), true);
             if (key == null)
             {
                 return;
