@@ -256,6 +256,11 @@ namespace SymeZa.Utilitarios
 		private ColumnHeader PegarColunaMouse(int x)
 		{
 			int w = 0;
+			if (m_lista.Items.Count > 0)
+			{
+				// Row bounds start at the horizontally scrolled origin.
+				w = m_lista.Items[0].Bounds.Left;
+			}
 			foreach(ColumnHeader coluna in m_lista.Columns)
 			{
 				w += coluna.Width;
@@ -284,7 +289,11 @@ namespace SymeZa.Utilitarios
 		{
 			// The layout width of 1200 caps the measured width, which is still larger than every
 			// column width set here.
-			int textWidth = (int)m_lista.CreateGraphics().MeasureString(item.SubItems[coluna.Index].Text, m_lista.Font, 1200, StringFormat.GenericDefault).Width;
+			int textWidth;
+			using (Graphics g = m_lista.CreateGraphics())
+			{
+				textWidth = (int)g.MeasureString(item.SubItems[coluna.Index].Text, m_lista.Font, 1200, StringFormat.GenericDefault).Width;
+			}
 			if (textWidth > coluna.Width)
 			{
 				return true;
@@ -367,6 +376,10 @@ namespace SymeZa.Utilitarios
 
 		private void menuLimparLista_Click(object sender, System.EventArgs e)
 		{
+			foreach (ListViewItem item in m_lista.Items)
+			{
+				DialogosErro.Remove((DialogoErro)item.Tag);
+			}
 			m_lista.Items.Clear();
 		}
 
