@@ -55,9 +55,9 @@ namespace SymeZa.VSA.Aliases
 		// Obtem os simbolos {...} encontrados no script
 		private void Parse_EncontrarSimbolos( string script )
 		{
-			// A symbol is any run of non-blank characters between braces, so a name that contains
-			// a space is never collected.
-			MatchCollection matches = Regex.Matches( script , @"\{(?<alias>\S+)}" , RegexOptions.IgnoreCase );
+			// A symbol is any run of non-blank characters other than '}' between braces, so a name
+			// that contains a space is never collected.
+			MatchCollection matches = Regex.Matches( script , @"\{(?<alias>[^\s}]+)}" , RegexOptions.IgnoreCase );
 			for( int index = 0 ; index < matches.Count ; index++ )
 			{
 				ArrayListSimbolos.Add( matches[index].Groups["alias"].Value );
