@@ -148,7 +148,7 @@ namespace SymeZa.VSA.CodeDOM
 					}
 
 					// Errors
-					if( result.Errors.Count > 0 )
+					if( result.Errors.HasErrors )
 					{
 						// Errors
 						messages = "";
