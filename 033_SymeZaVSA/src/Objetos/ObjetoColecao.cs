@@ -47,7 +47,7 @@ namespace SymeZa.VSA.Objetos
                 return;
 
             // Adiciona no hash
-            if (this[objeto.Id] == null)
+            if (!m_objetos.Contains(objeto.Id))
             {
                 // The hash and the list are kept in step. The list keeps insertion order, which
                 // the newest-first search in ServicoVariaveis relies on.
