@@ -273,7 +273,7 @@ namespace SymeZa.VSA
 
                     textoErro += "IsCompiled: " + VSAEngine.IsCompiled + "   IsDirty: " + VSAEngine.IsDirty+ "\n";
                     new DialogoErro("Tentando gerar Assembly  ", textoErro, null, vsaEx).Show();
-
+                    return false;
                 }
                 catch (Exception e)
                 {
