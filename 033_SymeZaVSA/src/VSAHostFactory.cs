@@ -146,6 +146,17 @@ namespace SymeZa.VSA
                 System.Console.WriteLine(e.ToString());
                 return null;
             }
+            finally
+            {
+                if (binaryReader != null)
+                {
+                    binaryReader.Close();
+                }
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
+            }
 
             return vsaHost;
         }
