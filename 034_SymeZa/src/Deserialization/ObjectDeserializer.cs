@@ -103,7 +103,7 @@ namespace Deserialization
         }
 
         /// <summary>
-        /// Copies node data into every public instance property that has both a getter and a
+        /// Copies node data into every public non-indexed instance property that has both a getter and a
         /// setter; read-only or write-only properties are skipped without error.
         /// </summary>
         public object FillProperties() 
@@ -118,7 +118,7 @@ namespace Deserialization
             PropertyInfo[] ps = t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetProperty);
             for (int i = 0; i < ps.Length; i++)
             {
-				if (!ps[i].CanRead || !ps[i].CanWrite)
+				if (!ps[i].CanRead || !ps[i].CanWrite || ps[i].GetIndexParameters().Length > 0)
 				{
 				    continue;
 				}

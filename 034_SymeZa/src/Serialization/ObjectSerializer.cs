@@ -87,7 +87,7 @@ namespace Serialization
 			// Loop em cada uma das propriedades e serializa para o nodo
 			for (int i = 0; i < ps.Length; i++)
 			{
-				if (!ps[i].CanRead || !ps[i].CanWrite)
+				if (!ps[i].CanRead || !ps[i].CanWrite || ps[i].GetIndexParameters().Length > 0)
 				{
 				    continue;
 				}
