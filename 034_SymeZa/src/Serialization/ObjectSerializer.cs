@@ -231,7 +231,7 @@ namespace Serialization
 			Nodo g = new Nodo(ServicoSerializar.ObterNomeNodo(t), "");
 
 			// Monta o resto das propriedades
-			foreach (DictionaryEntry de in colecao)
+			foreach (DictionaryEntry de in (IDictionary) colecao)
 			{
 				Nodo n = new ObjectSerializer(de.Value).Serialize();
 				
