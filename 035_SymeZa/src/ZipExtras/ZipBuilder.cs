@@ -79,7 +79,7 @@ namespace SymeZa.ZipExtras
             if (File.Exists(zipDataPaths[0])) {
                 baseDataPath = Path.GetDirectoryName(zipDataPaths[0]) + "\\";  //quando for usar array de pastas, vai ser sublevel 0
             } else {
-                baseDataPath = zipDataPaths[0] + "\\";  //quando for usar array de pastas, vai ser sublevel 0
+                baseDataPath = zipDataPaths[0].TrimEnd('\\', '/') + "\\";  //quando for usar array de pastas, vai ser sublevel 0
             }
             this.pathStyle = myStyle;
             this.deflateFiles = deflateFiles;
