@@ -105,10 +105,9 @@ namespace SymeZa {
 				ExplodirTodoArquivoZIP(zipFileName, zipTempLocation, true, true);
 				foreach (String fileName in filesToAdd) {
 					string finalDestination = zipTempLocation + "\\" + Path.GetFileName(fileName);
-					if (Directory.Exists(fileName) && includeSubFolders != false) {   //i need to copy a directory and all subdirs using extractor
-						// startingPath is prepended only for the copy; the Directory.Exists test
-						// above uses fileName on its own, so both must resolve the same way for
-						// folders to be copied.
+					if (Directory.Exists(startingPath + fileName) && includeSubFolders != false) {   //i need to copy a directory and all subdirs using extractor
+						// startingPath is prepended both for the Directory.Exists test above and
+						// for the copy, so both resolve the same way.
 						copyDirectory(startingPath + fileName, finalDestination, directorySuccess);
 					} else {
 						// Skips the archive itself so it is not copied into its own contents.
