@@ -224,15 +224,26 @@ namespace SelroLin.Application.Services
             List<Process> children = new List<Process>();
             foreach (Process p in plist)
             {
-                // Reading MainModule here has no try, so a process whose parent matches but whose
-                // module cannot be read throws out of the kill loop.
-                if (GetParentProcessId(p) == parent.Id && !p.MainModule.FileName.Equals(Process.GetCurrentProcess().MainModule.FileName,StringComparison.OrdinalIgnoreCase))
+                // A child whose module cannot be read is taken like any other.
+                if (GetParentProcessId(p) == parent.Id && !string.Equals(GetModuleFileName(p), Process.GetCurrentProcess().MainModule.FileName, StringComparison.OrdinalIgnoreCase))
                 {
                     GetProcessChildren(plist, p, children);
                 }
             }
 
             return children;
+        }
+
+        private static string GetModuleFileName(Process process)
+        {
+            try
+            {
+                return process.MainModule.FileName;
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>

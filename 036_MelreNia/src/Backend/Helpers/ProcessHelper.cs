@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 
@@ -18,8 +19,20 @@ namespace MelreNia.Backend.Helpers
         return null;
       }
 
-      return processes.Where(p => p.Id != Process.GetCurrentProcess().Id && string.Compare(p.MainModule.FileName, fullPathModule, true) == 0)
+      return processes.Where(p => p.Id != Process.GetCurrentProcess().Id && string.Compare(GetModuleFileName(p), fullPathModule, true) == 0)
         .SingleOrDefault();
+    }
+
+    private static string GetModuleFileName(Process process)
+    {
+      try
+      {
+        return process.MainModule.FileName;
+      }
+      catch (Win32Exception)
+      {
+        return null;
+      }
     }
   }
 }
