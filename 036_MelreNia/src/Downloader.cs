@@ -168,7 +168,7 @@ namespace MelreNia
                             m_httpResponse.Close();
                     }
 
-                    if (!houveFalha)
+                    if (!houveFalha && !m_cancelar)
                     {
                         if (AoConcluirDownloadArquivo != null)
                             AoConcluirDownloadArquivo(arquivo);
