@@ -208,7 +208,8 @@ namespace MelreNia
 
             ExecutarComando("\"" + arquivoComando + "\"");
 
-            Process.GetCurrentProcess().Kill();
+            if (m_sucesso)
+                Process.GetCurrentProcess().Kill();
         }
 
         private void ExecutarComando(string parametros)
