@@ -61,7 +61,7 @@ namespace MelreNia
         {
           try
           {
-            m_pastaLocal = @"..\..\Local\";
+            m_pastaLocal = Path.GetFullPath(Path.Combine(Application.StartupPath, @"..\..\Local\"));
             if (!Directory.Exists(m_pastaLocal))
             {
               m_pastaLocal = this.ObterCommonApplicationData();
