@@ -161,9 +161,9 @@ namespace Zentato.AuthorizationClient.AccessControl.Entities
 
                 // Waits at most Defaults.TimeOutSeconds (50 s); on timeout the task is left
                 // running and a TimeoutException is raised.
-                if (task.Wait(TimeSpan.FromSeconds(Infrastructure.Defaults.TimeOutSeconds)))
+                if (((IAsyncResult)task).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(Infrastructure.Defaults.TimeOutSeconds)))
                 {
-                    tmp_claims = task.Result;
+                    tmp_claims = task.GetAwaiter().GetResult();
                 }
                 else
                 {
