@@ -823,7 +823,7 @@ namespace Zentato.AuthorizationClient
                 // valid cached token can still be used offline.
                 if (authenticationException.ErrorCode == "network_not_available" && behavior != PromptBehavior.Never)
                 {
-                    return await Authenticate(action, PromptBehavior.Never, isNetworkAvailable, applicationType,zentatoLibrary);
+                    return await Authenticate(action, PromptBehavior.Never, isNetworkAvailable, applicationType,zentatoLibrary, false);
                 }
 
                 // If the flow without user interface requires interaction and the property retryAuto is set, retry the authentication with user interface
