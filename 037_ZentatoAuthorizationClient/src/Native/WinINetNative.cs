@@ -628,12 +628,12 @@ namespace Zentato.AuthorizationClient.Native
         } 
 
         /// <summary>
-        /// The ANSI entry points are bound explicitly, while CharSet.Auto and LPTStr marshal
-        /// strings as Unicode on current Windows. If the buffer is too small, the call fails and
-        /// the size argument is updated to the size required.
+        /// The ANSI entry points are bound explicitly, so the pattern is marshaled as an ANSI string
+        /// (LPStr). If the buffer is too small, the call fails and the size argument is updated to
+        /// the size required.
         /// </summary>
         [DllImport("wininet", EntryPoint = "FindFirstUrlCacheEntryA", SetLastError = true, CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
-        public static extern IntPtr FindFirstUrlCacheEntry([MarshalAs(UnmanagedType.LPTStr)] string lpszUrlSearchPattern, IntPtr lpFirstCacheEntryInfo, ref int lpdwFirstCacheEntryInfoBufferSize);
+        public static extern IntPtr FindFirstUrlCacheEntry([MarshalAs(UnmanagedType.LPStr)] string lpszUrlSearchPattern, IntPtr lpFirstCacheEntryInfo, ref int lpdwFirstCacheEntryInfoBufferSize);
 
         [DllImport("wininet", EntryPoint = "FindNextUrlCacheEntryA", SetLastError = true, CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         public static extern bool FindNextUrlCacheEntry(IntPtr hFind, IntPtr lpNextCacheEntryInfo, ref int lpdwNextCacheEntryInfoBufferSize);
