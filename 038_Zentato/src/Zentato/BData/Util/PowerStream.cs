@@ -151,8 +151,20 @@ namespace Zentato.BData.Util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool TryRead(byte[] output, int count)
         {
-            // Returns true only when a single Read call returns exactly count bytes.
-            return OriginalStream.Read(output, 0, count) == count;
+            // Returns true only when exactly count bytes arrive, across as many Read calls as needed.
+            var total = 0;
+            while (total < count)
+            {
+                var read = OriginalStream.Read(output, total, count - total);
+                if (read <= 0)
+                {
+                    return false;
+                }
+
+                total += read;
+            }
+
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
