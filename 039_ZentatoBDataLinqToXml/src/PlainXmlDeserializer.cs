@@ -135,7 +135,7 @@ namespace Zentato.BData.LinqToXml
 									}
 									flag3 = true;
 									pws.Write(this._seq.GreaterThan);
-									pws.Write(this._reader.ReadString());
+									this.WriteEscapedText(pws, this._reader.ReadStringBytes());
 									// A value ends the key loop, so any keys after it are never
 									// read.
 									break;
@@ -170,9 +170,8 @@ namespace Zentato.BData.LinqToXml
 						else
 						{
 							pws.Write(this._seq.GreaterThan);
-							// The element text is written as raw bytes without escaping, unlike
-							// attribute values.
-							pws.Write(this._reader.ReadStringBytes());
+							// The element text is escaped in the same way as attribute values.
+							this.WriteEscapedText(pws, this._reader.ReadStringBytes());
 							this.WritePlainXmlBuilderLtSlashGt(pws, array);
 						}
 					}
@@ -253,6 +252,43 @@ namespace Zentato.BData.LinqToXml
 					}
 				}
 				pws.Write(this._seq.Quot);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private void WriteEscapedText(IPowerWriteableStream pws, byte[] array)
+			{
+				int num = 0;
+				int num2 = this._seq.IndexOfExpectedEscape(array, 0);
+				while (num2 != -1)
+				{
+					if (num2 > num)
+					{
+						pws.Write(array, num, num2 - num);
+					}
+					byte b = array[num2];
+					if (b == this._seq.LessThan[0])
+					{
+						pws.Write(this._seq.Ltescape);
+					}
+					else if (b == this._seq.GreaterThan[0])
+					{
+						pws.Write(this._seq.Gtescape);
+					}
+					else if (b == this._seq.Quot[0])
+					{
+						pws.Write(this._seq.Quotescape);
+					}
+					else if (b == this._seq.Ampersand[0])
+					{
+						pws.Write(this._seq.Ampescape);
+					}
+					num = num2 + 1;
+					num2 = this._seq.IndexOfExpectedEscape(array, num);
+				}
+				if (array.Length > num)
+				{
+					pws.Write(array, num, array.Length - num);
+				}
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
