@@ -88,6 +88,8 @@ namespace Zentato.BDataCryptography
 			}
 			catch
 			{
+				if (String.IsNullOrEmpty(systemKey))
+					throw;
 				DecryptSaveOldCryptography(xmlDocument, systemKey);
 				isOldCryptography = true;
 			}
@@ -113,8 +115,10 @@ namespace Zentato.BDataCryptography
 				file.Flush();
 				file.Position = 0;
 			}
-			catch
-			{ }
+			catch (Exception exception)
+			{
+				ListException.Add(new CryptographyException(exception.Message, fileName));
+			}
 			if (ListException.Count > 0)
 			{
 				throw new CryptographyException(ListException);
