@@ -353,7 +353,7 @@ namespace SelroLin.Application.Services
         /// </summary>
         private bool HasUpdateLists()
         {
-            if (File.Exists(_updateConfig.UpdateControlFile))
+            if (!File.Exists(_updateConfig.UpdateControlListFile))
             {
                 return false;
             }
