@@ -301,6 +301,14 @@ namespace SelroLin.Application.Services
                         }
                         catch (Exception ex)
                         {
+                            // The items' downloads wrap a user's cancellation as a download error.
+                            if (_cancelledByUser)
+                            {
+                                _downloadAsyncException = null;
+                                downloaded = true;
+                                break;
+                            }
+
                             aggregateEx.Add(ex);
                             // All failures so far are wrapped together, so the final exception
                             // lists the error from every server and attempt.
