@@ -415,9 +415,10 @@ namespace SelroLin.Application.Services
                             // such as ".zip"; a name shorter than four characters throws.
                             string filename = file.Name.Remove(file.Name.Length - 4);
                             string sourceFilePath = Path.Combine(sourceFolder, file.RelativePath, file.Name);
-                            // The unpacked file goes next to the archive in sourceFolder;
-                            // destFolder is only created, not written to.
-                            string destinationFilePath = Path.Combine(sourceFolder, file.RelativePath, filename);
+                            // The unpacked file goes into destFolder under the same relative
+                            // path as the archive.
+                            string destinationFilePath = Path.Combine(destFolder, file.RelativePath, filename);
+                            Directory.CreateDirectory(Path.GetDirectoryName(GetSafePath(destinationFilePath)));
 
                             UnzipFile(GetSafePath(sourceFilePath), GetSafePath(destinationFilePath));
                             // The archive is deleted after unpacking, so running this twice finds
