@@ -422,8 +422,7 @@ namespace SelroLin.Application.Services
         {
             int filesToDownloadCount = 0;
 
-            // Up to 35 items run at once while calling Add on a plain List and incrementing a
-            // shared int without synchronisation.
+            // Up to 35 items run at once; the shared list and counter are updated under a lock.
             await _updateConfig.CurrentPublicationsPackageItems.ParallelForEachAsync(async publicationPackageItem =>
             {
                 string componentId = publicationPackageItem.ComponentId.ToString();
@@ -448,8 +447,11 @@ namespace SelroLin.Application.Services
                 if (componentFilesList is null) { return; }
 
                 var updatePackage = InitializePackageDownloadUpdateAsync(componentFilesList, updaterControlFilesList, publicationPackageItem);
-                _updatePackages.Add(updatePackage);
-                filesToDownloadCount += updatePackage.TotalFilesCount;
+                lock (_updatePackages)
+                {
+                    _updatePackages.Add(updatePackage);
+                    filesToDownloadCount += updatePackage.TotalFilesCount;
+                }
                 if (_cancellationTokenSource.IsCancellationRequested)
                 {
                     return;
@@ -521,9 +523,9 @@ namespace SelroLin.Application.Services
 
                 if (!File.Exists(listPath))
                 {
-                    // A missing or locked list file ends the method without saving, so none of the
-                    // removals are written.
-                    return;
+                    // A missing or locked list file is skipped; the entry is still removed from
+                    // the control list.
+                    continue;
                 }
 
                 try
@@ -532,7 +534,7 @@ namespace SelroLin.Application.Services
                 }
                 catch
                 {
-                    return;
+                    continue;
                 }
             }
 
@@ -1014,8 +1016,7 @@ namespace SelroLin.Application.Services
                                                             await GetServersAsync(publicationPackageItem.PublicationId), containerSasToken);
 
                 componentFilesLists.Add(componentFilesList);
-                // _totalItems is incremented from parallel workers without synchronisation.
-                _totalItems += componentFilesList.ComponentFiles.Count;
+                Interlocked.Add(ref _totalItems, componentFilesList.ComponentFiles.Count);
             });
 
             return componentFilesLists.ToList();
@@ -1042,9 +1043,11 @@ namespace SelroLin.Application.Services
                 ComponentControl componentControl = new ComponentControl(componentFileList.ComponentId, componentFileList.Name,
                                                                         componentFileList.ComponentType, _updateConfig.Library);
 
-                // Only SystemType components are compared under the system path here, while
-                // CreateCopyParameter also sends External and SystemProduct components there.
-                string installedProductPath = componentFileList.ComponentType.Equals(eComponentType.SystemType.ToString()) ? _updateConfig.SystemPath : _updateConfig.InstalledProductPath.FullName;
+                // External, SystemType and SystemProduct components are compared under the system
+                // path, matching where CreateCopyParameter installs them.
+                string installedProductPath = componentFileList.ComponentType.Equals(eComponentType.External.ToString()) ||
+                                              componentFileList.ComponentType.Equals(eComponentType.SystemType.ToString()) ||
+                                              componentFileList.ComponentType.Equals(eComponentType.SystemProduct.ToString()) ? _updateConfig.SystemPath : _updateConfig.InstalledProductPath.FullName;
 
                 string updaterControlPath = Path.Combine(_updateConfig.UpdateControlListsPath, componentControl.GetListName());
 
@@ -1138,8 +1141,8 @@ namespace SelroLin.Application.Services
             {
             }
 
-            // This runs with up to 35 concurrent workers that all write _hasAnyNewFile and call
-            // Add on one List. The flag is only ever set to true inside the loop, so the order of
+            // This runs with up to 35 concurrent workers that all write _hasAnyNewFile and add to
+            // one List under a lock. The flag is only ever set to true inside the loop, so the order of
             // writes does not change the outcome.
             await componentFilesList.ComponentFiles.ParallelForEachAsync(async componentFileList =>
             {
@@ -1204,7 +1207,10 @@ namespace SelroLin.Application.Services
                 componentFile.Name = componentFileList.Name;
                 componentFile.RelativePath = componentFileList.RelativePath;
                 componentFile.RelativeFilePath = Path.Combine(componentFileList.RelativePath, componentFileList.Name);
-                componentFiles.Add(componentFile);
+                lock (componentFiles)
+                {
+                    componentFiles.Add(componentFile);
+                }
             }, 35);
 
             return componentFiles;
@@ -1298,13 +1304,12 @@ namespace SelroLin.Application.Services
                         return;
                     }
 
-                    // _updatePackage is a shared field written by up to 35 concurrent workers;
-                    // only the local result of this call is reliable for the check below.
-                    _updatePackage = InitializePackageDownloadUpdateAsync(componentFilesList, updaterControlFilesList, publicationPackageItem);
+                    // Each worker keeps its own package result for the check below.
+                    UpdatePackage updatePackage = InitializePackageDownloadUpdateAsync(componentFilesList, updaterControlFilesList, publicationPackageItem);
 
                     // A publication with nothing to download is dropped from the copy, not from
                     // the list the caller passed in.
-                    if (!_updatePackage.AllItems.Any())
+                    if (!updatePackage.AllItems.Any())
                     {
                         itemsToRemove.Add(publicationPackageItem);
                     }
