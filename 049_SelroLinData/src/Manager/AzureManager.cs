@@ -81,7 +81,7 @@ namespace SelroLin.Data.Manager
             }
             catch (Exception exception)
             {
-                Serilog.Log.Error(exception, "Unhandled error downloading file from {ResourceUri} to {Destination}", resourceUri, destination);
+                Serilog.Log.Error(exception, "Unhandled error downloading file from {ResourceUri} to {Destination}", resourceUri.Split('?')[0], destination);
                 throw new CustomException<DownloadErrors>(DownloadErrors.UnhandledError, exception);
             }
         }
