@@ -670,7 +670,7 @@ namespace SelroLin.Application.Services
                     // name.
                     ComponentControl installedComponent = installedComponents.Where(u => u.ComponentId == compatibility.CompatibleComponentId
                                                         || compatibility.CompatibleComponentTypeId.HasValue && u.ComponentType.Equals(((eComponentType)compatibility.CompatibleComponentTypeId).ToString(), StringComparison.OrdinalIgnoreCase))
-                                                        .OrderByDescending(u => u.UpdateDate)
+                                                        .OrderByDescending(u => u.Date)
                                                         .FirstOrDefault();
 
                     // An installed component with no recorded version, or one at or above the

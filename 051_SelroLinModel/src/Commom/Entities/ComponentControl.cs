@@ -112,6 +112,8 @@ namespace SelroLin.Model.Commom.Entities
 
                 SetUpdateDate(updateDate);
 
+                GetUpdateDate();
+
             }
 
         }
