@@ -15,6 +15,7 @@ namespace SelroLin.Model.Publications.DTOs
         public int ComponentId { get; set; }
         public string ComponentName { get; set; }
         public eComponentType eComponentType { get; set; }
+        public eComponentType ComponentType { get => eComponentType; set => eComponentType = value; }
         public DateTime PublicationDate { get; set; }
         public string PublicationVersion { get; set; }
         public bool IsVisibleOnUI { get; set; }
