@@ -46,6 +46,8 @@ public static class IdentityProvider
         {
             ResetControl();
             GetIdentityControl().SignIn();
+            jwt = SecurityInternalDefaults.Jwt;
+            accessToken = GetIdentityControl()?.IdentityStatus?.AccessToken;
         }
 
         // The stored JWT wins over the sign-in token whenever it is non-empty, even if it has
