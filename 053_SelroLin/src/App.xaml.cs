@@ -78,6 +78,9 @@ namespace SelroLin
                 // Sign-in handlers may set _closeApplication, so the shutdown is triggered inside
                 // ReLoginAsync.
                 await ReLoginAsync();
+                if (_closeApplication) {
+                    return;
+                }
             }
             var initializer = new Infrastructure.App.Initializer(e.Args);
 
