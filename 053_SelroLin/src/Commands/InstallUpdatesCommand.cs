@@ -169,6 +169,7 @@ namespace SelroLin.Commands
             {
                 // Closes any open modal first so only the error message is shown.
                 _modalNavigationStore.Close();
+                _ = EnableMenuItem(GetSystemMenu(new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle, false), SC_CLOSE, MF_ENABLED);
                 ErrorMessageViewModel errorMessageViewModel = new ErrorMessageViewModel(
                     _modalNavigationStore,
                     ExceptionHandler.HandleException(ex),
