@@ -62,9 +62,9 @@ namespace SelroLin.Commands
                 await ValidateUpdateAuthenticationAsync();
                 CheckDownloadedUpdate();
                 await IsValidZentatoAsync();
-                // IsAutomaticAsync is async void, so this call does not wait for it and any
-                // exception it raises escapes this try block.
-                IsAutomaticAsync();
+                // The automatic setting is awaited here so it is loaded before the automatic check
+                // runs and any exception it raises is handled by this try block.
+                await IsAutomaticAsync();
                 ExecuteAutomaticCheck();
 
                 HideLoading();
@@ -131,7 +131,7 @@ namespace SelroLin.Commands
             await _validationService.IsValidZentatoAsync(_updateConfig);
         }
 
-        private async void IsAutomaticAsync()
+        private async Task IsAutomaticAsync()
         {
             await _configurationService.IsAutomaticAsync();
         }
