@@ -138,11 +138,10 @@ namespace SelroLin.Components
         {
             get
             {
-                // Aggregate with no seed throws when there are no items, so this needs at least
-                // one item.
+                // Aggregate starts from zero, so an empty list gives a size of zero.
                 long result = _downloaderItems.Where(i => i != null)
                                               .Select(i => i.Size)
-                                              .Aggregate((i, j) => i + j);
+                                              .Aggregate(0L, (i, j) => i + j);
 
                 // Integer division truncates. For example, 500,000 bytes gives "488 Kb" and
                 // 3,500,000 bytes gives "3 Mb". Anything under 1024 bytes shows "0 Kb".
