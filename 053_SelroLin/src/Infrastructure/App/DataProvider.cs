@@ -58,13 +58,12 @@ namespace SelroLin.Infrastructure.App
             string urlPublications = AppInfo.PublicationsServiceUri;
             string urlLicenses = ConfigurationManager.AppSettings["licensesService"] ?? "https://api.vendor.example";
             string urlUsersSystems = AppInfo.UsersSystemsService;
-            // Service addresses found here replace the configured ones. TryGetValue sets the out
-            // value to null when a key is missing, so a partial Services map leaves that
-            // repository with a null URL.
+            // Service addresses found here replace the configured ones. A key missing from the
+            // Services map keeps the configured URL for that repository.
             if (ConnectionUpManager.GetInstance().Services != null)
             {
-                ConnectionUpManager.GetInstance().Services.TryGetValue(eConnectionService.ProductsService, out urlProducts);
-                ConnectionUpManager.GetInstance().Services.TryGetValue(eConnectionService.PublicationsService, out urlPublications);
+                if (ConnectionUpManager.GetInstance().Services.TryGetValue(eConnectionService.ProductsService, out string serviceProducts)) urlProducts = serviceProducts;
+                if (ConnectionUpManager.GetInstance().Services.TryGetValue(eConnectionService.PublicationsService, out string servicePublications)) urlPublications = servicePublications;
                 ConnectionUpManager.GetInstance().Services.TryGetValue(eConnectionService.AccountsService, out string urlAccounts);
             }
 
