@@ -33,6 +33,7 @@ internal class MessageWindowViewModel : ViewModelBase
     {
         _message = message;
         _buttonValue = buttonValue;
+        _showButtonOk = buttonValue != null;
         _title = applicationCurrentName;
         _exception = ex;
 
@@ -110,6 +111,8 @@ internal class MessageWindowViewModel : ViewModelBase
     private void SetLinkMessage(Exception ex)
     {
         _urlLink = ex.HelpLink;
+        ViewDetailsUri = _urlLink;
+        LinkText = _urlLink;
         _linkVisibility = true;
     }
 }
