@@ -244,6 +244,7 @@ namespace SelroLin.ViewModels
             {
                 if(_worker.CancellationPending)
                 {
+                    e.Cancel = true;
                     return;
                 }
 
@@ -273,6 +274,7 @@ namespace SelroLin.ViewModels
 
                         if(_worker.CancellationPending)
                         {
+                            e.Cancel = true;
                             return;
                         }
 
