@@ -299,7 +299,7 @@ namespace SelroLin.Windows
                     // resumes instead of recopying.
                     XmlObjectSerializer<InstallationData>.Save(installData, doneFilePath);
 
-                    if (current >= 4)
+                    if (!success && current >= 4)
                     {
                         _worker.ReportProgress(-1);
                         _semaphore.WaitOne();
