@@ -1,9 +1,11 @@
 using Zentato.Publisher.Application.Abstractions.Factory;
 using Zentato.Publisher.Application.Abstractions.Services;
+using Zentato.Publisher.Infraestructure.Helpers;
 using Zentato.Publisher.Model.Commom.Entities;
 using Zentato.Publisher.ViewModels;
 using Zentato.Publisher.Stores;
 
+using System;
 using System.Threading.Tasks;
 
 namespace Zentato.Publisher.Command
@@ -44,12 +46,20 @@ namespace Zentato.Publisher.Command
         }
 
         /// <summary>
-        /// This is async void, so exceptions from the type lookup are not caught by the caller, and
-        /// the screen only changes once the await finishes.
+        /// A failed type lookup shows the error modal and stays on this screen; the screen changes
+        /// only once the await finishes.
         /// </summary>
         public override async void Execute(object parameter)
         {
-            await SetComponentType(_componentViewModel!);
+            try
+            {
+                await SetComponentType(_componentViewModel!);
+            }
+            catch (Exception ex)
+            {
+                _modalNaviationStore.CurrentViewModel = new ErrorMessageViewModel(_modalNaviationStore, ExceptionHandler.HandleException(ex, _logService), "Zentato Publisher");
+                return;
+            }
             
             // The component must carry its type before it is stored in config, because the source
             // folder view reads it from there.
