@@ -141,8 +141,8 @@ namespace SymeZa.Explorador
                 return null;
             }
 
-            // A rooted Pasta replaces the library root, and Path.Combine would also discard the
-            // root in that case, so only a relative folder is joined.
+            // Only a relative folder is joined. A rooted Pasta (the hidden libraries entry's own
+            // folder) is not, so its file is taken from the current library root.
             if (!Path.IsPathRooted(m_pasta))
             {
                 raizCaminho = Path.Combine(raizCaminho, m_pasta);
