@@ -76,6 +76,7 @@ namespace Tests.AddIns
             Assert.IsType<ComandoJuntar>((m_gestor.CarregarCodon("/Teste/Objetos/Comando") as ICodonObjeto).Objeto);
             Assert.Equal(Path.Combine(m_plataforma.PastaAddIns, "Teste/Script.vb"), (m_gestor.CarregarCodon("/Teste/Objetos/Script") as ICodonObjeto).Objeto);
             Assert.Null(m_gestor.ExecutarCodon("/Teste/Objetos/Script"));
+            Assert.Equal(Path.Combine(m_plataforma.PastaAddIns, "Teste/Script.vb"), (m_gestor.CarregarCodon("/Teste/Objetos/ScriptRelativo") as ICodonObjeto).Objeto);
             Assert.Null(m_gestor.CarregarCodon("/Teste/NaoExiste"));
         }
 

@@ -99,6 +99,7 @@ namespace Tests.AddIns
     <assembly nome=""{1}""/>
     <assembly nome=""{2}""/>
     <assembly nome=""System.Windows.Forms""/>
+    <!-- as montagens dos comandos de teste -->
   </assemblies>
   <extensoes>
     <comando id=""Teste/Comandos/Juntar"" classe=""Tests.AddIns.ComandoJuntar"" parametros=""a, b"">
@@ -137,9 +138,12 @@ namespace Tests.AddIns
     <controle id=""Teste/Objetos/Painel"" controle=""System.Windows.Forms.Panel"" dock=""fill""/>
     <objeto id=""Teste/Objetos/Comando"" classe=""Tests.AddIns.ComandoJuntar""/>
     <NomeArquivo id=""Teste/Objetos/Script"" arquivo=""%PastaAddIns%Teste/Script.vb""/>
+    <NomeArquivo id=""Teste/Objetos/ScriptRelativo"" arquivo=""Script.vb""/>
     <ObjetoVSA id=""Teste/Objetos/Nome"" idObjeto=""Nome""/>
     <comandoMacro id=""Teste/Macros/Soma"" macro=""=1 + 2""/>
     <comandoMacro id=""Teste/Macros/Programa"" macro=""=PastaPrograma""/>
+    <comandoMacro id=""Teste/Macros/Maiuscula"" macro='=""A""'/>
+    <comandoMacro id=""Teste/Macros/Minuscula"" macro='=""a""'/>
     <comandoScript id=""Teste/Scripts/Script"" arquivo=""Script.vb""/>
     <Parametro id=""Teste/Poda/FiltroDesligado"" filtro=""teste.desligado"" Valor=""x""/>
     <Parametro id=""Teste/Poda/FiltroLigado"" filtro=""teste.ligado"" Valor=""x""/>

@@ -23,12 +23,17 @@ namespace Tests.AddIns
             string programa = Path.Combine(m_plataforma.Pasta, "Program");
             Assert.Equal(3, m_gestor.ExecutarCodon("/Teste/Macros/Soma"));
             Assert.Equal(programa, m_gestor.ExecutarCodon("/Teste/Macros/Programa"));
+            Assert.Equal("A", m_gestor.ExecutarCodon("/Teste/Macros/Maiuscula"));
+            Assert.Equal("a", m_gestor.ExecutarCodon("/Teste/Macros/Minuscula"));
             Assert.Equal("script em " + programa, m_gestor.ExecutarCodon("/Teste/Scripts/Script"));
 
             var fabrica = new VSAHostFactory(VSARuntime.GetRuntime());
             VSAHost host = fabrica.FabricarScript("Class Conta\n Function Dobro(n As Integer) As Integer\n  Return n * 2\n End Function\nEnd Class");
             Assert.Equal(42, host.Executar("Dobro", new object[] { 21 }));
             Assert.Equal(4, fabrica.FabricarMacro("=2 + 2").Executar());
+            VSARuntime.GetRuntime().Aliases.Add(new SymeZa.VSA.Aliases.Alias("Largura", "2"));
+            VSARuntime.GetRuntime().Aliases.Add(new SymeZa.VSA.Aliases.Alias("Altura", "3"));
+            Assert.Equal(6, fabrica.FabricarScript("Class Area\n Function Calcular() As Integer\n  Return {Largura}*{Altura}\n End Function\nEnd Class").Executar("Calcular", new object[0]));
             Assert.Null(fabrica.FabricarDoArquivo(Path.Combine(m_plataforma.Pasta, "nenhum.vb")));
         }
 

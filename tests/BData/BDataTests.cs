@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using Zentato.BData;
+using Zentato.BData.LinqToXml;
 using Xunit;
 
 namespace Tests.BData
@@ -56,6 +58,43 @@ namespace Tests.BData
             Assert.Equal(new string('z', 300), reader.ReadString());
             reader.AcceptEnd();
             Assert.Equal(stream.Length, stream.Position);
+        }
+
+        private class OneByteAtATime : MemoryStream
+        {
+            public OneByteAtATime(byte[] bytes) : base(bytes) { }
+
+            public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, System.Math.Min(count, 1));
+        }
+
+        [Fact]
+        public void AStreamThatGivesFewerBytesThanAskedIsReadWhole()
+        {
+            var stream = new MemoryStream();
+            var writer = new BDataWriter(stream);
+            writer.BeginWriteArray();
+            writer.Write(123456789);
+            writer.Write(-2.25d);
+            writer.Write("ação");
+            writer.EndWrite();
+
+            var reader = new BDataReader(new OneByteAtATime(stream.ToArray()));
+            Assert.Equal(255, reader.AcceptArray());
+            Assert.Equal(123456789, reader.ReadInt32());
+            Assert.Equal(-2.25d, reader.ReadDouble());
+            Assert.Equal("ação", reader.ReadString());
+        }
+
+        [Fact]
+        public void ElementTextWithMarkupCharactersComesBackAsTheSameXml()
+        {
+            var document = XDocument.Parse("<r><a>1 &amp; 2 &lt; 3 &gt; \"0\"</a></r>");
+            var stream = new MemoryStream();
+            new XDocumentSerializer().Serialize(document, stream);
+            stream.Position = 0;
+
+            var plain = new PlainXmlDeserializer().Deserialize(stream, Encoding.UTF8);
+            Assert.True(XNode.DeepEquals(document.Root, XDocument.Load(plain).Root));
         }
 
         [Fact]

@@ -84,6 +84,9 @@ namespace Tests.Entities
             Assert.Same(anual, colecao.GetPricing(6));
             Assert.Null(colecao.GetPricing(0));
             Assert.Same(mensal, new PricingCollection { mensal }.GetPricing(0));
+            var semAssinaturas = new PricingCollection { new ProductPricing(), mensal };
+            Assert.Same(mensal, semAssinaturas.GetPricing(1));
+            Assert.Same(mensal, semAssinaturas.GetPricingOfMinSubscription());
 
             Assert.Same(mensal, colecao.GetPricingOfMinSubscription());
             mensal.Subscriptions[0].Chargeable = false;

@@ -153,6 +153,23 @@ namespace Tests.ExecutorDeComandos
         }
 
         [Fact]
+        public void SemJanelaUmaFalhaPulaSoOsComandosQueNaoRodamEmFalhaESaiComErro()
+        {
+            var apagar = Criar("apagar.txt", "x");
+            var ficar = Criar("ficar.txt", "x");
+
+            var codigo = ExecutarComandos(
+                "<!-- um comentario entre os comandos -->" +
+                Comando("copiar", "origem", Path.Combine(_pasta, "nao_existe"), "destino", Path.Combine(_pasta, "destino")) +
+                Comando("deletar", "destino", apagar) +
+                "<comando id=\"deletar\" ExecutarEmCasoDeFalha=\"false\"><parametro id=\"destino\" valor=\"" + ficar + "\"/></comando>");
+
+            Assert.Equal(1, codigo);
+            Assert.False(File.Exists(apagar));
+            Assert.True(File.Exists(ficar));
+        }
+
+        [Fact]
         public void SemArgumentoOuSemArquivoDeComandosFalha()
         {
             Assert.NotEqual(0, Executar());

@@ -134,6 +134,32 @@ namespace Tests.Explorador
         }
 
         [Fact]
+        public void GrupoComNomeDiferenteDoIDTemPastaPeloNomeEArquivoPeloID()
+        {
+            Selecionar("Escritorio");
+            Responder<DialogoIdentificacaoCriarGrupo>(d =>
+            {
+                Preencher(d, "Sala", "Sala de estar", null);
+                Botao(d, "btnOk").PerformClick();
+                d.Close();
+            }, () => Executar("Edicao/CriarGrupo"));
+            Assert.True(File.Exists(Path.Combine(m_sistema, "Biblioteca", "Sala.group")));
+            Assert.True(Directory.Exists(Path.Combine(m_sistema, "Biblioteca", "Sala de estar")));
+            Assert.Equal("Sala de estar", Explorador.GetItem("Sala").Nome);
+
+            Selecionar("Sala");
+            Responder<DialogoIdentificacaoRenomearGrupo>(d =>
+            {
+                Preencher(d, "Salao", "Sala de jantar", null);
+                Botao(d, "btnOk").PerformClick();
+                d.Close();
+            }, () => Executar("Edicao/RenomearGrupo"));
+            Assert.True(Directory.Exists(Path.Combine(m_sistema, "Biblioteca", "Sala de jantar")));
+            Assert.True(File.Exists(Path.Combine(m_sistema, "Biblioteca", "Salao.group")));
+            Assert.Equal("Sala de jantar", Explorador.GetItem("Salao").Nome);
+        }
+
+        [Fact]
         public void RenomearEntidadeMudaNomeEDescricao()
         {
             Selecionar("Mesa");

@@ -106,6 +106,16 @@ namespace Tests.Instalador
         }
 
         [Fact]
+        public void PastaDeMaisDeDoisGigabytesEhMedidaSemEstourar()
+        {
+            Directory.CreateDirectory(Caminho("grande"));
+            using (var arquivo = new FileStream(Caminho("grande", "g.bin"), FileMode.Create))
+                arquivo.SetLength(3000000000L);
+
+            Assert.Equal(3000, Folder.GetMemoryUsage(Caminho("grande")));
+        }
+
+        [Fact]
         public void FolderFromPathMedeAArvore()
         {
             Directory.CreateDirectory(Caminho("arvore", "sub", "vazia"));

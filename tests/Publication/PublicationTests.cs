@@ -121,6 +121,23 @@ namespace Tests.Publication
         }
 
         [Fact]
+        public void TheCopyStepLogsASizeOverTwoGigabytes()
+        {
+            string size = null;
+            Assert.Null(Publisher.Run((worker, e) =>
+            {
+                var list = new ComponentFilesList { Name = _name, ComponentID = _componentId, ComponentType = "System", SourceFolder = _source, PublicationId = 45 };
+                var service = new PublicationService(worker, e, new PublicationProgressInfo(), list, Publisher.Serial);
+                service.CreateControlList(_source);
+                service.ComponentFilesList.ComponentFiles.ForEach(f => f.Lenght = "1500000000");
+                service.RunTempCopy(service.ComponentFilesList, _source);
+                size = new PublisherLogHelper(Path.Combine(PublicationService.BASETEMPFOLDER, _name, PublicationService.LOGFILENAME)).Logs.Last(l => l.LogType == eLogDataType.SizeFile).Value;
+                service.CleanTempFolder();
+            }));
+            Assert.Equal("4500000000", size);
+        }
+
+        [Fact]
         public void ADeltaWithNothingToUploadStillEndsThePublication()
         {
             Publish(43);

@@ -107,6 +107,16 @@ namespace Tests.ZentatoPublisher
             Assert.Same(chosen.Component, _config.Component);
             Assert.Equal(eComponentType.Library, chosen.Component.ComponentType.EComponentType);
 
+            // A component whose type the server does not know shows that error and stays on the list.
+            var before = _navigation.CurrentViewModel;
+            var untyped = new ComponentsViewModel(_navigation, _modal, _config, Get<IValidationService>(), Get<IComponentsService>(), Get<ILogService>(), Get<IIOService>(), Get<IBackupService>(), Get<IStorageService>(), new NoComponentType(), Get<IPublicationProcessFactory>());
+            await untyped.Loading;
+            untyped.TextSearch = _name.ToUpper();
+            Assert.Single(untyped.FilteredComponents).ChooseCommand.Execute(null);
+            await Until(() => _modal.CurrentViewModel is ErrorMessageViewModel);
+            Assert.Equal(PublisherResources.ResourceManager.GetString("ComponentTypeNotFound"), ((ErrorMessageViewModel)_modal.CurrentViewModel).Message);
+            Assert.Same(before, _navigation.CurrentViewModel);
+
             // A lookup that fails shows its error, as the commands do, and leaves the list empty.
             var failing = new ComponentsViewModel(_navigation, _modal, _config, Get<IValidationService>(), new NoComponents(), Get<ILogService>(), Get<IIOService>(), Get<IBackupService>(), Get<IStorageService>(), Get<IComponentTypesService>(), Get<IPublicationProcessFactory>());
             await failing.Loading;
@@ -120,6 +130,12 @@ namespace Tests.ZentatoPublisher
             public Task<System.Collections.Generic.IEnumerable<Component>> GetComponentsAsync() => throw new Zentato.Publisher.Application.Exceptions.CustomException("ComponentsNotFound");
 
             public Task<Component> GetComponentByProductIdAsync(string serialNumber, int productId) => throw new NotSupportedException();
+        }
+
+        /// <summary>A server that knows no component type.</summary>
+        private sealed class NoComponentType : IComponentTypesService
+        {
+            public Task<ComponentType> GetComponentTypeAsync(int componentId, string serialNumber) => throw new Zentato.Publisher.Application.Exceptions.CustomException("ComponentTypeNotFound");
         }
 
         [Fact]

@@ -124,6 +124,13 @@ namespace Tests.RubyMath
         }
 
         [Fact]
+        public void ASimplifiedFormulaKeepsItsGroupingAndItsBranches()
+        {
+            foreach (var formula in new[] { "x/(x*w)", "x/(w%7)", "10%(x*2)", "x*(w%7)", "sin(x) > 0 ? 1 : (sin(x) > 0 || x < 0 ? 2 : 3)" })
+                Assert.Equal((double) Evaluate(formula, -3), (double) Evaluate(RubyMathEngine.Simplify(formula), -3), 10);
+        }
+
+        [Fact]
         public void NodesAreSimplifiedWhileTheTreeIsBuilt()
         {
             Assert.IsType<Constant<double>>(RubyMathEngine.Compile("sin(0) + 4 / 2 * 1"));

@@ -51,6 +51,7 @@ namespace Tests.SelroLinLayers
             io.Save(new UpdateControlList { ComponentControl = new List<ComponentControl>
             {
                 new ComponentControl { ComponentId = 12, PublicationId = 41, ComponentType = "Plugin", LibraryId = "07", Version = "1.0.1" },
+                new ComponentControl { ComponentId = 14, PublicationId = 43, ComponentType = "Plugin", LibraryId = "07", Version = "3.0.0" },   // no list
                 new ComponentControl { ComponentId = 13, PublicationId = 42, ComponentType = "Plugin", LibraryId = "07", Version = "2.0.0" }
             } }, updater.Config.UpdateControlListFile);
             io.Save(new UpdateFilesList { ComponentId = 12, Version = "1.0.1", ComponentFiles = new List<UpdateComponentFile> { new UpdateComponentFile("m", "a.dll", "System") } },
@@ -59,7 +60,7 @@ namespace Tests.SelroLinLayers
 
             Assert.False(publications.HasUpdateList());              // 13's list has no files
             var items = new List<PublicationPackageItem> { Item(41, 12, eComponentType.Plugin, "1.0.1"), Item(50, 12, eComponentType.Plugin, "1.0.2") };
-            publications.RemoveIncorrectComponentsList(items);       // 13 is published no more
+            publications.RemoveIncorrectComponentsList(items);       // 13 and 14 are published no more
             Assert.Equal(new[] { 12 }, io.Load<UpdateControlList>(updater.Config.UpdateControlListFile).ComponentControl.Select(c => c.ComponentId));
             Assert.False(File.Exists(Path.Combine(updater.Config.UpdateControlListsPath, "13")));
             Assert.True(publications.HasUpdateList());

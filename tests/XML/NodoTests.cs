@@ -172,6 +172,12 @@ namespace Tests.XML
             public int Quantidade { get; set; }
         }
 
+        public class Prateleira
+        {
+            public string Nome { get; set; }
+            public string this[int posicao] { get { return Nome; } set { } }
+        }
+
         [Fact]
         public void ServicoSerializarIdaEVoltaDePropriedadesSimples()
         {
@@ -184,6 +190,10 @@ namespace Tests.XML
             var produto = (Produto)servico.NodoParaObjeto(arquivo, typeof(Produto));
             Assert.Equal("Mesa", produto.Nome);
             Assert.Equal(3, produto.Quantidade);
+
+            var prateleira = Arquivo("prateleira.xml");
+            servico.ObjetoParaNodo(new Prateleira { Nome = "Alta" }).SalvaXML(prateleira);
+            Assert.Equal("Alta", ((Prateleira)servico.NodoParaObjeto(prateleira, typeof(Prateleira))).Nome);
         }
     }
 }

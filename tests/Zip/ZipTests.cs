@@ -125,6 +125,21 @@ namespace Tests.SymeZaZip
         }
 
         [Fact]
+        public void PastaComBarraNoFimESubpastaAcrescentadaPeloCaminhoInicial()
+        {
+            string zip = Caminho("barra.zip");
+            eZip.CriarArquivoZIP(zip, Caminho("dados") + Path.DirectorySeparatorChar, PathStyle.Relative, true, 9);
+            Assert.Equal(new[] { "a.txt", "b.txt", "sub/c.txt" }, Nomes(zip).OrderBy(n => n, StringComparer.Ordinal));
+
+            Directory.CreateDirectory(Caminho("outra"));
+            File.WriteAllText(Caminho("outra", "x.txt"), "x");
+            string outro = Caminho("outra.zip");
+            eZip.CriarArquivoZIP(outro, Caminho("outra"), PathStyle.Relative, true, 9);
+            eZip.AdicionarNoArquivoZIP(outro, new ArrayList { "sub" }, Caminho("dados") + Path.DirectorySeparatorChar, true, PathStyle.Relative, true, 9);
+            Assert.Equal(new[] { "sub/c.txt", "x.txt" }, Nomes(outro).OrderBy(n => n, StringComparer.Ordinal));
+        }
+
+        [Fact]
         public void ExplodirPulaEntradasForaDaPasta()
         {
             string zip = Caminho("fora.zip");
