@@ -240,9 +240,8 @@ namespace Zentato.Publication
 
             // Lenght is a string, so the sum is built by parsing each pair and formatting the
             // total back to text before a final parse. A file list of "10", "20" and "5" gives
-            // "30", then "35", and so on. Int64.Parse throws if any length is not an integer.
-            // The Count check is needed
-            // because Aggregate without a seed throws on an empty sequence.
+            // "30", then "35", and so on. Int64.Parse throws if any length is not an integer. The
+            // Count check is needed because Aggregate without a seed throws on an empty sequence.
             var totalZippedSize = componentFilesList.ComponentFiles.Count > 0
                                 ? Int64.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (Int64.Parse(i) + Int64.Parse(j)).ToString()))
                                 : 0L;
@@ -258,8 +257,8 @@ namespace Zentato.Publication
                         
             new SystemCopyProcess(_worker, _eventWorker, _progressInfo, isBDataSystem, bdataDir).PublicationZipCopyFilesAsync(componentFilesList.ComponentFiles, sourceFolder, _componentFilesList.BasePath);
 
-            // Same string-based total as in RunTempCopy: a non-numeric length
-            // throws. An empty list is logged as zero.
+            // Same string-based total as in RunTempCopy: a non-numeric length throws. An empty list
+            // is logged as zero.
             var totalZippedSize = componentFilesList.ComponentFiles.Count > 0
                                 ? Int64.Parse(componentFilesList.ComponentFiles.Select(e => e.Lenght).Aggregate((i, j) => (Int64.Parse(i) + Int64.Parse(j)).ToString()))
                                 : 0L;

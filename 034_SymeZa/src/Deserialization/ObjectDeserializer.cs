@@ -103,8 +103,8 @@ namespace Deserialization
         }
 
         /// <summary>
-        /// Copies node data into every public non-indexed instance property that has both a getter and a
-        /// setter; read-only or write-only properties are skipped without error.
+        /// Copies node data into every public non-indexed instance property that has both a getter
+        /// and a setter; read-only or write-only properties are skipped without error.
         /// </summary>
         public object FillProperties() 
         {

@@ -1142,8 +1142,8 @@ namespace SelroLin.Application.Services
             }
 
             // This runs with up to 35 concurrent workers that all write _hasAnyNewFile and add to
-            // one List under a lock. The flag is only ever set to true inside the loop, so the order of
-            // writes does not change the outcome.
+            // one List under a lock. The flag is only ever set to true inside the loop, so the order
+            // of writes does not change the outcome.
             await componentFilesList.ComponentFiles.ParallelForEachAsync(async componentFileList =>
             {
                 // Cancellation is checked per file; the throw surfaces from ParallelForEachAsync
