@@ -107,6 +107,7 @@ namespace Tests.RubyMath
             Assert.Equal(512.0, Evaluate("2 ^ 3 ^ 2"));
             Assert.Equal(true, Evaluate("1 + 1 == 2 && 3 < 2 || !false"));
             Assert.Equal(4.25, Evaluate("3,25 + 1"));
+            Assert.Equal(4.05, Evaluate("3,05 + 1"));
             Assert.Equal(25.0, Evaluate("max(3,25)"));
             Assert.Equal(2.0, Evaluate("average([1, 2, 3])"));
         }
@@ -137,6 +138,8 @@ namespace Tests.RubyMath
             Assert.IsType<Get<double>>(RubyMathEngine.Compile("(x + 0) * 1"));
             Assert.IsType<Get<double>>(RubyMathEngine.Compile("1 < 2 ? x : 0"));
             Assert.Equal(5, Assert.IsType<Cumulative>(RubyMathEngine.Compile("$w$*2 + $w$*3", new Resolver())).Factor);
+            var doubled = Assert.IsType<Cumulative>(RubyMathEngine.Compile("$w$*2", new Resolver()));
+            Assert.Equal(3000.0, doubled.Mul((Constant<double>) Constant<double>.New(2.5)).GetResult(Context(3)));
 
             var select = RubyMathEngine.Compile("$w$ == 1 ? 'a' : $w$ == 600 ? 'b' : 'c'", new Resolver());
             Assert.IsAssignableFrom<ISwitch>(select);

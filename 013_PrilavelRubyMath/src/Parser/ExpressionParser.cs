@@ -472,13 +472,13 @@ namespace Prilavel.RubyMath.Parser
                         {
                             Match(TokenType.Comma);
                             var temp = ((Token<int>) _inputTokenField).Value;
+                            var digits = ((Token<int>) _inputTokenField).Text.Length;
                             Match(_inputTokenField.Type);
                             var value = (double)temp;
-                            // Dividing by ten until the value is below one turns the digits after
-                            // the comma into a fraction. For example, "3,25" gives 25 -> 2.5 ->
-                            // 0.25, and 3 + 0.25 is emitted. Leading zeros are lost, so "3,05"
-                            // reads the same as "3,5".
-                            while(value>=1)
+                            // Dividing by ten once per digit after the comma turns them into a
+                            // fraction. For example, "3,25" gives 25 -> 2.5 -> 0.25, and 3 + 0.25
+                            // is emitted; "3,05" gives 5 -> 0.5 -> 0.05.
+                            for (var digit = 0; digit < digits; digit++)
                                 value /= 10;
                             Emitter.Ldc(value);
                             Emitter.Add();

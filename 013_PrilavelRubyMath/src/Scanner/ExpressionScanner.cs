@@ -75,7 +75,7 @@ namespace Prilavel.RubyMath.Scanner
                     int integer;
                     // "3,25" stays two integers: the parser reads the comma as the decimal mark.
                     tokens.Add(int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out integer)
-                        ? (Token) new Token<int>(TokenType.Integer, integer)
+                        ? (Token) new Token<int>(TokenType.Integer, integer, text)
                         : new Token<double>(TokenType.Float, double.Parse(text, CultureInfo.InvariantCulture)));
                 }
                 else if (char.IsLetter(c) || c == '_')

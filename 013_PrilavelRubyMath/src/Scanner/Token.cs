@@ -26,12 +26,19 @@ namespace Prilavel.RubyMath.Scanner
     /// </summary>
     public class Token<T> : Token
     {
-        public Token(TokenType type, T value) : base(type)
+        public Token(TokenType type, T value, string text = null) : base(type)
         {
             Value = value;
+            Text = text;
         }
 
         public T Value { get; private set; }
+
+        /// <summary>
+        /// The digits of a number as written, so that the parser keeps the leading zeros after a
+        /// decimal comma.
+        /// </summary>
+        public string Text { get; private set; }
 
         public override string ToString()
         {

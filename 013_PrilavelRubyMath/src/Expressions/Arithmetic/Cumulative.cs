@@ -80,9 +80,9 @@ namespace Prilavel.RubyMath.Expressions.Arithmetic
 
 		public IExpression<double> Mul(Constant<double> factor)
 		{
-			// The constant is cast to int, so any fractional part is dropped before the factors
-			// multiply.
-			return New(Value, Factor*(int) factor.GetResult(null));
+			// The product goes through Mul, which keeps a multiple only when the new factor is
+			// whole: (a*2)*2.5 gives a*5, while (a*2)*0.75 stays a Mul node.
+			return Arithmetic.Mul.New(this, factor);
 		}
 
 		public override string ToString()
