@@ -67,9 +67,9 @@ namespace Symeza.Entities
             if (!ProductsAreEquals(productCommercialRule)) { return 1; }
             if (!SalesInfoAreEquals(productCommercialRule)) { return 1; }
             if (checkSubscription && this.SubscriptionLenght.SubscriptionID != productCommercialRule.SubscriptionLenght.SubscriptionID) { return 1; }
-            // ItemsQuantityActive must be set on both sides; it has no default here.
-            if (!this.ItemsQuantityActive.Value.Equals(productCommercialRule.ItemsQuantityActive.Value)) { return 1; }
-            if (string.Compare(this.ItemsQuantityActive.Operator, productCommercialRule.ItemsQuantityActive.Operator) != 0) { return 1; }
+            // ItemsQuantityActive has no default here; a rule without it differs from one with it.
+            if (!Equals(this.ItemsQuantityActive?.Value, productCommercialRule.ItemsQuantityActive?.Value)) { return 1; }
+            if (string.Compare(this.ItemsQuantityActive?.Operator, productCommercialRule.ItemsQuantityActive?.Operator) != 0) { return 1; }
             if (!this.ItemsQuantity.Value.Equals(productCommercialRule.ItemsQuantity.Value)) { return 1; }
             if (string.Compare(this.ItemsQuantity.Operator, productCommercialRule.ItemsQuantity.Operator) != 0) { return 1; }
             return 0;

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
 using Symeza.Entities;
 using Symeza.Entities.Enums;
 using Xunit;
@@ -79,6 +81,16 @@ namespace Tests.Entities
             Assert.Throws<ArgumentException>(() => BillingType.Create(new List<PaymentType>(), itens, false, 1, 1, eOrderObjective.Sale, "BR"));
             Assert.Throws<ArgumentException>(() => BillingType.Create(Pagamentos((1, "BancoItau")), new List<ProductOrderItem>(), false, 1, 1, eOrderObjective.Sale, "BR"));
             Assert.Throws<ArgumentException>(() => BillingType.Create(Pagamentos((1, "Desconhecida")), itens, false, 1, 1, eOrderObjective.Sale, "BR"));
+        }
+
+        [Fact]
+        public void MeioDePagamentoPassaPeloContrato()
+        {
+            var serializador = new DataContractSerializer(typeof(ePaymentType));
+            var memoria = new MemoryStream();
+            serializador.WriteObject(memoria, ePaymentType.PayPal);
+            memoria.Position = 0;
+            Assert.Equal(ePaymentType.PayPal, (ePaymentType) serializador.ReadObject(memoria));
         }
     }
 }

@@ -72,6 +72,9 @@ namespace Tests.Entities
             outra = Regra(1, 2);
             outra.ItemsQuantity = new CommercialRuleValue(">=", 2);
             Assert.Equal(1, regra.CompareTo(outra));
+            outra = Regra(1, 2);
+            outra.ItemsQuantityActive = null;
+            Assert.Equal(1, regra.CompareTo(outra));
             Assert.Throws<ArgumentException>(() => regra.CompareTo("regra"));
         }
 
