@@ -22,6 +22,7 @@ namespace Zentato.Download
         private DownloadWebClient _webClient;
         private AutoResetEvent _autoResetEvent;
         private Exception _downloadAsyncException;
+        private long _bytesReceived;
 
         public WebProxy Proxy { get; set; }
 
@@ -255,8 +256,20 @@ namespace Zentato.Download
                 if (Proxy != null)
                     _webClient.Proxy = Proxy;
 
+                _bytesReceived = 0;
                 _webClient.DownloadFileAsync(new Uri(sourceUrl), destination, new DownloadInfo { SourceUrl = sourceUrl, Destination = destination });
-                _autoResetEvent.WaitOne();
+
+                //WebClient applies no timeout to async requests, so a transfer that
+                //receives nothing for TimeOut is cancelled here and fails
+                for (long received = 0; !_autoResetEvent.WaitOne(_webClient.TimeOut); received = _bytesReceived)
+                {
+                    if (received == _bytesReceived)
+                    {
+                        _webClient.CancelAsync();
+                        _autoResetEvent.WaitOne();
+                        throw new WebException("The operation has timed out.", WebExceptionStatus.Timeout);
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -309,6 +322,8 @@ namespace Zentato.Download
 
         private void webClient_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
+            _bytesReceived = e.BytesReceived;
+
             //If the background operation has been cancelled then
             //cancel the asynchronous operation
             if (_backGroundWorkerDownload.CancellationPending)

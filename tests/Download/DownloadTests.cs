@@ -4,12 +4,17 @@ using System.ComponentModel;
 using System.IO;
 using File = System.IO.File;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using Tests.AddIns;
 using Tests.DataAccess;
 using Xunit;
 using Zentato.Download;
+using Zentato.Download.Components;
 using Zentato.Download.Entities;
 using Zentato.Entities;
 
@@ -69,8 +74,11 @@ namespace Tests.Download
             return new PublicationPackageItem { PublicationId = publicationId, BaseUrl = _base, RelativeUrl = "files" };
         }
 
-        /// <summary>Downloads the package in a worker as the media generation does; the worker's error, if any.</summary>
-        private Exception Download(PackageDownload package, List<Server> servers = null)
+        /// <summary>
+        /// Downloads the package in a worker as the media generation does, with the client's TimeOut
+        /// set to timeOut when one is given; the worker's error, if any.
+        /// </summary>
+        private Exception Download(PackageDownload package, List<Server> servers = null, int timeOut = 0)
         {
             Exception error = null;
             var done = new ManualResetEvent(false);
@@ -82,6 +90,8 @@ namespace Tests.Download
                 var downloadWorker = new DownloadWorker(worker, e, _progress);
                 downloadWorker.RemoveExistingDownloaderItemsThatAreOnDestination(items, _destination);
                 var service = new DownloadService(worker, e, _progress);
+                if (timeOut > 0)
+                    ((DownloadWebClient) typeof(DownloadService).GetField("_webClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service)).TimeOut = timeOut;
                 if (servers == null)
                     service.ExtractDownloadFilesAsync(items, _destination);
                 else
@@ -132,6 +142,50 @@ namespace Tests.Download
             Assert.Equal(4, error.InnerExceptions.Count);
             Assert.Contains("/missing/", error.InnerExceptions[0].Message);
             Assert.Equal("changed", Downloaded("System/b.entity"));
+        }
+
+        [Fact]
+        public void AStalledTransferFailsAfterTheClientsTimeOut()
+        {
+            var package = new PackageDownload(Publish(45, new[] { ("System", "a.group", "<GROUP/>") }));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            var clients = new List<TcpClient>();
+            listener.Start();
+            // Answers each request with the first 1000 of 100000 bytes and then sends nothing more.
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var client = listener.AcceptTcpClient();
+                        lock (clients)
+                            clients.Add(client);
+                        var stream = client.GetStream();
+                        stream.Read(new byte[4096], 0, 4096);
+                        var head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100000\r\n\r\n");
+                        stream.Write(head, 0, head.Length);
+                        stream.Write(new byte[1000], 0, 1000);
+                    }
+                }
+                catch (Exception)
+                {
+                    // the listener was stopped
+                }
+            }) { IsBackground = true }.Start();
+            var stalled = new Server { Uri = "http://127.0.0.1:" + ((IPEndPoint) listener.LocalEndpoint).Port, StorageFiles = "files" };
+
+            try
+            {
+                var error = Assert.IsType<AggregateException>(Download(package, new List<Server> { stalled }, 1000));
+                Assert.All(error.InnerExceptions, e => Assert.Equal(WebExceptionStatus.Timeout, Assert.IsType<WebException>(e.InnerException).Status));
+            }
+            finally
+            {
+                listener.Stop();
+                lock (clients)
+                    clients.ForEach(c => c.Close());
+            }
         }
 
         [Fact]
