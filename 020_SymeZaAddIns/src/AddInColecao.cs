@@ -26,8 +26,8 @@ namespace SymeZa.AddIns {
 		public ICollection Values {
 			get { return Dictionary.Values; }
 		}
-		public string this[string key]{
-			get { return (string) Dictionary[key]; }
+		public AddIn this[string key]{
+			get { return (AddIn) Dictionary[key]; }
 		}
 
 	}

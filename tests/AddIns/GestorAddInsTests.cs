@@ -47,6 +47,9 @@ namespace Tests.AddIns
             Hashtable indice = m_gestor.ObterHashtableAddins(false);
             Assert.Equal(SymeZa.MD5.MD5.CalcularMD5(m_plataforma.Manifesto), indice["Teste/Teste.addin"]);
             Assert.True(File.Exists(Path.Combine(m_plataforma.Pasta, "Local", "Repository", "HKCU", "AddIns.sys")));
+            AddInColecao addIns = m_gestor.ProverExtensao("/Teste/Comandos/Juntar").AddIns;
+            AddIn addIn = addIns.Values.Cast<AddIn>().Single();
+            Assert.Same(addIn, addIns[addIn.Arquivo]);
         }
 
         [Fact]
