@@ -524,7 +524,7 @@ namespace SymeZa.Explorador
 
 		private void LoadTagsListFromEntry(List<string> list, ItemExplorador itemExplorador)
 		{
-			if (itemExplorador == null)
+			if (itemExplorador == null || itemExplorador.Pai == null)
 			{
 				return;
 			}
@@ -632,9 +632,9 @@ namespace SymeZa.Explorador
 		private string RemoverAbreviaturasNaoMontadas(string retorno)
 		{
 			// Each pass removes one "@(" group and searches again from the start, so nested or
-			// repeated groups are all removed. If no closing parenthesis follows, fim stays -1,
-			// nothing is removed and the same index is found again, so the loop only ends when
-			// every "@(" has a matching ")".
+			// repeated groups are all removed. If no closing parenthesis follows, fim stays -1 and
+			// the search stops there, leaving the rest as it is: no later "@(" can be closed
+			// either.
 			for (var inicio = retorno.IndexOf("@("); inicio >= 0; inicio = retorno.IndexOf("@("))
 			{
 				var fim = -1;
@@ -670,6 +670,10 @@ namespace SymeZa.Explorador
 				if (inicio >= 0 && fim > inicio)
 				{
 					retorno = retorno.Remove(inicio, fim + 1 - inicio);
+				}
+				else
+				{
+					break;
 				}
 			}
 

@@ -251,6 +251,10 @@ namespace Tests.Explorador
             Assert.Equal("900", balcao.ResolverAbreviatura("$w$", dimensao));
             Assert.Equal("605", balcao.ResolverAbreviatura("$D.LARGURA$", dimensao));
             Assert.Equal("Balcão ", balcao.ResolverAbreviatura("Balcão $h$@(x*2)", dimensao));
+            // An "@(" with no ")" after it is left as it is.
+            var semFechar = System.Threading.Tasks.Task.Run(() => balcao.ResolverAbreviatura("Balcão @(x*2", null));
+            Assert.True(semFechar.Wait(5000));
+            Assert.Equal("Balcão @(x*2", semFechar.Result);
 
             VSARuntime.GetRuntime().SetarObjetoComInstancia("Selecao", "Aereo");
             IContext documento = (IContext) VSARuntime.GetRuntime().ObterInstanciaObjeto("DocumentoAtual");
@@ -303,6 +307,12 @@ namespace Tests.Explorador
             File.AppendAllText(arquivo, " ");
             Assert.False(CatalogManifest.LoadFrom(arquivo).IsValid());
             Assert.Null(CatalogManifest.LoadFrom(Path.Combine(m_sistema, "nada.group")));
+        }
+
+        [Fact]
+        public void TagsDoGrupoRaizFicamVazias()
+        {
+            Assert.Empty(Explorador.BibliotecaPadrao.Raiz.Tags);
         }
 
         [Fact]
