@@ -58,6 +58,10 @@ namespace Tests.BData
             Assert.Equal(new string('z', 300), reader.ReadString());
             reader.AcceptEnd();
             Assert.Equal(stream.Length, stream.Position);
+
+            var union = typeof(BDataWriter).Assembly.GetType("Unions.Int64Union");
+            var convertido = union.GetMethod("FromBytes").Invoke(null, new object[] { System.BitConverter.GetBytes(9876543210L) });
+            Assert.Equal(9876543210L, union.GetField("WholeValue").GetValue(convertido));
         }
 
         private class OneByteAtATime : MemoryStream

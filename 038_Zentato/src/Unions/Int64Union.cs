@@ -32,9 +32,9 @@ namespace Unions
         public byte Byte7;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static DoubleBytes FromBytes(byte[] bytes)
+        public static Int64Union FromBytes(byte[] bytes)
         {
-            DoubleBytes conversor = new DoubleBytes();
+            Int64Union conversor = new Int64Union();
             conversor.Byte0 = bytes[0];
             conversor.Byte1 = bytes[1];
             conversor.Byte2 = bytes[2];
