@@ -170,6 +170,11 @@ namespace Tests.XML
         {
             public string Nome { get; set; }
             public int Quantidade { get; set; }
+            public DateTime Validade { get; set; }
+            public decimal Preco { get; set; }
+            public short Lote { get; set; }
+            public int? Estoque { get; set; }
+            public DayOfWeek Entrega { get; set; }
         }
 
         public class Prateleira
@@ -182,7 +187,8 @@ namespace Tests.XML
         public void ServicoSerializarIdaEVoltaDePropriedadesSimples()
         {
             var servico = new ServicoSerializar();
-            var nodo = servico.ObjetoParaNodo(new Produto { Nome = "Mesa", Quantidade = 3 });
+            var validade = new DateTime(2026, 12, 17, 15, 30, 0);
+            var nodo = servico.ObjetoParaNodo(new Produto { Nome = "Mesa", Quantidade = 3, Validade = validade, Preco = 199.90m, Lote = 12, Estoque = 7, Entrega = DayOfWeek.Friday });
             Assert.Equal("Produto", nodo.Nome);
 
             var arquivo = Arquivo("produto.xml");
@@ -190,6 +196,11 @@ namespace Tests.XML
             var produto = (Produto)servico.NodoParaObjeto(arquivo, typeof(Produto));
             Assert.Equal("Mesa", produto.Nome);
             Assert.Equal(3, produto.Quantidade);
+            Assert.Equal(validade, produto.Validade);
+            Assert.Equal(199.90m, produto.Preco);
+            Assert.Equal((short) 12, produto.Lote);
+            Assert.Equal(7, produto.Estoque);
+            Assert.Equal(DayOfWeek.Friday, produto.Entrega);
 
             var prateleira = Arquivo("prateleira.xml");
             servico.ObjetoParaNodo(new Prateleira { Nome = "Alta" }).SalvaXML(prateleira);

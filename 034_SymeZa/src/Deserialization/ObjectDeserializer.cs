@@ -220,7 +220,10 @@ namespace Deserialization
 
 			// Converte para o valor primitivo, que pode ser int, float, double, etc
 			// Atribui
-			object v = Convert.ChangeType(atributo.Valor, propriedade.PropertyType, CultureInfo.InvariantCulture);
+			// An enum is parsed from the name that SerializePrimitive wrote, and a nullable value
+			// by its underlying type.
+			Type tipo = Nullable.GetUnderlyingType(propriedade.PropertyType) ?? propriedade.PropertyType;
+			object v = tipo.IsEnum ? Enum.Parse(tipo, atributo.Valor) : Convert.ChangeType(atributo.Valor, tipo, CultureInfo.InvariantCulture);
 			// Invariant culture mirrors SerializePrimitive, so a double written as "1.5" parses
 			// back the same on any machine locale.
 			propriedade.SetValue(objeto, v, null);

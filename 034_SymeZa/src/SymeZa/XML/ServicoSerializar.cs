@@ -171,10 +171,12 @@ namespace SymeZa.XML
 
 		/// <summary>
 		/// Retorna true se o tipo for simples, como string, int, float, etc.
-		/// Enums tambem sao considerados tipos simples.
+		/// Enums, DateTime, decimal, short e os tipos anulaveis destes tambem sao considerados tipos simples.
 		/// </summary>
 		public static bool EhTipoPrimitivo(Type t)
 		{
+			t = Nullable.GetUnderlyingType(t) ?? t;
+
 			if (t == typeof (System.String))
             {
                 return true;
@@ -211,6 +213,11 @@ namespace SymeZa.XML
             }
             
             if (t == typeof(System.Byte))
+            {
+                return true;
+            }
+
+            if (t == typeof(System.Int16) || t == typeof(System.Decimal) || t == typeof(System.DateTime))
             {
                 return true;
             }
