@@ -99,8 +99,10 @@ namespace SymeZa.Repositorio
                 chave = currelectkey;
                 return chave;
             }
-            catch
+            catch (Exception) when (!escrita)
             {
+                // Only a read ends in null, as a missing bank; a key that cannot be opened or
+                // created for writing throws to Serializar's caller, as the file banks do.
                 return null;
             }
         }

@@ -64,6 +64,13 @@ namespace Tests.AddIns
         }
 
         [Fact]
+        public void BancoDoRegistroQueNaoPodeSerGravadoFalha()
+        {
+            // A key name longer than the registry's 255 characters cannot be created.
+            Assert.ThrowsAny<Exception>(() => m_repositorio.SetarValor(eLocalizacaoRegistro.Registry, new string('x', 300), "cor", "azul"));
+        }
+
+        [Fact]
         public void BibliotecaAtualTemSeusBancos()
         {
             string pasta = Path.Combine(m_plataforma.Pasta, "Biblioteca");
