@@ -290,7 +290,7 @@ namespace SymeZa.Explorador
 			{
 				// The "u" and "user" forms pass the raw value through formula resolution and
 				// convert it to the user's display format. If no current document exists,
-				// ObterValorGlobalizado returns null.
+				// ObterValorGlobalizado returns an empty text.
 				retorno = PadraoUW.Replace(retorno,
 				                           ObterValorGlobalizado(nodoInsertDimension.Atributos["width"].Valor));
 			}
@@ -473,9 +473,9 @@ namespace SymeZa.Explorador
 			}
 
 			// The flag is written into the item's own definition file, found at system folder +
-			// parent directories + Def. If the VSA item has no system folder or the file is
-			// missing, nothing is saved.
-			var caminho = Path.Combine(ObterCaminhoPai(Pai), Def);
+			// parent directories (none for the root group) + Def. If the VSA item has no system
+			// folder or the file is missing, nothing is saved.
+			var caminho = Path.Combine(ObterCaminhoPai(Pai) ?? string.Empty, Def);
 
 			caminho = Path.Combine(caminhoSistema, caminho);
 
@@ -626,7 +626,7 @@ namespace SymeZa.Explorador
 				var resolucao = Ruby.Resolve(valor, documento);
 				return GestorMedidas.GetGestorMedidas().ConverterParaFormatoUsuario(Converte.ToSingle(resolucao));
 			}
-			return null;
+			return string.Empty;
 		}
 
 		private string RemoverAbreviaturasNaoMontadas(string retorno)
@@ -953,11 +953,12 @@ namespace SymeZa.Explorador
 		{
 			m_tentouPegarNodoInsertDimension = false;
 			// Reading Tags here loads the list if it has not been loaded yet, only to clear it.
-			// Because the cleared list is not null, it is not loaded again.
+			// The list is then dropped, so the next read of Tags loads it again.
 			if (Tags != null)
 			{
 				Tags.Clear();
 			}
+			m_tags = null;
 		}
 
 		protected virtual string ObterCaminhoImagem(string imageName, string caminhoArquivo)

@@ -206,6 +206,11 @@ namespace Tests.Explorador
             Assert.Equal("Y", new Nodo(Path.Combine(m_sistema, "Biblioteca", "Cozinhas", "Balcao.entity")).Atributos["Checked"].Valor);
             Assert.True(Explorador.GetItem("Mesa").Invisivel);
             Assert.Equal("Y", new Nodo(Path.Combine(m_sistema, "Biblioteca", "Escritorio", "Mesa.entity")).Atributos["Invisible"].Valor);
+
+            // The root group, which has no parent, is written into the library's own file.
+            VSARuntime.GetRuntime().SetarObjetoComInstancia("ItemNavegadorExplorador", Explorador.BibliotecaPadrao.Raiz);
+            Assert.Equal(true, Executar("Edicao/TornarInvisivel"));
+            Assert.Equal("Y", new Nodo(Path.Combine(m_sistema, "Biblioteca.group")).Atributos["Invisible"].Valor);
         }
 
         [Fact]
@@ -261,11 +266,18 @@ namespace Tests.Explorador
             Assert.Equal("Aéreos em Cozinhas", Ruby.Resolve("$GROUP$ + ' em ' + $ROOTGROUP$", documento));
             Assert.Equal("590", Ruby.Resolve("L - 10", documento));
             Assert.ThrowsAny<Exception>(() => Ruby.Resolve("$OUTRO$", documento));
+
+            // Without an open document the user-unit forms are left empty.
+            VSARuntime.GetRuntime().SetarObjetoComInstancia("DocumentoAtual", null);
+            Assert.Equal("Balcão", balcao.ObterNomeMontado("Balcão $uw$", dimensao));
         }
 
         [Fact]
         public void CacheDeBuscaGeradoELido()
         {
+            string grupo = Path.Combine(m_sistema, "Biblioteca", "Escritorio.group");
+            File.WriteAllText(grupo, File.ReadAllText(grupo).Replace("ID=\"Mesa\"", "ID=\"Mesa\" Tags=\"madeira\""));
+            Explorador.Resetar();
             IndexadorLocalizar indexador = IndexadorLocalizar.GetIndexador();
             indexador.GerarCache();
             DateTime limite = DateTime.Now.AddSeconds(30);
@@ -281,6 +293,8 @@ namespace Tests.Explorador
             Assert.Contains(itens, i => i.Id == "Cozinhas" && i.EhGrupo);
             Assert.DoesNotContain(itens, i => i.Id == "Aereo" || i.Id == "Aereos");
             Assert.Equal(@"Biblioteca\Escritório\", itens.Single(i => i.Id == "Mesa").CaminhoVirtual);
+            // Writing the cache resets each item, and its tags load again.
+            Assert.Equal(new[] { "madeira" }, Explorador.GetItem("Mesa").Tags);
         }
 
         [Fact]
