@@ -336,8 +336,9 @@ namespace Symeza.Cryptography
         /// Encrypts the given clear text.
         /// </summary>
         /// <param name="textToEncrypt">The text to encrypt.</param>
-        /// <param name="raw">if set to true the byte array will
-        /// be converted using Default encoding.  This would place funny
+        /// <param name="raw">if set to true the text will be converted
+        /// using Default encoding and the encrypted byte array using code
+        /// page 1252, which keeps every byte.  This would place funny
         /// characters into the file.</param>
         /// <returns>The encrotped text for the given value</returns>
         public string Encrypt(string textToEncrypt, bool raw)
@@ -370,7 +371,7 @@ namespace Symeza.Cryptography
             if (raw)
             {
                 return (m_alternativeKeyUsed ? ALTERNATIVE_KEY_HEADER : "") 
-                    + Encoding.Default.GetString(encryptedData);
+                    + Encoding.GetEncoding(1252).GetString(encryptedData);
             }
 
             return (m_alternativeKeyUsed ? ALTERNATIVE_KEY_HEADER : "")
@@ -445,8 +446,9 @@ namespace Symeza.Cryptography
         /// Decrypts the text.
         /// </summary>
         /// <param name="textToDecrypt">The text to decrypt.</param>
-        /// <param name="raw">if set to true the byte array will
-        /// be converted using Default encoding.  This would place funny
+        /// <param name="raw">if set to true the text will be converted
+        /// using Default encoding and the encrypted byte array using code
+        /// page 1252, which keeps every byte.  This would place funny
         /// characters into the file.</param>
         /// <returns>The decrypted test for the given value</returns>
         public string Decrypt(string textToDecrypt, bool raw)
@@ -476,7 +478,7 @@ namespace Symeza.Cryptography
 
                 if (raw)
                 {
-                    byteArray = Encoding.Default.GetBytes(textToDecrypt);
+                    byteArray = Encoding.GetEncoding(1252).GetBytes(textToDecrypt);
                 }
                 else
                 {

@@ -115,6 +115,12 @@ namespace Tests.ExecutorDeComandos
 
             Assert.Equal(0, codigo);
             Assert.Equal("<texto>claro</texto>", File.ReadAllText(arquivo));
+
+            // From "inicio" on, a 10-character header and then the bytes of the cipher as text.
+            var bruto = Path.Combine(_pasta, "bruto.txt");
+            File.WriteAllText(bruto, "ab0123456789" + new Cryptographer("senha do arquivo").Encrypt("<texto>bruto</texto>", true));
+            Assert.Equal(0, ExecutarComandos(Comando("descriptografar", "origem", bruto, "chave", chave, "inicio", "2")));
+            Assert.Equal("<texto>bruto</texto>", File.ReadAllText(bruto));
         }
 
         [Fact]

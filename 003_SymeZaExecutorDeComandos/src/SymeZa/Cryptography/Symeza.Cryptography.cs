@@ -154,7 +154,7 @@ namespace Symeza.Cryptography {
             memoryStream.Close();
 
             if (raw) {
-                return (m_alternativeKeyUsed ? ALTERNATIVE_KEY_HEADER : "") + Encoding.Default.GetString(tokenStream);
+                return (m_alternativeKeyUsed ? ALTERNATIVE_KEY_HEADER : "") + Encoding.GetEncoding(1252).GetString(tokenStream);
             }
 
             return (m_alternativeKeyUsed ? ALTERNATIVE_KEY_HEADER : "") + Convert.ToBase64String(tokenStream);
@@ -181,7 +181,7 @@ namespace Symeza.Cryptography {
             try {
                 byte[] encryptedText = null;
                 if (raw) {
-                    encryptedText = Encoding.Default.GetBytes(textToDecrypt);
+                    encryptedText = Encoding.GetEncoding(1252).GetBytes(textToDecrypt);
                 }
                 else {
                     if ((textToDecrypt.Length % 4) != 0) {
