@@ -172,6 +172,11 @@ namespace Tests.SymeZaZip
                     lido.Cast<ZipEntry>().Select(e => e.Name + ":" + e.CompressionMethod));
                 Assert.True(lido.Cast<ZipEntry>().All(e => e.IsCrypted && e.Comment == "86"));
             }
+
+            // Each data path is relative to its own folder, as a single file is.
+            string relativo = Caminho("relativo.zip");
+            new ZipBuilder(relativo, new[] { Caminho("dados", "sub", "c.txt"), Caminho("dados", "a.txt") }, PathStyle.Relative, true, 5, false);
+            Assert.Equal(new[] { "c.txt", "a.txt" }, Nomes(relativo));
         }
 
         [Fact]

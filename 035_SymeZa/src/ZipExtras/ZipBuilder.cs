@@ -75,7 +75,8 @@ namespace SymeZa.ZipExtras
             this.zipFileName = zipFileName;
 
             // For a single file the base path is its folder; for a folder it is the folder itself
-            // with a trailing backslash. Later Substring calls rely on this prefix.
+            // with a trailing backslash. Later Substring calls rely on this prefix, which the
+            // build sets again for each data path, so paths under other folders keep theirs.
             if (File.Exists(zipDataPaths[0])) {
                 baseDataPath = Path.GetDirectoryName(zipDataPaths[0]) + "\\";  //quando for usar array de pastas, vai ser sublevel 0
             } else {
@@ -212,8 +213,10 @@ namespace SymeZa.ZipExtras
                     // extra time.
                     DirectoryCount dircount = new DirectoryCount();
                     dircount.calculateDirectory(zipPath, true);
+                    baseDataPath = zipPath.TrimEnd('\\', '/') + "\\";
                     buildZipFromPath(zipPath, includeSubFolders, false);
                 } else {
+                    baseDataPath = Path.GetDirectoryName(zipPath) + "\\";
                     addFileToNewZip(zipPath);
                 }
             }
@@ -230,10 +233,12 @@ namespace SymeZa.ZipExtras
                 {
                     DirectoryCount dircount = new DirectoryCount();
                     dircount.calculateDirectory(zipPath, true);
+                    baseDataPath = zipPath.TrimEnd('\\', '/') + "\\";
                     buildZipFromPath(zipPath, includeSubFolders, true);
                 }
                 else
                 {
+                    baseDataPath = Path.GetDirectoryName(zipPath) + "\\";
                     addFileToOldZip(zipPath);
                 }
             }
@@ -247,8 +252,7 @@ namespace SymeZa.ZipExtras
         {
             String zippedDataFilePath = "";
             String dirName = Path.GetDirectoryName(fileName) + "\\";
-            // fileName must start with baseDataPath; a file from another root makes Substring
-            // throw or yield a wrong relative path.
+            // fileName starts with baseDataPath, which the build sets for each data path.
             dirName = dirName.Substring(baseDataPath.Length); //expects full path with train slash...kda dangerous :)
             zippedDataFilePath += dirName;
             string shortFileName = Path.GetFileName(fileName);
