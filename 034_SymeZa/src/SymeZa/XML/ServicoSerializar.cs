@@ -217,7 +217,17 @@ namespace SymeZa.XML
                 return true;
             }
 
-            if (t == typeof(System.Int16) || t == typeof(System.Decimal) || t == typeof(System.DateTime))
+            if (t == typeof(System.Int16))
+            {
+                return true;
+            }
+
+            if (t == typeof(System.Decimal))
+            {
+                return true;
+            }
+
+            if (t == typeof(System.DateTime))
             {
                 return true;
             }
